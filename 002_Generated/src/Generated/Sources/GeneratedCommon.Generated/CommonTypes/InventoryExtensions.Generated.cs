@@ -1,0 +1,16 @@
+using GeneratedCommon;
+using GeneratedCommon.Serialization;
+using WelneLio.Inventories;
+using SolarFramework;
+
+namespace GeneratedCommon.CommonTypes
+{
+	/// <remarks>
+	/// This is auto-generated code.
+	/// </remarks>
+	public static partial class InventoryExtensions
+	{
+		public static T GetItem<T>(this IInventory<T> inventory, Id<T> id)
+			where T : IIdentifiable => inventory.GetItem(new(id.Value));
+	}
+}

@@ -1,0 +1,15 @@
+namespace BrateVo.DotRike
+{
+  public static class ItemExtensions
+  {
+    public static string GetDisplayName(this Item item)
+    {
+      return item.ItemMaster.GetDisplayName(item.Value);
+    }
+
+    public static string GetDisplayName(this RewardItem item)
+    {
+      return item.ItemMaster.GetDisplayName(item.Value);
+    }
+  }
+}

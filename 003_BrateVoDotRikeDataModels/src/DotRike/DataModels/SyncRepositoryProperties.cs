@@ -1,0 +1,38 @@
+namespace BrateVo.DotRike
+{
+    public enum SyncRepositoryProperties
+    {
+        Gold,
+        ExpeditionTicket,
+        EquippedItemIds,
+        BaggageItems,
+        StorehouseItems,
+        PurchasedExtendStorehouseCapacityProductMasterIds,
+        LatestSelectedCharacterId,
+        UnlockedCharacterIds,
+        IsDungeonSalvation,
+        DungeonRecords,
+        GalleryAchievements,
+        ExpeditionRecords,
+        CurrentExpedition,
+        ExpeditionCompleteInstantlyLog,
+        ExpeditionNetworkFailedCount,
+        ExpeditionValidationSuccessCount,
+        ReadDramas,
+        ReadTips,
+        IsOpeningRead,
+        IsEndingRead,
+        IsAchievedTimeAttack,
+        PurchasedShopMasterIds,
+        ShopLineupIds,
+        DungeonLineupIds,
+        IsAcquiredBread,
+        IsHideAdBanner,
+        OpenedDungeonRewardGiftIds,
+        OpenedOneTimeGiftIds,
+        OpenedGalleryGiftIds,
+        OpenedDailyGiftDateTime,
+        TotalDungeonPlayTimeSeconds,
+        IsAcquiredTrophy
+    }
+}

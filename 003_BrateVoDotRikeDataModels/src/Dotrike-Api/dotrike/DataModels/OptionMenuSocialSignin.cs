@@ -1,0 +1,98 @@
+using System;
+
+using GeneratedCommon;
+using GeneratedCommon.Dependency;
+using GeneratedCommon.Reflection;
+using GeneratedCommon.Serialization;
+
+
+namespace BrateVo.DotRike
+{
+	/// <summary>
+	/// BrateVo.DotRike.OptionMenuSocialSignin
+	/// </summary>
+	public class OptionMenuSocialSignin : global::BrateVo.DotRike.OptionMenu
+		, IRecordAccessor
+		, IRecordNumberAccessor
+	{
+		public override BrateVo.DotRike.OptionMenuType Discriminator { get { return OptionMenuType.SocialSignin; } }
+
+
+
+		#region constructors
+
+		/// <summary>
+		/// BrateVo.DotRike.OptionMenuSocialSignin constructor
+		///	ソーシャルログインメニュー
+		/// </summary>
+		/// <param name="title">メニュー表示文字列</param>
+		public OptionMenuSocialSignin( string title = default(string) ) : base( null )
+		{
+			this.Title = title;
+		}
+		#endregion
+
+		#region type registration
+
+		/// <summary>
+		/// static constructor
+		/// </summary>
+		static OptionMenuSocialSignin()
+		{
+			var type = typeof( OptionMenuSocialSignin);
+
+			var typeHashNum = (Int32?)3;
+			
+			var rec = new MergedChildTypeInfo( typeof( OptionMenuSocialSignin),
+				new RecordFieldInfo[]
+				{
+					new RecordFieldInfo( typeof( string),"title", 0, false)
+				},
+				-1845269462,
+				() => new OptionMenuSocialSignin()
+				, typeHashNum
+			);
+			TypeRepository.Register( type, rec);
+		}
+		#endregion
+
+		#region accessors
+
+		object IRecordAccessor.Get( int index)
+		{
+			switch( index)
+			{
+				case 0: return this.Title;
+			}
+			return null;
+		}
+
+
+		Number IRecordNumberAccessor.GetNumber(int index)
+		{
+			switch( index)
+			{
+			}
+			return default(Number);
+		}
+
+
+		void IRecordAccessor.Set( int index, object value)
+		{
+			switch( index)
+			{
+				case 0: this.Title = (string)value; break;
+			}
+		}
+
+
+		void IRecordNumberAccessor.SetNumber( int index, Number value)
+		{
+			switch( index)
+			{
+			}
+		}
+		#endregion
+	}
+
+}

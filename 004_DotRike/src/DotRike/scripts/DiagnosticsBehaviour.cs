@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BrateVo.DotRike.Game
+{
+    public class DiagnosticsBehaviour : MonoBehaviour
+    {
+        void Awake()
+        {
+        }
+    }
+}

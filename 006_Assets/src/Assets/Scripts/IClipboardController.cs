@@ -1,0 +1,7 @@
+namespace BrateVo.DotRike
+{
+    public interface IClipboardController
+    {
+        void CopyToClipboard(string text);
+    }
+}

@@ -1,0 +1,8 @@
+namespace BrateVo.DotRike
+{
+    public enum AdventureResultDetailDialogResult
+    {
+        Close,
+        Replay
+    }
+}

@@ -1,0 +1,6 @@
+namespace BrateVo.DotRike.Pages.Dungeon
+{
+    internal enum NavigationType {
+        Title, Home, Tutorial, Ending
+    }
+}

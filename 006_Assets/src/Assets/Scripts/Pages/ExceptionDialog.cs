@@ -1,0 +1,9 @@
+namespace BrateVo.DotRike
+{
+    public enum ExceptionDialogResult
+    {
+        None,
+        DeleteDungeonInterruptionDataAndLogout,
+        Logout
+    }
+}

@@ -1,0 +1,10 @@
+namespace BrateVo.DotRike.Pages.Home
+{
+    public enum HomeItemOperationResultType
+    {
+        Close,
+        Equip,
+        Sell,
+        Move
+    }
+}

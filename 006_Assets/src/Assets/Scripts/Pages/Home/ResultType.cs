@@ -1,0 +1,8 @@
+namespace BrateVo.DotRike.Pages.Home
+{
+    public enum ResultType
+    {
+        Normal,
+        Special
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace BrateVo.DotRike.Pages
+{
+    public interface ISuspend
+    {
+        IObservable<Null> ReturnFromSuspend { get; }
+
+        IObservable<Null> PausedOrQuitted { get; }
+    }
+}

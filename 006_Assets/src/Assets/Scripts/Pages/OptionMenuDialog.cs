@@ -1,0 +1,12 @@
+namespace BrateVo.DotRike.Pages
+{
+    public enum OptionMenuDialogResult
+    {
+        None,
+        ChangeLanguageAndStartUp,
+        BackStartup,
+        Opening,
+        Ending,
+        DisplayTotalDungeonPlayTime
+    }
+}

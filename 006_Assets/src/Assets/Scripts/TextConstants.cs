@@ -1,0 +1,7 @@
+namespace BrateVo.DotRike
+{
+    public static class TextConstants
+    {
+        public const string TimeAttackInvalidationTime = "--:--";
+    }
+}

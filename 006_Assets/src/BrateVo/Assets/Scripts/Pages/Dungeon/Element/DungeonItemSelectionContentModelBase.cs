@@ -1,0 +1,8 @@
+using GeneratedCommon.Data;
+
+namespace BrateVo.DotRike.Pages.Dungeon
+{
+    public class DungeonItemSelectionContentModelBase : BindableBase
+    {
+    }
+}
