@@ -7,7 +7,6 @@ using WelneLio.Inventories;
 using WelneLio.Storage;
 using GeneratedCommon;
 using GeneratedCommon.Common;
-using SystemAsync;
 using GeneratedCommon.Tasks;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;

@@ -1,8 +1,6 @@
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;
-using BrateVo.Bcl;
-using BrateVo.Bcl.Dispose;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;

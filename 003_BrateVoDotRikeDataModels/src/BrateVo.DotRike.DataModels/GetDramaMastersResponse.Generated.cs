@@ -1,7 +1,5 @@
 using System.Reactive;
 using System.Reactive.Disposables;
-using BrateVo.Bcl;
-using BrateVo.Bcl.Dispose;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;

@@ -1,6 +1,6 @@
 namespace BrateVo.DotRike
 {
-  public static class ItemExtensions
+  public static partial class ItemExtensions
   {
     public static string GetDisplayName(this Item item)
     {

@@ -1,11 +1,7 @@
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
-using GeneratedCommon.Generated;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl;
-using BrateVo.Drama;
-using BrateVo.Drama.PrimitiveTypes;
 
 namespace BrateVo.DotRike
 {

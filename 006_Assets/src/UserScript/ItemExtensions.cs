@@ -5,7 +5,7 @@ namespace BrateVo.DotRike
     /// <summary>
     /// アイテム間共通機能
     /// </summary>
-    public static class ItemExtensions
+    public static partial class ItemExtensions
     {
         public static string GetFontColor(this Item item)
         {

@@ -2,8 +2,6 @@ using System;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl;
-using BrateVo.Bcl.Collections;
 
 namespace BrateVo.DotRike
 {

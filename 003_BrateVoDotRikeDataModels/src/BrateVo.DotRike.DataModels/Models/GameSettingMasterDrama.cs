@@ -3,12 +3,6 @@ using GeneratedCommon;
 using GeneratedCommon.Drama;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.Bcl;
-using BrateVo.Bcl.Collections;
-using BrateVo.Drama;
-using BrateVo.Drama.Basic;
-using BrateVo.Drama.Parsing;
-using BrateVo.Drama.Runtime;
 
 namespace BrateVo.DotRike
 {

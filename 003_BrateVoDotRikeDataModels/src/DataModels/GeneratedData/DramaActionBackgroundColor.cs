@@ -1,7 +1,6 @@
 using GeneratedCommon.CommonTypes;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using GeneratedCommon.Generated.ExtensionMethods;
 
 namespace BrateVo.DotRike
 {

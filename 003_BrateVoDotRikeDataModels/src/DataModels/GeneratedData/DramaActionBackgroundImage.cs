@@ -1,6 +1,5 @@
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using GeneratedCommon.Generated.ExtensionMethods;
 
 namespace BrateVo.DotRike
 {

@@ -2,7 +2,6 @@ using GeneratedCommon;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using GeneratedCommon.Generated.ExtensionMethods;
 
 namespace BrateVo.DotRike
 {

@@ -3,7 +3,6 @@ using GeneratedCommon.Dependency;
 using GeneratedCommon.Drama;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using GeneratedCommon.Generated.ExtensionMethods;
 
 namespace BrateVo.DotRike
 {

@@ -1,7 +1,6 @@
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using GeneratedCommon.Generated.ExtensionMethods;
 
 namespace BrateVo.DotRike
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrateVo.Drama;
-using BrateVo.Drama.Utility;
 using WelneLio.Inventories;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;

@@ -1,6 +1,4 @@
 using System;
-using BrateVo.Drama;
-using BrateVo.Drama.Utility;
 using WelneLio.Inventories;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;

@@ -1,9 +1,6 @@
 using System;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using BrateVo.ServiceBox;
-using BrateVo.Bcl;
-using BrateVo.Services;
 
 namespace BrateVo.DotRike {
 	[DataContract]

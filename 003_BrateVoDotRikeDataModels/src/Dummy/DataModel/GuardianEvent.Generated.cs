@@ -3,10 +3,6 @@ using SystemAsync = System.Threading.Tasks;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using OcRx;
-using BrateVo.Drama;
-using BrateVo.Drama.PrimitiveTypes;
-using BrateVo.Bcl.Collections;
 
 
 namespace BrateVo.DotRike

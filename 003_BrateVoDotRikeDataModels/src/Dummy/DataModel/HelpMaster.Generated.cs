@@ -3,11 +3,7 @@ using SystemAsync = System.Threading.Tasks;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using OcRx;
 using WelneLio.Inventories;
-using BrateVo.Drama;
-using BrateVo.Drama.PrimitiveTypes;
-using BrateVo.Bcl.Collections;
 
 
 

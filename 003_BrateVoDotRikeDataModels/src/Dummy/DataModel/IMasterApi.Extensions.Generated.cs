@@ -1,9 +1,5 @@
 using SystemAsync = System.Threading.Tasks;
-using OcRx;
-using BrateVo.Bcl.Collections;
 using GeneratedCommon.Serialization;
-using BrateVo.Drama;
-using BrateVo.Drama.PrimitiveTypes;
 
 
 

@@ -32,8 +32,8 @@ namespace BrateVo.DotRike
                 }
                 switch (Skill.Id)
                 {
-                    case SkillType.Sf_escape_d:
-                    case SkillType.Sf_ghost_d:
+                    case SkillType.EscapeDungeon:
+                    case SkillType.AutoEscapeDungeon:
                         return true;
                 }
                 return false;

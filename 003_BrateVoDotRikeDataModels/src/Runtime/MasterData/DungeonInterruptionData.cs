@@ -1,6 +1,5 @@
 using System;
 using GeneratedCommon.Drama;
-using GeneratedCommon.Drama.Primitive;
 using GeneratedCommon.Reflection;
 
 namespace BrateVo.DotRike

@@ -1,5 +1,4 @@
 using GeneratedCommon.Drama;
-using GeneratedCommon.Drama.Primitive;
 using GeneratedCommon.Reflection;
 
 namespace BrateVo.DotRike

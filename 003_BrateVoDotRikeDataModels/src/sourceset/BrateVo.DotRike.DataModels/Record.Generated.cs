@@ -3,21 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
-using GeneratedCommon.Functional;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;
 using GeneratedCommon.Serialization.Msgpack;
-using WelneLio.Assets;
-using WelneLio.Collections;
 using WelneLio.Common;
-using WelneLio.Extensions;
 using WelneLio.Inventories;
 using WelneLio.Randoms;
-using WelneLio.Timers;
-using BrateVo.Bcl;
-using BrateVo.Drama;
-using BrateVo.Drama.PrimitiveTypes;
 using BrateVo.DotRike;
 namespace BrateVo.DotRike
 {

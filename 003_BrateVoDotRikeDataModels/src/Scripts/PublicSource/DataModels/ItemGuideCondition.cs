@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using BrateVo.Drama;
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Reflection;

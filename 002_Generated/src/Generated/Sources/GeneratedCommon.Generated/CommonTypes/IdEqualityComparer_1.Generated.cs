@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using SolarFramework;
 
 namespace GeneratedCommon.CommonTypes
 {

@@ -2,7 +2,6 @@ using System.Threading;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
 using WelneLio.Inventories;
-using SolarFramework;
 
 namespace GeneratedCommon.CommonTypes
 {

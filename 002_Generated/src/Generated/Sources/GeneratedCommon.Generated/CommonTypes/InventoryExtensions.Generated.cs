@@ -1,7 +1,6 @@
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
 using WelneLio.Inventories;
-using SolarFramework;
 
 namespace GeneratedCommon.CommonTypes
 {

@@ -4,7 +4,6 @@ using GeneratedCommon.CommonTypes;
 using GeneratedCommon.CommonTypes.Resources;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using SolarFramework;
 
 namespace GeneratedCommon.CommonTypes.Resources
 {

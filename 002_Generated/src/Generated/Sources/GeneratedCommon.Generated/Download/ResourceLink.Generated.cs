@@ -2,7 +2,6 @@ using System;
 using GeneratedCommon;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using SolarFramework;
 
 namespace GeneratedCommon.CommonTypes.Resources
 {

@@ -1,8 +1,6 @@
 using System;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using SolarFramework;
-using StarFoxWpf;
 
 namespace GeneratedCommon.Api
 {

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using SolarFramework;
-using StarFoxWpf;
 
 namespace GeneratedCommon.Api
 {

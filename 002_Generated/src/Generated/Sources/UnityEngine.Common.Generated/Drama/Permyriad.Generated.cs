@@ -1,7 +1,6 @@
 using System;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using SolarFramework;
 
 namespace GeneratedCommon.CommonTypes
 {

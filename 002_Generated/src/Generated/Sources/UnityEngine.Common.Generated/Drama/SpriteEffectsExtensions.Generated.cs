@@ -1,7 +1,6 @@
 using System;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using SolarFramework;
 
 namespace GeneratedCommon.Drama
 {
@@ -10,7 +9,7 @@ namespace GeneratedCommon.Drama
 	/// </remarks>
 	public static partial class SpriteEffectsExtensions
 	{
-		public static bool IsFlipHorizontally(this global::System.Nullable<global::UnityEngine.SpriteEffects> effets) => effets != null && (effets.Value & global::UnityEngine.SpriteEffects.FlipHorizontally) != 0;
-		public static bool IsFlipVertically(this global::System.Nullable<global::UnityEngine.SpriteEffects> effets) => effets != null && (effets.Value & global::UnityEngine.SpriteEffects.FlipVertically) != 0;
+		public static bool IsFlipHorizontally(this global::System.Nullable<global::GeneratedCommon.Drama.SpriteEffects> effets) => effets != null && (effets.Value & global::GeneratedCommon.Drama.SpriteEffects.FlipHorizontally) != 0;
+		public static bool IsFlipVertically(this global::System.Nullable<global::GeneratedCommon.Drama.SpriteEffects> effets) => effets != null && (effets.Value & global::GeneratedCommon.Drama.SpriteEffects.FlipVertically) != 0;
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using SolarFramework;
 
 namespace WelneLio.Inventories
 {

@@ -1,9 +1,7 @@
 using GeneratedCommon;
-using GeneratedCommon.Data;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
 using WelneLio.Inventories;
-using OcRx;
 
 namespace BrateVo.DotRike {
     public class FloorEnemyMaster : GeneratedCommon.Reflection.IRecordAccessor, GeneratedCommon.Reflection.IRecordNumberAccessor, WelneLio.Inventories.IIdentifiable, GeneratedCommon.IDependent<MasterRepository>

@@ -1,13 +1,7 @@
-using WelneLio.Collections;
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
-using GeneratedCommon.Data;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using WelneLio.ObjectModel;
-using WelneLio.Collections;
-using WelneLio.Messaging;
-using WelneLio.Bindings;
 
 namespace BrateVo.DotRike
 {

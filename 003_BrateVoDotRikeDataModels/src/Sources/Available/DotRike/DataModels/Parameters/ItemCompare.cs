@@ -1,16 +1,10 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using WelneLio.Collections;
 using GeneratedCommon;
 using GeneratedCommon.Dependency;
-using GeneratedCommon.Data;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
-using WelneLio.ObjectModel;
-using WelneLio.Collections;
-using WelneLio.Messaging;
-using WelneLio.Bindings;
 
 namespace BrateVo.DotRike
 {

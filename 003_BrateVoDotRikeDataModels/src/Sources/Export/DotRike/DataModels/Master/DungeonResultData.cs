@@ -1,6 +1,5 @@
 using System;
 using GeneratedCommon;
-using GeneratedCommon.Data;
 using GeneratedCommon.Reflection;
 using GeneratedCommon.Serialization;
 using GeneratedCommon.Dependency;

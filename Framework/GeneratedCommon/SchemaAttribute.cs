@@ -1,0 +1,9 @@
+using System;
+
+namespace GeneratedCommon
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class SchemaAttribute : Attribute
+	{
+	}
+}

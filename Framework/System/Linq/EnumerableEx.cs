@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace System.Linq
+{
+	/// <summary>LINQ の補助です (呼び出し側は System.Linq だけを使うため、この名前空間にあります)。</summary>
+	public static class EnumerableEx
+	{
+		public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> source) => source ?? Enumerable.Empty<T>();
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace WelneLio.Common
+{
+	/// <summary>分数 (進み具合など) です。</summary>
+	public readonly struct Fraction<T> where T : IConvertible
+	{
+		public T Top { get; }
+		public T Bottom { get; }
+
+		public Fraction(T top, T bottom)
+		{
+			Top = top;
+			Bottom = bottom;
+		}
+
+		/// <summary>Top / Bottom。</summary>
+		public double ToProgress() => Top.ToDouble(null) / Bottom.ToDouble(null);
+	}
+}

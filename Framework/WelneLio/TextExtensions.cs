@@ -1,0 +1,11 @@
+using System.Globalization;
+
+namespace WelneLio
+{
+	public static class TextExtensions
+	{
+		/// <summary>3 桁ごとに区切った文字列 ("1,234")。</summary>
+		public static string ToSeparateString(this int value) => value.ToString("#,0", CultureInfo.InvariantCulture);
+		public static string ToSeparateString(this long value) => value.ToString("#,0", CultureInfo.InvariantCulture);
+	}
+}
