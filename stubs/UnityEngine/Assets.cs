@@ -1,0 +1,19 @@
+// Stand-in for the Unity engine (UnityEngine): art assets. Nothing is drawn; an asset is known by its name.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+	}
+
+	public class Texture2D : Texture
+	{
+	}
+
+	public class Sprite : Object
+	{
+	}
+
+	public class Mesh : Object
+	{
+	}
+}
