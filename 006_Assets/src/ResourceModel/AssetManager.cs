@@ -1,6 +1,5 @@
 using UnityEngine;
 using WelneLio.Resource;
-using BrateVo.DotRike.Base;
 using System;
 using System.Reactive.Disposables;
 

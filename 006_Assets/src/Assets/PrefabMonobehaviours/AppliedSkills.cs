@@ -9,7 +9,6 @@ namespace InGame
 	using WelneLio.Randoms;
 	using BrateVo.DotRike;
 	using BrateVo.DotRike.ResourceModel;
-	using BrateVo.DotRike.TermDefinition;
 	using UnityEngine;
 
 	public class SkillCrystalSuccessiveAttack : SkillBase

@@ -5,13 +5,8 @@ using System;
 using UniRx;
 using UnityEngine;
 using WelneLio;
-using WelneLio.Collections;
-using WelneLio.Text;
 using WelneLio.Randoms;
-using BrateVo.Bcl;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DungeonData;
-using BrateVo.DotRike.DungeonData.Item;
 
 namespace InGame
 {

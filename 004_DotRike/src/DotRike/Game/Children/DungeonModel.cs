@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GeneratedCommon.Repository;
-using BrateVo.Bcl.Extensions;
-using BrateVo.DotRike.DataModels;
-using BrateVo.Bcl.Collections;
 using WelneLio.Common;
 using WelneLio.Inventories;
-using BrateVo.Bcl.Text;
 
 namespace BrateVo.DotRike.Game.Children
 {

@@ -1,8 +1,6 @@
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
 using BrateVo.DotRike;
-using MasterMemory;
-using MessagePack;
 using WelneLio.Storage;
 
 namespace BrateVo.DotRike.Game.Storages

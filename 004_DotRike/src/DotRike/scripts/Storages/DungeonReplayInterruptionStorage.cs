@@ -1,5 +1,4 @@
 using GeneratedCommon.Serialization;
-using MasterMemory;
 using WelneLio.Storage;
 
 namespace BrateVo.DotRike.Game.Storages

@@ -1,7 +1,5 @@
 using System;
 using GeneratedCommon.Serialization;
-using MasterMemory;
-using MessagePack;
 using WelneLio.Storage;
 
 namespace BrateVo.DotRike.Game.Storages

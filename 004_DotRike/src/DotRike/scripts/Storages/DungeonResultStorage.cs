@@ -1,8 +1,6 @@
 using System;
 using GeneratedCommon;
 using GeneratedCommon.Serialization;
-using MasterMemory;
-using MessagePack;
 using WelneLio.Storage;
 using Random = System.Random;
 

@@ -4,7 +4,6 @@ using System.Linq;
 
 using WelneLio.Randoms;
 using BrateVo.DotRike;
-using UnityEngine.Assertions;
 
 namespace InGame
 {

@@ -9,8 +9,6 @@ using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 using GeneratedCommon.Tasks;
-using BrateVo.DotRike.Scenes.InGame;
-using BrateVo.DotRike.PublicModel;
 
 namespace BrateVo.DotRike.Development
 {

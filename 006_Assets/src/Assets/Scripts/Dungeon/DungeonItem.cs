@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Reactive.Subjects;
-using WelneLio.Linq;
 using WelneLio.Randoms;
 using BrateVo.DotRike;
 

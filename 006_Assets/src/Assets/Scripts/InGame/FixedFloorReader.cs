@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BrateVo.DotRike;
 using UnityEngine;
-using BrateVo.DotRike.DataModels;
 
 namespace InGame
 {

@@ -1,4 +1,3 @@
-using BrateVo.DotRike.DataModels;
 using UnityEngine;
 
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
 using WelneLio;
-using BrateVo.DotRike.Extensions;
 using BrateVo.DotRike.ResourceModel;
 
 namespace InGame

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using WelneLio.Audio;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
 

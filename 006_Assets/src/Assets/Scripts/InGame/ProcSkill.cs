@@ -3,9 +3,6 @@ using System.Collections;
 using System.Linq;
 using WelneLio;
 using BrateVo.DotRike;
-using BrateVo.DotRike.DataModels;
-using BrateVo.DotRike.Definition;
-using BrateVo.DotRike.Extensions;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
 

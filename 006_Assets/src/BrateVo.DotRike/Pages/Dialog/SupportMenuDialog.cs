@@ -7,7 +7,6 @@ using GeneratedCommon.Data;
 using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.Bcl.Threading;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;

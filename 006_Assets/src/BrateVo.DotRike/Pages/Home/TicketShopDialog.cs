@@ -7,8 +7,6 @@ using WelneLio;
 using WelneLio.ComponentModel;
 using WelneLio.Inventories;
 using WelneLio.UI.Controls;
-using BrateVo.Bcl;
-using BrateVo.Bcl.Threading;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;

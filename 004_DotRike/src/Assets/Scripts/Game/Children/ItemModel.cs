@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using BrateVo.DotRike.DataModels;
 using System.Reactive.Subjects;
 using WelneLio.Inventories;
 using System.Runtime.CompilerServices;

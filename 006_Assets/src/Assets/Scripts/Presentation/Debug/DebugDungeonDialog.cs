@@ -1,4 +1,3 @@
-using DramaLibrary;
 using GeneratedCommon.Tasks;
 using InGame;
 using WelneLio;

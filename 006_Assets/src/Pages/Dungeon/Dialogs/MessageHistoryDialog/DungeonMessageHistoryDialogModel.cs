@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using WelneLio.Data;
 using GeneratedCommon.Data;
 
 namespace BrateVo.DotRike.Pages.Dungeon

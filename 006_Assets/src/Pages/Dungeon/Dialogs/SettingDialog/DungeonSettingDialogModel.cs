@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using InGame;
-using WelneLio.Data;
 using WelneLio.ComponentModel;
 using GeneratedCommon.Data;
 using BrateVo.DotRike.Game.Children;

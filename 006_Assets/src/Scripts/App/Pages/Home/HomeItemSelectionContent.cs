@@ -1,7 +1,6 @@
 using System;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.UI;

@@ -1,5 +1,4 @@
 using WelneLio.ComponentModel;
-using BrateVo.DotRike.Game.Masters;
 using System.Collections.Generic;
 using BrateVo.DotRike.Game.Children;
 using WelneLio.Inventories;

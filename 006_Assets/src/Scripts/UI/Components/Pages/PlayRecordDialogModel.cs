@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using WelneLio.ComponentModel;
-using BrateVo.DotRike.Game.Masters;
 using BrateVo.DotRike.Game.Children;
 using WelneLio.Common;
 

@@ -3,8 +3,6 @@ using GeneratedCommon.Serialization;
 using GeneratedCommon.Serialization.Json;
 using WelneLio.Inventories;
 using WelneLio.Storage;
-using BrateVo.DotRike.DataModels;
-using BrateVo.DotRike.Game.DataModels;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;

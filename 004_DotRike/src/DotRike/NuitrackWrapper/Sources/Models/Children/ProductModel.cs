@@ -2,9 +2,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using GeneratedCommon.Repository;
-using BrateVo.DotRike.DataModels;
-using BrateVo.DotRike.Game.DataModels;
-using BrateVo.DotRike.Game.DomainService;
 
 namespace BrateVo.DotRike.Game.Children
 {

@@ -1,6 +1,3 @@
-using BrateVo.DotRike.DataModels;
-using BrateVo.DotRike.Game.DataModels;
-using BrateVo.DotRike.Game.DomainService;
 using System.Linq;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;

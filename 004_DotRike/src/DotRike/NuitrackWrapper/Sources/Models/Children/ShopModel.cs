@@ -6,9 +6,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
-using BrateVo.DotRike.DataModels;
-using BrateVo.DotRike.Game.DataModels;
-using BrateVo.DotRike.Game.DomainService;
 
 namespace BrateVo.DotRike.Game.Children
 {

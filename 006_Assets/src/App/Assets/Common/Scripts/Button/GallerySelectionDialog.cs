@@ -10,7 +10,6 @@ using BrateVo.DotRike.Game.Children;
 using TaskNavigation.Navigatables.Dialogs;
 using GeneratedCommon.Tasks;
 using BrateVo.DotRike.Dialog;
-using BrateVo.DotRike.Pages.InGame;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using GeneratedCommon.Models;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

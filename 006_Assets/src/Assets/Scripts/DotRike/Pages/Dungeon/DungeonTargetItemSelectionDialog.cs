@@ -6,22 +6,16 @@ using UnityEngine.UI;
 using UniRx;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.Unity;
-using WelneLio.Unity.UI;
-using WelneLio.MonoBehaviourUpdater;
 using BrateVo.DotRike;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.ResourceModel;
 using TaskStateMachine;
 using TaskNavigation.Navigatables.Dialogs;
-using Rewired;
 using InGame;
 using BrateVo.DotRike.Game;
 using TaskNavigation;
-using TaskNavigation.Ui;
 using BrateVo.Drama.Player;
-using GeneratedCommon.Models;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

@@ -10,7 +10,6 @@ using BrateVo.DotRike.UI;
 using BrateVo.DotRike.ResourceModel;
 using InGame;
 using TaskNavigation.Navigatables.Dialogs;
-using TaskNavigation.Navigatables.Dialogs.Ui;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

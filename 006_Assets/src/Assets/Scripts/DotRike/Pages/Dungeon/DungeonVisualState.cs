@@ -1,4 +1,3 @@
-using GeneratedCommon.Models;
 using TaskNavigation;
 using TaskNavigation.Navigation;
 using TaskStateMachine;

@@ -10,25 +10,18 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using WelneLio;
-using WelneLio.Extensions;
 using WelneLio.UI;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Resource;
-using BrateVo.DotRike.Text;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Pages.Dungeon;
-using BrateVo.DotRike.Pages.Shop;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.Drama.Views.Unity;
 using BrateVo.Drama.ViewModels;
-using BrateVo.Trophies;
-using BrateVo.DotRike.Language;
 using TaskNavigation.Navigatables.Dialogs;
 using DialogCreationOptions = TaskNavigation.Navigatables.Dialogs.DialogCreationOptions;
 
-using BrateVo.DotRike.Drama;
 
 namespace BrateVo.DotRike.Pages.Home
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.TermDefinition;
 
 namespace InGame
 {

@@ -13,7 +13,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BrateVo.DotRike.Pages.Dungeon;
 using BrateVo.DotRike.UI;
-using TaskNavigation.GamePads;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

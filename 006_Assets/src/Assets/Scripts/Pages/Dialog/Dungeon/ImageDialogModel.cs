@@ -13,7 +13,6 @@ using UnityEngine.UI;
 using BrateVo.DotRike.Pages.Dungeon;
 using InGame;
 using BrateVo.DotRike.UI;
-using MinimumThreadingBridge;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

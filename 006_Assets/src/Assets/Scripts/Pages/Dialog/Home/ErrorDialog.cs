@@ -12,7 +12,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.UI;
-using TaskNavigation.GamePads;
 
 namespace BrateVo.DotRike.Pages
 {

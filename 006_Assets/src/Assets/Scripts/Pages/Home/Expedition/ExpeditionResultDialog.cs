@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Linq;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;
 using WelneLio;

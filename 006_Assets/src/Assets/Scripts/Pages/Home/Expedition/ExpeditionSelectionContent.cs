@@ -4,7 +4,6 @@ using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using WelneLio.UI.Controls.BindingTarget;
 using System.Reactive.Linq;
 
 namespace BrateVo.DotRike.Pages.Home

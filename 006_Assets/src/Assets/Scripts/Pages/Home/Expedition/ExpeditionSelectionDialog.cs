@@ -1,5 +1,4 @@
 using WelneLio.ComponentModel;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;

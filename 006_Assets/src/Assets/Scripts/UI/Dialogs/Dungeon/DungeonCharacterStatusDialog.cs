@@ -4,7 +4,6 @@ using WelneLio;
 using WelneLio.Common;
 using WelneLio.UI;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;

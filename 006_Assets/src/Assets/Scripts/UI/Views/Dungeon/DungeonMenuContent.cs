@@ -1,11 +1,8 @@
 using System;
-using MinimumThreadingBridge;
 using WelneLio;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using TaskLibrary;
-using TaskNavigation.Extensions;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using GeneratedCommon.Tasks;
-using MinimumThreadingBridge;
 using WelneLio;
 using WelneLio.Common;
 using WelneLio.UI.Controls;

@@ -20,7 +20,6 @@ namespace BrateVo.DotRike
     using UnityEngine;
     using TaskNavigation;
     using UniRx;
-    using WelneLio.UI.Controls.VSM;
 
     /// <summary>
     /// AdventureResultDetailReplayDialogのView

@@ -25,7 +25,6 @@ namespace BrateVo.DotRike
     using TaskNavigation.Navigatables;
     using TaskNavigation.Navigatables.Dialogs;
     using BrateVo.DotRike.Dialog;
-    using WelneLio.UI.Controls.VSM;
 
     /// <summary>
     /// AdventureResultLapRecordDialog画面 の View

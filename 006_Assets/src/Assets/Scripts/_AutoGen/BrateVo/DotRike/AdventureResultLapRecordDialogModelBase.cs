@@ -20,11 +20,8 @@ namespace BrateVo.DotRike
     using WelneLio.UI.Controls;
     using GeneratedCommon.Data;
     using TaskNavigation;
-    using TaskNavigation.Messaging;
     using TaskNavigation.Navigatables;
     using TaskNavigation.Navigatables.Dialogs;
-    using TaskNavigation.Messaging.Messages;
-    using WelneLio.UI.Controls.VSM;
 
     public class AdventureResultLapRecordDialogModelBase : BindableBase
     {

@@ -23,7 +23,6 @@ namespace BrateVo.DotRike
     using UnityEngine.UI;
     using WelneLio.UI.Controls;
     using UniRx;
-    using WelneLio.UI.Controls.VSM;
 
     /// <summary>
     /// AdventureResultSelectionContentのView

@@ -19,7 +19,6 @@ namespace BrateVo.DotRike
     using UnityEngine;
     using WelneLio.UI.Controls;
     using GeneratedCommon.Data;
-    using WelneLio.UI.Controls.VSM;
 
     /// <summary>
     /// AdventureResultSelectionContentのViewモデル

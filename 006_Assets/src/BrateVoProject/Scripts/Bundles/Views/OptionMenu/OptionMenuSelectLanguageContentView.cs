@@ -1,7 +1,6 @@
 using System;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Game.Masters;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx.Triggers;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using WelneLio;
 using WelneLio.UI.Controls;
 using UniRx;
-using UniRx.Toolkit;
 using UnityEngine;
 using UnityEngine.UI;
 using GeneratedCommon.Tasks;

@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using WelneLio;
 using WelneLio.ComponentModel;
 using UniRx;
-using BrateVo.DotRike.Helpers;
 using WelneLio.UI.Controls;
 
 namespace InGame

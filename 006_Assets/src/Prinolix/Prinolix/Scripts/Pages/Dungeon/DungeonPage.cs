@@ -14,7 +14,6 @@ using TaskNavigation;
 using TaskNavigation.Behaviours;
 using TaskNavigation.Navigatables.Dialogs;
 using BrateVo.DotRike.Dialog;
-using BrateVo.DotRike.Game.Tasks;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using GeneratedCommon.Data;
-using GeneratedCommon.Messaging;
-using MvvmBridge;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
 using TaskNavigation.Navigatables.Dialogs;

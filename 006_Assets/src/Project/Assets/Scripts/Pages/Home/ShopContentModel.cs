@@ -1,6 +1,5 @@
 using BrateVo.DotRike.Game.Children;
 using GeneratedCommon.Data;
-using MvvmBridge;
 
 namespace BrateVo.DotRike.Pages.Home
 {

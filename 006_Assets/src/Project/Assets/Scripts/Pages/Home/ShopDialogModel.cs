@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using GeneratedCommon.Data;
-using GeneratedCommon.Messaging;
-using MvvmBridge;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
 using WelneLio.ComponentModel;

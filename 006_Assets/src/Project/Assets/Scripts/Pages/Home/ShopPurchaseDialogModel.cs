@@ -1,5 +1,4 @@
 using System;
-using MvvmBridge;
 using GeneratedCommon.Data;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Common.Thumbnail;

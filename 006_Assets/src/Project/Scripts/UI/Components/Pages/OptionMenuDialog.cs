@@ -1,15 +1,12 @@
 using GeneratedCommon;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.Bcl;
-using BrateVo.DotRike.Game.Masters;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TaskNavigation;
-using TaskNavigation.Navigatables.SubViews;
 using TaskNavigation.Navigatables.Dialogs;
 using GeneratedCommon.Tasks;
 using TaskContext = TaskLibrary.Channels.TaskContext;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;

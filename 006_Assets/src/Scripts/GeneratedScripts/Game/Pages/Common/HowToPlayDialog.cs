@@ -10,7 +10,6 @@ using GeneratedCommon.Tasks;
 using TaskNavigation;
 using TaskNavigation.Navigatables.Dialogs;
 using TaskStateMachine;
-using BrateVo.Bcl.Dialogs;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.ResourceModel;

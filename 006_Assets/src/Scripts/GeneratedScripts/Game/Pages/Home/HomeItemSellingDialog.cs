@@ -9,7 +9,6 @@ using GeneratedCommon.Tasks;
 using TaskNavigation;
 using TaskNavigation.Navigatables.Dialogs;
 using TaskStateMachine;
-using BrateVo.Bcl.Dialogs;
 using BrateVo.DotRike.Dialog;
 using GeneratedCommon;
 using BrateVo.DotRike.Game.Children;

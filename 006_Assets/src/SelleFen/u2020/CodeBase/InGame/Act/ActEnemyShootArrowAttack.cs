@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Views;
 using UnityEngine;
 
 namespace InGame

@@ -1,6 +1,5 @@
 using System.Collections;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Views;
 
 namespace InGame
 {

@@ -1,8 +1,6 @@
 using System.Collections;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.TermDefinition;
-using BrateVo.DotRike.Views;
 using UnityEngine;
 
 namespace InGame

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using GeneratedCommon.Tasks;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Views;
 using UnityEngine;
 
 namespace InGame

@@ -1,4 +1,3 @@
-using WelneLio.UI.Assets;
 using BrateVo.DotRike;
 using UnityEngine;
 using WelneLio.Randoms;

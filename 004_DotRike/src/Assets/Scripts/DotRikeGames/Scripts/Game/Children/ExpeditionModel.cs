@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MasterDataRecords;
 using WelneLio.Inventories;
 using GeneratedCommon;
 using GeneratedCommon.Repository;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
-using BrateVo.DotRike.DataModels.Gallery;
 
 namespace BrateVo.DotRike.Game.Children
 {

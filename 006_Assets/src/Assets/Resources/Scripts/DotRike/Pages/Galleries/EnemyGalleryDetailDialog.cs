@@ -13,7 +13,6 @@ namespace BrateVo.DotRike.Pages
     using WelneLio;
     using WelneLio.ComponentModel;
     using WelneLio.UI.Controls;
-    using WelneLio.UI.Controls.BindingTarget;
 
     using BrateVo.Drama.Views.Unity;
 
@@ -23,7 +22,6 @@ namespace BrateVo.DotRike.Pages
     using UnityEngine.EventSystems;
     using UnityEngine.UI;
 
-    using Utility.Debug;
 
     [DataContextType(typeof(EnemyGalleryDetailDialogModel))]
     public class EnemyGalleryDetailDialog : Dialogs.DialogBase

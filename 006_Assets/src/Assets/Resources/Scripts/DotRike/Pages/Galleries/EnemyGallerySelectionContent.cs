@@ -4,7 +4,6 @@ namespace BrateVo.DotRike.Pages
 
     using WelneLio;
     using WelneLio.UI.Controls;
-    using WelneLio.UI.Controls.BindingTarget;
 
     using BrateVo.Drama.Views.Unity;
 
@@ -14,7 +13,6 @@ namespace BrateVo.DotRike.Pages
     using UnityEngine.EventSystems;
     using UnityEngine.UI;
 
-    using Utility.Debug;
 
     [DataContextType(typeof(EnemyGallerySelectionContentModel))]
     public class EnemyGallerySelectionContent : CommonView

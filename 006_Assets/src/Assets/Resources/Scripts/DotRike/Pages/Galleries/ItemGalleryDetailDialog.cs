@@ -6,7 +6,6 @@ namespace BrateVo.DotRike.Pages
     using WelneLio;
     using WelneLio.ComponentModel;
     using WelneLio.UI.Controls;
-    using WelneLio.UI.Controls.BindingTarget;
 
     using BrateVo.Drama.Views.Unity;
 
@@ -16,7 +15,6 @@ namespace BrateVo.DotRike.Pages
     using UnityEngine.EventSystems;
     using UnityEngine.UI;
 
-    using Utility.Debug;
 
     [DataContextType(typeof(ItemGalleryDetailDialogModel))]
     public class ItemGalleryDetailDialog : Dialogs.DialogBase

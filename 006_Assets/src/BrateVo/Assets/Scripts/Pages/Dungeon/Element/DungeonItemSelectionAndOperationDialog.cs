@@ -4,7 +4,6 @@ using WelneLio;
 using WelneLio.UI.Controls;
 using System.Collections.Generic;
 using System.Linq;
-using BrateVo.DotRike.UI.Binding;
 using BrateVo.DotRike.Common.Thumbnail;
 using System.Reactive.Linq;
 using UnityEngine;

@@ -1,13 +1,9 @@
-using Dungeon;
-using Generated.Common.Localization;
 using GeneratedCommon.Tasks;
 using InGame;
 using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Common.Thumbnail;
-using BrateVo.DotRike.Data;
 using BrateVo.DotRike.UI;
-using BrateVo.DotRike.UI.Binding;
 using System;
 using System.Collections;
 using System.Reactive.Linq;

@@ -6,7 +6,6 @@ using WelneLio.UI.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BrateVo.DotRike.UI.Binding;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.Pages.Home;
 using System.Reactive.Linq;

@@ -4,12 +4,10 @@ using UnityEngine.UI;
 using TaskNavigation.Navigatables.Dialogs;
 using WelneLio;
 using WelneLio.UI.Controls;
-using OcRx.Inventories.Sets;
 using WelneLio.ComponentModel;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.ResourceModel;
-using BrateVo.DotRike.Game.World;
 using BrateVo.DotRike.Game;
 
 namespace BrateVo.DotRike.Pages.Home

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using WelneLio;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;

@@ -1,7 +1,6 @@
 using System;
 using WelneLio;
 using WelneLio.ComponentModel;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;

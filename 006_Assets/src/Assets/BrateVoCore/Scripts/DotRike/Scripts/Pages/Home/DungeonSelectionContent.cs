@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using WelneLio;
 using WelneLio.Common;
-using WelneLio.UI.Controls.BindingTarget;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
-using BrateVo.DotRike.UI.ViewModels;
 using UnityEngine;
 using UnityEngine.UI;
 

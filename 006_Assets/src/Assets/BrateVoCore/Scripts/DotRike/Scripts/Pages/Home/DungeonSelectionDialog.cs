@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using WelneLio;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Controls.BindingTarget;
 using UnityEngine;
 using UnityEngine.UI;
 using BrateVo.DotRike.Dialog;

@@ -21,7 +21,6 @@ namespace BrateVo.DotRike.Pages.Dungeon
     using UnityEngine.UI;
     using WelneLio.UI.Controls;
     using UniRx;
-    using WelneLio.UI.Controls.VSM;
 
     /// <summary>
     /// AdventureResultLapRecordContentのView

@@ -1,6 +1,5 @@
 using System;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Models;
 using WelneLio;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using WelneLio.UI.Controls;
-using WelneLio.UI.Models;
 using WelneLio;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
@@ -9,7 +8,6 @@ using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;
 using UnityEngine.UI;
 using System.ComponentModel;
-using WelneLio.UI.Controls.BindingTarget;
 using GeneratedCommon.Tasks;
 using System.Threading.Tasks;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Reactive;
 using WelneLio;
-using WelneLio.Data;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
 using UnityEngine;

@@ -2,17 +2,14 @@ using System;
 using System.Collections;
 using GeneratedCommon;
 using GeneratedCommon.Tasks;
-using MinimumAsyncBridge;
 using WelneLio;
 using WelneLio.ComponentModel;
-using WelneLio.Data;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;
-using TaskStateMachine.Navigatables;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using System;
-using WelneLio.Data;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
 using UnityEngine;

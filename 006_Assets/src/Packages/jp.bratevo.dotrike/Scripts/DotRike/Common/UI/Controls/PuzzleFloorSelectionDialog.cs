@@ -3,7 +3,6 @@ using System.Collections;
 using System.Threading.Tasks;
 using GeneratedCommon.Tasks;
 using WelneLio;
-using WelneLio.Data;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;

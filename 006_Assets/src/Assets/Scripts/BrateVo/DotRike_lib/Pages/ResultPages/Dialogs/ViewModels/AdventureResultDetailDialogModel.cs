@@ -1,6 +1,5 @@
 using System;
 using GeneratedCommon.Data;
-using BrateVo.DotRike.DataModels;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Game.Children;
 

@@ -1,7 +1,6 @@
 using System;
 using WelneLio;
 using WelneLio.UI.Controls;
-using BrateVo.DotRike.Game.Views.GameObjects.AttractionIcons;
 using BrateVo.DotRike.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
