@@ -55,6 +55,12 @@ namespace UnityEngine
 		/// <summary>The stand-in runs as a desktop player: no app store, no game service.</summary>
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static string productName => "DotRike";
+
+		/// <summary>The game's data folder; its Resources folder holds what <see cref="Resources"/> loads (set by the host).</summary>
+		public static string dataPath { get; internal set; }
+
+		/// <summary>The folder for saved data (set by the host).</summary>
+		public static string persistentDataPath { get; internal set; }
 		public static string version => "1.0.0";
 
 		/// <summary>The last URL the game asked to open (no browser is started).</summary>

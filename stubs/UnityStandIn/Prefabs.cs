@@ -22,7 +22,7 @@ namespace UnityStandIn
 		}
 
 		/// <summary>A blank asset (sprite, clip …) named after its path.</summary>
-		public static T Placeholder<T>(string path) where T : Object => (T)Placeholder(typeof(T), path);
+		public static T Placeholder<T>(string path, Type type = null) where T : Object => (T)Placeholder(type ?? typeof(T), path);
 
 		static Object Placeholder(Type type, string path)
 		{

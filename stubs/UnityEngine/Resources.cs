@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine (UnityEngine): loading assets by path from the game's Resources folder
+// (Application.dataPath/Resources). Data files are read as TextAssets; a prefab is built from the component that the
+// plain table Resources/Prefabs.tsv names for its path; art and sound, which this tree does not hold, are blank
+// placeholders named after their path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityStandIn;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public TextAsset(byte[] bytes) => this.bytes = bytes;
+
+		public byte[] bytes { get; }
+
+		public string text => System.Text.Encoding.UTF8.GetString(bytes);
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<(Type, string), Object> _loaded = new Dictionary<(Type, string), Object>();
+		static Dictionary<string, string> _prefabs;
+
+		static string Folder => Path.Combine(Application.dataPath ?? "", "Resources");
+
+		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+
+		/// <summary>The asset at <paramref name="path"/> (no extension), or null when there is none of that type.</summary>
+		public static Object Load(string path, Type type)
+		{
+			if (_loaded.TryGetValue((type, path), out var asset))
+				return asset;
+			if (typeof(TextAsset).IsAssignableFrom(type))
+				asset = ReadText(path);
+			else if (type == typeof(GameObject) || type == typeof(Object))
+				asset = BuildPrefab(path);
+			else
+				asset = Prefabs.Placeholder<Object>(path, type);
+			if (asset == null)
+				Debug.LogWarning($"Resources: no {type.Name} at '{path}'");
+			return _loaded[(type, path)] = asset;
+		}
+
+		static TextAsset ReadText(string path)
+		{
+			var folder = Path.Combine(Folder, Path.GetDirectoryName(path) ?? "");
+			var name = Path.GetFileName(path);
+			var file = Directory.Exists(folder)
+				? Directory.GetFiles(folder).FirstOrDefault(x => Path.GetFileNameWithoutExtension(x) == name || Path.GetFileName(x) == name)
+				: null;
+			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = path };
+		}
+
+		static GameObject BuildPrefab(string path)
+		{
+			if (_prefabs == null)
+			{
+				var table = Path.Combine(Folder, "Prefabs.tsv");
+				_prefabs = File.Exists(table)
+					? File.ReadAllLines(table).Select(x => x.Split('\t')).Where(x => x.Length == 2 && !x[0].StartsWith("#")).ToDictionary(x => x[0], x => x[1])
+					: new Dictionary<string, string>();
+			}
+			if (!_prefabs.TryGetValue(path, out var typeName))
+				return null;
+			var type = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(typeName)).FirstOrDefault(x => x != null)
+				?? throw new TypeLoadException($"Resources/Prefabs.tsv: no component type {typeName} for '{path}'");
+			return Prefabs.Build(type, Path.GetFileName(path));
+		}
+	}
+}
