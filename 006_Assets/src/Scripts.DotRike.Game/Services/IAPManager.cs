@@ -6,7 +6,6 @@ using GeneratedCommon.Api;
 using GeneratedCommon.Data;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Pages;
-using SystemAsync;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using ApplicationException = GeneratedCommon.Api.ApplicationException;

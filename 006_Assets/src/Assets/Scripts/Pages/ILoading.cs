@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using SystemAsync;
+using GeneratedCommon.Tasks;
 
 namespace BrateVo.DotRike.Pages
 {

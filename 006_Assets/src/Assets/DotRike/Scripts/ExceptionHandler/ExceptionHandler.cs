@@ -10,7 +10,6 @@ using IApplicationException = GeneratedCommon.Api.ApplicationException;
 using GeneratedCommon.Serialization.Json;
 using GeneratedCommon.Tasks;
 using WelneLio.Loader;
-using SystemAsync;
 using TaskNavigation.GroupNavigation;
 using UnityEngine;
 using BrateVo.DotRike.Pages;

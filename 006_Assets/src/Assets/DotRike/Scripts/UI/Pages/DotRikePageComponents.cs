@@ -9,7 +9,6 @@ using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.Loader;
 using BrateVo.DotRike.Pages.Home;
-using SystemAsync;
 using TaskNavigation.GroupNavigation;
 using UniRx.Triggers;
 using UnityEngine;

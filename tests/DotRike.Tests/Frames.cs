@@ -1,0 +1,20 @@
+using System;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DotRike.Tests
+{
+	/// <summary>Base of tests that run the game on the Unity stand-in's player loop: a clean scene for each test.</summary>
+	public abstract class FrameTests : IDisposable
+	{
+		protected FrameTests()
+		{
+			PlayerLoop.Reset();
+			PlayerLoop.Install();
+		}
+
+		public void Dispose() => PlayerLoop.Reset();
+	}
+}
