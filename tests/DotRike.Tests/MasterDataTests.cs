@@ -85,6 +85,34 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
+		public async Task ProductsAreLinkedToWhatTheyUnlockEvenAfterAnUnreferencedOne()
+		{
+			var masters = await Load(new Dictionary<string, string>
+			{
+				["ProductMaster"] = @"[{""id"": 1, ""name"": ""Unused""}, {""id"": 2, ""name"": ""Hero""}]",
+				["CharacterMaster"] = @"[{""id"": 5, ""name"": ""Hero"", ""unlock_condition"": {""$type"": 3, ""product_master_id"": 2}}]",
+			});
+
+			Assert.Equal(5, masters.GetProduct(2).CharacterMaster?.Id);
+		}
+
+		[Fact]
+		public async Task RedrawingKeepsTheAbilityWhenNoBetterOneCanBeDrawn()
+		{
+			var masters = await Load(new Dictionary<string, string>
+			{
+				["ItemMaster"] = @"[{""id"": 10, ""rank"": 1, ""name"": ""Sword"", ""type"": 1}]",
+				["BonusAbilityLotteryMaster"] = @"[{""type"": 1, ""lottery_tables"": [{""rank"": 1, ""items"": [{""ability"": {""id"": 22, ""value"": 3}, ""probability"": 10000}]}]}]",
+			});
+			var old = new Ability(AbilityType.PlusAttack, 3);
+
+			var redraw = Task.Run(() => masters.RedrawAbility(1, old, masters.GetItem(10), new XorshiftRandom(1)));
+
+			Assert.True(redraw.Wait(5000));
+			Assert.Same(old, redraw.Result.Ability);
+		}
+
+		[Fact]
 		public async Task BonusAbilityIsDrawnFromTheFloorBandAndRankTables()
 		{
 			var masters = await Load(new Dictionary<string, string>

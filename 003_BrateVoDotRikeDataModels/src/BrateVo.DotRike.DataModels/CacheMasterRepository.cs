@@ -650,11 +650,9 @@ namespace BrateVo.DotRike
         private void OnLoadAllCompleted()
         {
             // 逆引き(Product -> 各Master) ※ProductMasterを参照しているデータ用
-            foreach (var product in this.Products)
-            {
-                if (SetInvertedMaster(product) == false)
-                    throw new Exception("ProductMasterの逆引きができませんでした id=" + product.Id);
-            }
+            var unlinked = this.Products.Where(x => !SetInvertedMaster(x)).Select(x => x.Id).ToArray();
+            if (unlinked.Any())
+                throw new Exception("ProductMasterの逆引きができませんでした id=" + string.Join(",", unlinked));
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ namespace BrateVo.DotRike
 	{
 		HideAdBanner = 1, SoundSetting = 2, SocialSignin = 3, PushNotification = 4, Support = 5, Credit = 6, Opening = 7,
 		Ending = 8, SelectLanguage = 9, Restore = 10, Everyplay = 11, OpenUrl = 12, HowToPlay = 13,
+		CriDramaOpening = Opening, CriDramaEnding = Ending,
 	}
 
 	public enum GalleryMasterType { Enemy = 0, Item = 1, Equipment = 2 }
@@ -26,7 +27,7 @@ namespace BrateVo.DotRike
 
 	public enum DramaEffectType { Unknown = 0, Shake = 1, Fade = 2 }
 
-	public enum ItemGuideConditionType { Category = 1, MasterId = 2 }
+	public enum ItemGuideConditionType { Category = 1, MasterId = 2, ItemCategory = Category, ItemMasterId = MasterId }
 
 	public enum ActionRecordType { Dungeon = 1, Expedition = 2 }
 
@@ -37,7 +38,7 @@ namespace BrateVo.DotRike
 		Weapon = 1, Shield = 2, Accessory = 3, Arrow = 4, Food = 5, Potion = 6, Magic = 7, Wand = 8, Gold = 9, Crystal = 10, ExpeditionTicket = 11,
 		HandWeapon = Weapon, Sword = Weapon, WEAPON = Weapon,
 		HandShield = Shield, DEFENCE = Shield,
-		Ring = Accessory, Bow = Arrow, Bread = Food, Scroll = Magic, Rod = Wand, GOLD = Gold, Gem = Crystal,
+		Ring = Accessory, Bow = Arrow, Bread = Food, Scroll = Magic, Rod = Wand, GOLD = Gold, RandomDungeonGold = Gold, Gem = Crystal,
 	}
 
 	public enum AbilityType
@@ -54,12 +55,12 @@ namespace BrateVo.DotRike
 
 	public enum EnemyType { None = 0, Beast, Inorganic, DemiHuman, Dragon, Slime, Plant, Devil }
 
-	public enum DungeonType { Normal = 0, TimeAttack = 1, Tutorial = 2, Puzzle = 3, BossRush = 4 }
+	public enum DungeonType { Normal = 0, TimeAttack = 1, Tutorial = 2, Puzzle = 3, BossRush = 4, 祭壇 = 5, SetLevel = 6, チュートリアル = Tutorial }
 
 	public enum DungeonResultType
 	{
 		GameClear = 0, GameOver = 1, EscapeWithAllItems = 2, EscapeWithOnlyEquipments = 3, EscapeWithOnlyWeaponAndShield = 4, QuitMiddle = 5, DataReset = 6, MovieRetry = 7,
-		Clear = GameClear, Win = GameClear, Defeat = GameOver, Failed = GameOver,
+		Clear = GameClear, Win = GameClear, 踏破 = GameClear, Defeat = GameOver, Failed = GameOver, 死亡 = GameOver,
 	}
 
 	public enum DungeonUnidentifiableItemType
@@ -86,12 +87,15 @@ namespace BrateVo.DotRike
 
 	public enum DramaMessageAnchor { UpperLeft = 0, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
-	public enum DramaCategory { Title = 0, Help = 1, HintFromFairy = 2, GiftFromFairy = 3 }
+	/// <summary>ドラマの種類。値はそのドラマを持つ DramaMaster の ID です。</summary>
+	public enum DramaCategory { Title = 10, Help = 11, HintFromFairy = 12, GiftFromFairy = 13 }
 
 	/// <summary>言語。小文字にした名前が資源のフォルダー名です。</summary>
-	public enum LanguageCode { Undefined = 0, Ja_JP = 1 }
+	public enum LanguageCode { Undefined = 0, Ja_JP = 1, ja = Ja_JP }
 
 	public enum ClientPlatformType { Editor = 0, Standalone = 1, AppStore = 2, GooglePlay = 3 }
+
+	public enum ItemStorageType { Baggage = 0, Storehouse = 1 }
 
 	public enum ExpeditionCharacterType { Slash = 0, Mob = 1, Boss = 2 }
 

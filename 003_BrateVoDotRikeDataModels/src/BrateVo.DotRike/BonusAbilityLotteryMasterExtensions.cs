@@ -26,6 +26,12 @@ namespace BrateVo.DotRike
       if (bonusAbilityLotteryMaster == null)
         return null;
 
+      // 引き直しても今より良い能力が出ない表なら、今の能力のまま
+      var maxRank = bonusAbilityLotteryMaster.LotteryTables.Max(x => x.Rank);
+      var table = bonusAbilityLotteryMaster.LotteryTables.FirstOrDefault(x => x.Rank == System.Math.Min(rank, maxRank));
+      if (table == null || !table.Items.Any(x => x.Probability > 0 && (x.Ability.Id != oldAbility.Id || x.Ability.Value > oldAbility.Value)))
+        return new BonusAbility(System.Math.Min(rank, maxRank), oldAbility);
+
       while (true)
       {
         var newAbility = GetRandomAbility(bonusAbilityLotteryMaster, rank, random);

@@ -4,6 +4,7 @@ using System.Linq;
 using GeneratedCommon.Dependency;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Game.Storages;
 
 namespace InGame
 {

@@ -1,6 +1,7 @@
 using System;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Game.Storages;
 
 namespace InGame
 {

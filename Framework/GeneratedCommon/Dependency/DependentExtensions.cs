@@ -18,5 +18,12 @@ namespace GeneratedCommon.Dependency
 			foreach (var item in items)
 				SetRepository(item, repository);
 		}
+
+		/// <summary>要素にリポジトリを注入して、その配列を返します。</summary>
+		public static T[] With<T, TRepository>(this T[] items, TRepository repository)
+		{
+			items.SetRepository(repository);
+			return items;
+		}
 	}
 }

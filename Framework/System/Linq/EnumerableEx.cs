@@ -6,5 +6,11 @@ namespace System.Linq
 	public static class EnumerableEx
 	{
 		public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> source) => source ?? Enumerable.Empty<T>();
+
+		/// <summary>その値だけの並び。</summary>
+		public static IEnumerable<T> Yield<T>(this T value)
+		{
+			yield return value;
+		}
 	}
 }

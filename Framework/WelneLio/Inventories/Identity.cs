@@ -17,6 +17,11 @@ namespace WelneLio.Inventories
 			_hasValue = true;
 		}
 
+		/// <summary>列挙値 (数値) の識別子。</summary>
+		public Identity(Enum value) : this(Convert.ToInt64(value))
+		{
+		}
+
 		public Identity(string key)
 		{
 			_number = 0;

@@ -19,7 +19,7 @@ public struct Id : ITypeAlias<int>, IIdentifiable, IEquatable<Id>
     Identity IIdentifiable.Id => _value.ToIdentity();
 
     public static explicit operator int(Id x) => x._value;
-    public static explicit operator Id(int x) => new Id(x);
+    public static implicit operator Id(int x) => new Id(x);
     public static bool operator ==(Id x, Id y) => x._value == y._value;
     public static bool operator !=(Id x, Id y) => x._value != y._value;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
 using WelneLio.Randoms;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using GeneratedCommon.Repository;
 using WelneLio.Common;
 using WelneLio.Inventories;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -315,7 +316,7 @@ namespace BrateVo.DotRike.Game.Children
             if (Repository.DungeonLineupIds.Items.Any())
             {
                 var lineupIds = Repository.DungeonLineupIds.Items.ToList();
-                lineupIds.Add(new Id(dungeonMasterId));
+                if (!lineupIds.Contains(dungeonMasterId)) lineupIds.Add(new Id(dungeonMasterId));
                 store = lineupIds;
             }
             else

@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
+using Org.BouncyCastle.Crypto.Paddings;
+using Org.BouncyCastle.Crypto.Parameters;
 
 namespace BrateVo.DotRike.Game.Storages
 {
@@ -40,55 +44,26 @@ namespace BrateVo.DotRike.Game.Storages
         /// <returns>暗号化されたデータ</returns>
         public byte[] Encrypt(byte[] binData)
         {
-            RijndaelManaged aes;
-            aes = new RijndaelManaged();
-            aes.Padding = PaddingMode.PKCS7;
-            aes.Mode = CipherMode.CBC;
-            aes.KeySize = KeySize;
-            aes.BlockSize = BlockSize;
-
-            // 秘密鍵の読み込み
-            byte[] key = new byte[0];
-            byte[] iv = new byte[0];
-            key = System.Text.Encoding.UTF8.GetBytes(this._aesKey);
-            iv = System.Text.Encoding.UTF8.GetBytes(AesInitVector);
-
-            ICryptoTransform encryptor = aes.CreateEncryptor(key, iv);
-
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, encryptor, CryptoStreamMode.Write);
-            cStream.Write(binData, 0, binData.Length);
-            cStream.FlushFinalBlock();
-
-            return mStream.ToArray();
+            return this.CreateCipher(true).DoFinal(binData);
         }
 
         public byte[] Decrypt(byte[] binData)
         {
-            RijndaelManaged aes = new RijndaelManaged();
-            aes.Padding = PaddingMode.PKCS7;
-            aes.Mode = CipherMode.CBC;
-            aes.KeySize = KeySize;
-            aes.BlockSize = BlockSize;
+            return this.CreateCipher(false).DoFinal(binData);
+        }
 
+        /// <summary>
+        /// ブロック長 256 ビットの Rijndael (CBC, PKCS7)。.NET の Aes は 128 ビットのブロックしか扱えないため BouncyCastle を使う。
+        /// </summary>
+        private PaddedBufferedBlockCipher CreateCipher(bool forEncryption)
+        {
             // 秘密鍵の読み込み
-            byte[] key = new byte[0];
-            byte[] iv = new byte[0];
-            key = System.Text.Encoding.UTF8.GetBytes(this._aesKey);
-            iv = System.Text.Encoding.UTF8.GetBytes(AesInitVector);
+            var key = System.Text.Encoding.UTF8.GetBytes(this._aesKey);
+            var iv = System.Text.Encoding.UTF8.GetBytes(AesInitVector);
 
-            ICryptoTransform decryptor = aes.CreateDecryptor(key, iv);
-
-            byte[] tRes = binData;
-            byte[] fromEncrypt = new byte[tRes.Length];
-
-
-            MemoryStream msDecrypt = new MemoryStream(tRes);
-            CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read);
-            var readLength = csDecrypt.Read(fromEncrypt, 0, fromEncrypt.Length);
-            Array.Resize(ref fromEncrypt, readLength);
-
-            return fromEncrypt;
+            var cipher = new PaddedBufferedBlockCipher(new CbcBlockCipher(new RijndaelEngine(BlockSize)), new Pkcs7Padding());
+            cipher.Init(forEncryption, new ParametersWithIV(new KeyParameter(key), iv));
+            return cipher;
         }
     }
 }

@@ -7,6 +7,7 @@ using WelneLio.Inventories;
 using System.Runtime.CompilerServices;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Repository;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {

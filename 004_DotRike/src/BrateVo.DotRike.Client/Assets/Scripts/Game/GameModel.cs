@@ -12,6 +12,7 @@ using GeneratedCommon.Tasks;
 using WelneLio.Resource;
 using WelneLio.Storage;
 using BrateVo.DotRike.Game.Children;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using GeneratedCommon.Serialization;
 using WelneLio.Storage;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game
 {

@@ -50,7 +50,7 @@ namespace BrateVo.DotRike.Game
 
 					var ntpData = new byte[48];
 					ntpData[0] = 0x0B; // LI = 0 (no warning), VN = 1, Mode = 3 (Client Mode)
-					c.Send(ntpData, ntpData.GetLength(0), ntpServer, 123);
+					c.Send(ntpData, ntpData.GetLength(0), ntpServer, NtpPort);
 
 					c.Client.ReceiveTimeout = ReceiveTimeout;
 					data = c.Receive(ref endPoint);
@@ -81,9 +81,14 @@ namespace BrateVo.DotRike.Game
 		}
 
 		/// <summary>
-		/// NTPサーバのホスト名
+		/// NTPサーバのポート (設定)
 		/// </summary>
-		private readonly string[] NtpServers = new[]
+		public static int NtpPort { get; set; } = 123;
+
+		/// <summary>
+		/// NTPサーバのホスト名 (設定)
+		/// </summary>
+		public static string[] NtpServers { get; set; } = new[]
 		{
 			"ntp.nict.jp",
 			"time.google.com",

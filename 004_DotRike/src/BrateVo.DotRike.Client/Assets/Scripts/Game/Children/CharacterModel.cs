@@ -2,6 +2,7 @@ using System.Linq;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
 using BrateVo.DotRike;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {

@@ -8,6 +8,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using UnityEngine;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -219,7 +220,7 @@ namespace BrateVo.DotRike.Game.Children
         {
             var storage = new LocalFolderKeyValueStorage(Storage.OpenFolder("Option"));
             
-            storage.Write(_configStorageKey, _serializer.SerializeToString(_config));
+            storage.Write(_configStorageKey, _serializer.SerializeToString(Config));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -19,6 +20,7 @@ namespace BrateVo.DotRike.Game.Children
         public void SetDramaAsRead(DramaCategory category, int dramaId, int characterMasterId)
         {
             var readDrama = CreateReadDrama(category, dramaId, characterMasterId);
+            if (Parent.Repository.ReadDramas.GetItem(readDrama.Id.ToIdentity()) != null) return;
             var diff = new SyncDifferenceItem("ReadDramas", InventoryItemChangedArg.Add(readDrama));
             Parent.Repository.ChangeImmediate(diff);
             Parent.SaveAll();

@@ -1,6 +1,7 @@
 using System.Linq;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {

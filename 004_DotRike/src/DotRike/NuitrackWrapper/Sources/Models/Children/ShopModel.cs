@@ -6,6 +6,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -148,7 +149,7 @@ namespace BrateVo.DotRike.Game.Children
                 null,
                 false
                 );
-            Parent.ItemModel.AddBaggageItem(item);
+            Parent.ItemModel.AddBaggageItem(new[] { item });
 
             _sellingItemChanged.OnNext(SellingItems);
             return true;

@@ -22,6 +22,7 @@ using WelneLio;
 using WelneLio.Audio;
 using WelneLio.UI.Controls;
 using GeneratedCommon.Tasks;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

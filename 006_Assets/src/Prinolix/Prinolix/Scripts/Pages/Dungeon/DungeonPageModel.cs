@@ -3,6 +3,7 @@ using InGame;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Game.Children;
 using UnityEngine.Analytics;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Pages.Dungeon
 {

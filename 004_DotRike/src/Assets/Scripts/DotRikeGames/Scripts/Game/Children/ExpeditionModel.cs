@@ -5,6 +5,7 @@ using WelneLio.Inventories;
 using GeneratedCommon;
 using GeneratedCommon.Repository;
 using GeneratedCommon.Dependency;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -318,6 +319,7 @@ namespace BrateVo.DotRike.Game.Children
 
             if (IsUnlocked(uc))    // アンロック
             {
+                var isNew = record == null;
                 if (record == null)
                 {
                     record = new ActionRecordDungeon(id, 0, true);
@@ -326,7 +328,7 @@ namespace BrateVo.DotRike.Game.Children
 
                 return new SyncDifferenceItem(
                     "DungeonRecords",
-                    InventoryItemChangedArg.Update(record)
+                    isNew ? InventoryItemChangedArg.Add(record) : InventoryItemChangedArg.Update(record)
                 );
             }
             return null;
@@ -340,6 +342,7 @@ namespace BrateVo.DotRike.Game.Children
 
             if (IsUnlocked(uc))    // アンロック
             {
+                var isNew = record == null;
                 if (record == null)
                 {
                     record = new ActionRecordExpedition(id, 0, true);
@@ -348,7 +351,7 @@ namespace BrateVo.DotRike.Game.Children
 
                 return new SyncDifferenceItem(
                     "ExpeditionRecords",
-                    InventoryItemChangedArg.Update(record)
+                    isNew ? InventoryItemChangedArg.Add(record) : InventoryItemChangedArg.Update(record)
                 );
             }
             return null;
@@ -442,7 +445,7 @@ namespace BrateVo.DotRike.Game.Children
                 );
                 this.Parent.SaveAll();
 
-                var c = (GameSettingMasterCheat)this.Masters.GetGameSetting((int)GameSettingType.Cheat);
+                var c = (GameSettingMasterCheat)this.Masters.GetGameSetting((int)GameSettingMasterType.Cheat);
 
                 if (count <= (c.NetworkFailedCountLimit ?? int.MaxValue))
                 {
@@ -458,7 +461,7 @@ namespace BrateVo.DotRike.Game.Children
             {
                 var differences = new List<SyncDifferenceItem>();
 
-                var c = (GameSettingMasterCheat)this.Masters.GetGameSetting((int)GameSettingType.Cheat);
+                var c = (GameSettingMasterCheat)this.Masters.GetGameSetting((int)GameSettingMasterType.Cheat);
 
                 var success = (this.Repository.ExpeditionValidationSuccessCount.Item + 1);
 

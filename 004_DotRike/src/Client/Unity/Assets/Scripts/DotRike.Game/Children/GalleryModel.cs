@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Repository;
 using WelneLio.Inventories;
+using BrateVo.DotRike.Game.Storages;
 
 namespace BrateVo.DotRike.Game.Children
 {
@@ -168,7 +169,7 @@ namespace BrateVo.DotRike.Game.Children
 			foreach (var itemMasterId in itemMasterIds)
 			{
 				var achivement = this.CreateGalleryAchievementItem(
-					itemMasterId, true);
+					itemMasterId, isAcquired);
 				if(achivement == null)	continue;
 				yield return achivement;
 			}
@@ -251,10 +252,11 @@ namespace BrateVo.DotRike.Game.Children
 						break;
 
 					default:
-						if(((GalleryAchievementItem)exists).IsAcquired == ((GalleryAchievementItem)ga).IsAcquired)
+						if(((GalleryAchievementItem)exists).IsAcquired || !((GalleryAchievementItem)ga).IsAcquired)
 						{
 							continue;
 						}
+						((GalleryAchievementItem)exists).IsAcquired = true;
 
 						yield return new SyncDifferenceItem("GalleryAchievements",
 							InventoryItemChangedArg.Update(exists));
