@@ -24,7 +24,7 @@ namespace WelneLio
 
 		public static Task StartCoroutine(IEnumerator routine, GameObject owner) => StartCoroutine(routine, default, owner);
 
-		public static Task StartCoroutine(IEnumerator routine, CancellationToken ct = default, GameObject owner = null)
+		public static Task StartCoroutine(this IEnumerator routine, CancellationToken ct = default, GameObject owner = null)
 		{
 			var tcs = new TaskCompletionSource<object>();
 			Current.StartCoroutine(Run(routine, ct, owner, tcs, () => null));

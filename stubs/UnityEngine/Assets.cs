@@ -16,4 +16,11 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 	}
+
+	public enum TextAlignment
+	{
+		Left,
+		Center,
+		Right,
+	}
 }

@@ -115,6 +115,9 @@ namespace UnityEngine
 		{
 			if (type == typeof(RectTransform))
 				return ReplaceTransform();
+			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(required.m_Type0) == null)
+					AddComponent(required.m_Type0);
 			var component = (Component)Activator.CreateInstance(type, true);
 			component.gameObject = this;
 			components.Add(component);
@@ -293,6 +296,8 @@ namespace UnityEngine
 
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
 
+		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
 		public void SetSiblingIndex(int index)
 		{
 			if (_parent is null)
@@ -383,9 +388,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public RequireComponent(Type requiredComponent)
-		{
-		}
+		public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
+
+		public Type m_Type0;
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

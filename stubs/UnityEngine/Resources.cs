@@ -44,6 +44,9 @@ namespace UnityEngine
 			return _loaded[(type, path)] = asset;
 		}
 
+		/// <summary>The assets in the folder or sheet at <paramref name="path"/>: sprite sheets are art, which this tree does not hold, so none.</summary>
+		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+
 		static TextAsset ReadText(string path)
 		{
 			var folder = Path.Combine(Folder, Path.GetDirectoryName(path) ?? "");
@@ -65,9 +68,7 @@ namespace UnityEngine
 			}
 			if (!_prefabs.TryGetValue(path, out var typeName))
 				return null;
-			var type = AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(typeName)).FirstOrDefault(x => x != null)
-				?? throw new TypeLoadException($"Resources/Prefabs.tsv: no component type {typeName} for '{path}'");
-			return Prefabs.Build(type, Path.GetFileName(path));
+			return Prefabs.Build(Prefabs.FindType(typeName), Path.GetFileName(path));
 		}
 	}
 }

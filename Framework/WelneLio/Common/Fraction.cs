@@ -3,7 +3,7 @@ using System;
 namespace WelneLio.Common
 {
 	/// <summary>分数 (進み具合など) です。</summary>
-	public readonly struct Fraction<T> where T : IConvertible
+	public sealed class Fraction<T> where T : IConvertible
 	{
 		public T Top { get; }
 		public T Bottom { get; }

@@ -344,7 +344,24 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
+		Graphic _placeholder;
+
 		public string text { get; set; } = "";
-		public Graphic placeholder { get; set; }
+
+		/// <summary>The hint shown while the field is empty: as in Unity's default input field, a Text child "Placeholder".</summary>
+		public Graphic placeholder
+		{
+			get
+			{
+				if (_placeholder == null)
+				{
+					var child = new GameObject("Placeholder");
+					child.transform.SetParent(transform, false);
+					_placeholder = child.AddComponent<Text>();
+				}
+				return _placeholder;
+			}
+			set => _placeholder = value;
+		}
 	}
 }

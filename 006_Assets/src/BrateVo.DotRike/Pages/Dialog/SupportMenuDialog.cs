@@ -12,7 +12,6 @@ using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using BrateVo.Drama;
-using BrateVo.Drama.PageModels.DotRike;
 using BrateVo.Drama.Views.Unity;
 using TaskNavigation.Navigatables.Dialogs;
 using UniRx;

@@ -1,6 +1,7 @@
 using System;
 using GeneratedCommon.Data;
 using WelneLio;
+using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Navigatables.Dialogs;
 using UnityEngine;

@@ -21,7 +21,7 @@ namespace BrateVo.DotRike
             {
                 if (!_onSec.HasValue)
                 {
-                    _on.OnNext();
+                    _on.OnNext(null);
                     _onSec = 0;
                     _repeatSec = DefaultFirstRepeatSec;
                 }
@@ -29,7 +29,7 @@ namespace BrateVo.DotRike
                 {
                     if (_onSec.Value > _repeatSec)
                     {
-                        _on.OnNext();
+                        _on.OnNext(null);
                         _onSec = 0;
                         _repeatSec = DefaultRepeatSec;
                     }

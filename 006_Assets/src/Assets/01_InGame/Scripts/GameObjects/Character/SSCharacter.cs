@@ -9,8 +9,6 @@ using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
 using Library_SpriteStudio.Utility;
 using Library_SpriteStudio.Control;
-using BrateVo.Drama.ViewModels.UserMedia;
-using BrateVo.Drama.Player.InternalUiBindings;
 using UnityEngine;
 
 namespace InGame

@@ -97,7 +97,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
             var gamePadController = this.GetDataBagValue<GamePadController>();
             gamePadController.ClickButtonDown(GamePadController.Button.B, _closeButton, Disposables, () => Close());
 
-            _contentListView.SubscribeResult(x =>
+            _contentListView.SubscribeResult<DungeonItem>(x =>
             {
                 Close(x);
             });

@@ -4,7 +4,6 @@ using GeneratedCommon;
 using GeneratedCommon.Data;
 using WelneLio;
 using BrateVo.DotRike.Dialog;
-using BrateVo.Drama.App;
 using System;
 using WelneLio.UI.Controls;
 using System.ComponentModel;

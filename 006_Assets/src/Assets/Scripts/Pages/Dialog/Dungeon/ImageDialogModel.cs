@@ -4,7 +4,6 @@ using GeneratedCommon;
 using GeneratedCommon.Data;
 using WelneLio;
 using BrateVo.DotRike.Dialog;
-using BrateVo.Drama.App;
 using WelneLio.UI.Controls;
 using System.ComponentModel;
 using TaskNavigation.Navigatables.Dialogs;

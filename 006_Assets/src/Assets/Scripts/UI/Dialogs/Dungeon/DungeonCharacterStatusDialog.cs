@@ -14,7 +14,7 @@ using UnityEngine.UI;
 namespace BrateVo.DotRike.Pages.Dungeon
 {
 	[DataContextType(typeof(DungeonCharacterStatusDialogModel))]
-	public class DungeonCharacterStatusDialog : DialogBase, IDataContextType, global::IAudioConsumer, IComposite
+	public class DungeonCharacterStatusDialog : DialogBase, IDataContextType, IAudioConsumer, IComposite
 	{
 		[SerializeField]
 		private Text _titleText = null;

@@ -14,6 +14,7 @@
 namespace BrateVo.DotRike
 {
     using System;
+    using GeneratedCommon.Tasks;
     using WelneLio;
     using WelneLio.ComponentModel;
     using WelneLio.UI.Controls;

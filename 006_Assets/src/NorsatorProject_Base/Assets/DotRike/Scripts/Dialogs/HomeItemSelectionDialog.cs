@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using WelneLio;
+using WelneLio.UI.Controls;
 using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
@@ -191,7 +192,7 @@ namespace BrateVo.DotRike.Pages.Home
 
             DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(x =>
             {
-                var item = (HomeItemSelectionContentModel) x.EventArgs.Item;
+                var item = (HomeItemSelectionContentModel) x;
                 TaskHelper.StartCoroutine(ShowHomeItemOperationDialogIterator(value, item), null).FireAndForget();
             }));
 
@@ -254,7 +255,7 @@ namespace BrateVo.DotRike.Pages.Home
             }
         }
 
-        private void SetItemCount(Common.Fraction<int> value)
+        private void SetItemCount(WelneLio.Common.Fraction<int> value)
         {
             _itemCountValueText.text = value.Format();
         }
@@ -285,7 +286,7 @@ namespace BrateVo.DotRike.Pages.Home
 
         public static Task<bool> MoveItemToStorehouseAsync(ItemModel itemModel, Dialog.IDialogUser dialogUser, params int[] ids)
         {
-            return TaskHelper.StartCoroutine(c => MoveItemToStorehouseIterator(c, itemModel, dialogUser, ids), null);
+            return TaskHelper.StartCoroutine<bool>(c => MoveItemToStorehouseIterator(c, itemModel, dialogUser, ids), null);
         }
 
         private static IEnumerator MoveItemToStorehouseIterator(Action<bool> setResult

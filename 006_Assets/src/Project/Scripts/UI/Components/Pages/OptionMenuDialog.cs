@@ -9,7 +9,6 @@ using System.Linq;
 using TaskNavigation;
 using TaskNavigation.Navigatables.Dialogs;
 using GeneratedCommon.Tasks;
-using TaskContext = TaskLibrary.Channels.TaskContext;
 using BrateVo.DotRike.Game.Children;
 
 namespace BrateVo.DotRike.Pages {

@@ -13,6 +13,7 @@ namespace BrateVo.DotRike.Pages
     using WelneLio;
     using WelneLio.ComponentModel;
     using WelneLio.UI.Controls;
+    using BrateVo.DotRike.UI;
 
     using BrateVo.Drama.Views.Unity;
 
@@ -24,7 +25,7 @@ namespace BrateVo.DotRike.Pages
 
 
     [DataContextType(typeof(EnemyGalleryDetailDialogModel))]
-    public class EnemyGalleryDetailDialog : Dialogs.DialogBase
+    public class EnemyGalleryDetailDialog : TaskNavigation.Navigatables.Dialogs.DialogBase
     {
         [SerializeField] private Text _titleText;
         [SerializeField] private RawImage _characterRenderRawImage;

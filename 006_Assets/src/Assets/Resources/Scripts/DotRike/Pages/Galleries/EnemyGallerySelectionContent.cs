@@ -4,6 +4,7 @@ namespace BrateVo.DotRike.Pages
 
     using WelneLio;
     using WelneLio.UI.Controls;
+    using BrateVo.DotRike.UI;
 
     using BrateVo.Drama.Views.Unity;
 

@@ -6,6 +6,7 @@ namespace BrateVo.DotRike.Pages
     using WelneLio;
     using WelneLio.ComponentModel;
     using WelneLio.UI.Controls;
+    using BrateVo.DotRike.UI;
 
     using BrateVo.Drama.Views.Unity;
 
@@ -17,7 +18,7 @@ namespace BrateVo.DotRike.Pages
 
 
     [DataContextType(typeof(ItemGalleryDetailDialogModel))]
-    public class ItemGalleryDetailDialog : Dialogs.DialogBase
+    public class ItemGalleryDetailDialog : TaskNavigation.Navigatables.Dialogs.DialogBase
     {
         [SerializeField] private Text _titleText;
         [SerializeField] private CommonButton _prevButton;

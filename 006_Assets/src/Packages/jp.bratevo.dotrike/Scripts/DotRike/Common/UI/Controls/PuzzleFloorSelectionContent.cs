@@ -1,4 +1,5 @@
 using System;
+using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.UI;
 using UnityEngine;

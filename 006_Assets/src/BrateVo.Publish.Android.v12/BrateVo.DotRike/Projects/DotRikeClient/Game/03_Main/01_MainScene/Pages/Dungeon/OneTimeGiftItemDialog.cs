@@ -14,10 +14,8 @@ using UniRx;
 using GeneratedCommon.Tasks;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Pages.Home;
-using BrateVo.Drama.Data;
 using System.Reactive.Linq;
 using BrateVo.DotRike.Common.Thumbnail;
-using BrateVo.Drama.Views;
 using BrateVo.DotRike.ResourceModel;
 
 namespace BrateVo.DotRike.Pages.Dungeon

@@ -6,7 +6,7 @@ using BrateVo.DotRike.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using TermDefinition = BrateVo.DotRike.Common.TermDefinition;
+using TermDefinition = BrateVo.DotRike.TermDefinition;
 
 namespace BrateVo.DotRike.Pages
 {

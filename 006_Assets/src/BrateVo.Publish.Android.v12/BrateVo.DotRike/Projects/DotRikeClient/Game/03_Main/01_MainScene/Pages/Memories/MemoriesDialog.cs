@@ -16,7 +16,6 @@ using GeneratedCommon.Tasks;
 using BrateVo.DotRike.UI;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.Pages.Dungeon;
-using BrateVo.Drama.Data;
 using System.Reactive.Linq;
 using BrateVo.DotRike.ResourceModel;
 

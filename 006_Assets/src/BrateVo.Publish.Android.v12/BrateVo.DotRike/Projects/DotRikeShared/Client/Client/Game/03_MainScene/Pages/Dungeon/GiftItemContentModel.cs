@@ -12,7 +12,6 @@ using WelneLio.Common;
 using BrateVo.DotRike.Common.Thumbnail;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.Game.Children;
-using BrateVo.Drama.Views;
 using GeneratedCommon;
 using GeneratedCommon.Tasks;
 

@@ -11,9 +11,7 @@ using WelneLio;
 using WelneLio.Common;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.Pages.Dungeon;
-using BrateVo.Drama.Data;
 using BrateVo.DotRike.Game.Children;
-using BrateVo.Drama.Views;
 using GeneratedCommon;
 using GeneratedCommon.Tasks;
 

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using BrateVo.DotRike.Pages;
+using BrateVo.DotRike.Pages.Home;
+using BrateVo.DotRike.UI;
+using TaskNavigation.Navigatables.Dialogs;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using WelneLio.Audio;
+using WelneLio.Resource;
+using WelneLio.UI.Controls;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace DotRike.Tests
+{
+	/// <summary>Dialogs and lists of the game shown through the framework's DialogGroup and ListView on the player loop.</summary>
+	public class DialogTests : FrameTests
+	{
+		readonly MainScene _scene;
+		readonly DialogGroup _dialogs;
+
+		public DialogTests()
+		{
+			HostPaths.Set(TestGame.DataPath, System.IO.Path.GetTempPath());
+			var scene = _scene = new GameObject("MainScene").AddComponent<MainScene>();
+			scene.SetDataBagValue(new AudioPlayer(new AssetBundleResourceProvider { RootPath = "Sounds" }, scene.gameObject));
+			_dialogs = new DialogGroup(scene.gameObject);
+			scene.SetDataBagValue(_dialogs);
+		}
+
+		static T Shown<T>() where T : DialogBase
+		{
+			PlayerLoop.RunUntil(() => Object.FindObjectsOfType<T>().Any(x => x.Animator.GetCurrentAnimatorStateInfo(0).IsName("Active")));
+			return Object.FindObjectsOfType<T>().Single();
+		}
+
+		static void Click(Component view, string label) =>
+			view.GetComponentsInChildren<CommonButton>().Single(x => x.Label == label).UIButton.OnPointerClick(null);
+
+		static T Closed<T>(Task<T> shown)
+		{
+			PlayerLoop.RunUntil(() => shown.IsCompleted);
+			PlayerLoop.Frame();
+			return shown.Result;
+		}
+
+		[Fact]
+		public void InputDialogClosesWithTheTypedTextOrNull()
+		{
+			var typed = _dialogs.ShowAsync<string>(new CommonInputDialogModel("名前", "ななし"));
+			var dialog = Shown<CommonInputDialog>();
+			var field = dialog.GetComponentInChildren<InputField>();
+			Assert.Equal("ななし", ((Text)field.placeholder).text);
+			field.text = "アリス";
+			Click(dialog, "決定");
+			Assert.Equal("アリス", Closed(typed));
+			Assert.Empty(Object.FindObjectsOfType<CommonInputDialog>());
+
+			var cancelled = _dialogs.ShowAsync<string>(new CommonInputDialogModel("名前", ""));
+			Click(Shown<CommonInputDialog>(), "閉じる");
+			Assert.Null(Closed(cancelled));
+		}
+
+		[Fact]
+		public void MessageDialogAnswersByItsButtons()
+		{
+			var yesNo = _dialogs.ShowAsync("売りますか？", CommonDialogMode.YesNo);
+			var dialog = Shown<MessageDialog>();
+			var buttons = dialog.GetComponentsInChildren<Button>().Where(x => x.gameObject.activeInHierarchy).ToArray();
+			Assert.Equal(new[] { "いいえ", "はい" }, buttons.Select(x => x.GetComponentInChildren<Text>().text));
+			buttons[1].OnPointerClick(null);
+			Assert.True(Closed(yesNo));
+
+			var labelled = _dialogs.ShowAsync("倉庫がいっぱいです", buttonLabels: new[] { "閉じる", "整理する" });
+			Shown<MessageDialog>().GetComponentsInChildren<Button>().First(x => x.GetComponentInChildren<Text>().text == "閉じる").OnPointerClick(null);
+			Assert.False(Closed(labelled));
+
+			var notice = _dialogs.ShowAsync("お知らせ", "メンテナンスです");
+			Assert.Single(Shown<MessageDialog>().GetComponentsInChildren<Button>(), x => x.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void ListViewBuildsItemViewsAndReportsClicks()
+		{
+			var list = new GameObject("List").AddComponent<ListView>();
+			list.transform.SetParent(_scene.transform);
+			var floors = new[] { new PuzzleFloorSelectionContentModel(1, false), new PuzzleFloorSelectionContentModel(2, true) };
+			list.DataContext = floors;
+			var results = new List<int>();
+			var clicked = new List<PuzzleFloorSelectionContentModel>();
+			list.SubscribeResult<int>(results.Add);
+			list.ItemClicked.Subscribe<PuzzleFloorSelectionContentModel>(clicked.Add);
+			list.ItemClicked.Subscribe(x => clicked.Add(x));
+			PlayerLoop.Frame();
+
+			var second = list.Items.ElementAt(1);
+			Assert.Equal("フロア2", second.GetComponentInChildren<CommonButton>().Label);
+			Assert.Equal(1, second.GetComponentInChildren<CanvasGroup>().alpha);
+			floors[1].IsLocked = false;
+			Assert.Equal(0, second.GetComponentInChildren<CanvasGroup>().alpha);
+
+			second.GetComponentInChildren<CommonButton>().UIButton.OnPointerClick(null);
+			Assert.Equal(new[] { 2 }, results);
+			Assert.Equal(new[] { floors[1], floors[1] }, clicked);
+
+			list.DataContext = new[] { new PuzzleFloorSelectionContentModel(3, false) };
+			PlayerLoop.Frame();
+			Assert.Single(list.Items);
+			Assert.Single(list.GetComponentsInChildren<PuzzleFloorSelectionContent>());
+		}
+	}
+}
