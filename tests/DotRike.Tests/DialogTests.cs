@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using BrateVo.DotRike;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.UI;
@@ -12,6 +13,7 @@ using UnityStandIn;
 using WelneLio.Audio;
 using WelneLio.Resource;
 using WelneLio.UI.Controls;
+using GeneratedCommon.Dependency;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -30,6 +32,7 @@ namespace DotRike.Tests
 			scene.SetDataBagValue(new AudioPlayer(new AssetBundleResourceProvider { RootPath = "Sounds" }, scene.gameObject));
 			_dialogs = new DialogGroup(scene.gameObject);
 			scene.SetDataBagValue(_dialogs);
+			scene.SetDataBagValue(scene.gameObject.AddComponent<GamePadController>());
 		}
 
 		static T Shown<T>() where T : DialogBase
@@ -63,6 +66,28 @@ namespace DotRike.Tests
 			var cancelled = _dialogs.ShowAsync<string>(new CommonInputDialogModel("名前", ""));
 			Click(Shown<CommonInputDialog>(), "閉じる");
 			Assert.Null(Closed(cancelled));
+		}
+
+		[Fact]
+		public void SellingDialogAsksAgainBeforeSellingEquippedItems()
+		{
+			using var test = new TestGame();
+			var game = test.Open();
+			game.ItemModel.AddBaggageItem(new[] { new Item(1, 101, 0), new Item(2, 601, 0) });
+			var items = game.ItemModel.BaggageItems.Items.ToArray();
+			game.ItemModel.Equip(items[0]);
+
+			var kept = _dialogs.ShowAsync<bool>(new HomeItemSellingDialogModel(game.ItemModel, items.Skip(1).ToArray()));
+			Click(Shown<HomeItemSellingDialog>(), "いいえ");
+			Assert.False(Closed(kept));
+
+			var sold = _dialogs.ShowAsync<bool>(new HomeItemSellingDialogModel(game.ItemModel, items));
+			var dialog = Shown<HomeItemSellingDialog>();
+			var price = items.Sum(x => x.ItemMaster.GetSellingPrice(x.Value));
+			Assert.Contains(dialog.GetComponentsInChildren<Text>(), x => x.text == $"{price}G");
+			Click(dialog, "はい");
+			Shown<MessageDialog>().GetComponentsInChildren<Button>().Single(x => x.GetComponentInChildren<Text>().text == "OK").OnPointerClick(null);
+			Assert.True(Closed(sold));
 		}
 
 		[Fact]
@@ -111,6 +136,31 @@ namespace DotRike.Tests
 			PlayerLoop.Frame();
 			Assert.Single(list.Items);
 			Assert.Single(list.GetComponentsInChildren<PuzzleFloorSelectionContent>());
+		}
+
+		[Fact]
+		public void ViewModelFollowsItsRecordOnlyWhileItsViewIsShown()
+		{
+			using var test = new TestGame();
+			var game = test.Open();
+			var result = new AdventureResult(dungeonMasterId: game.Masters.Dungeon.Items.First().Id, characterMasterId: game.Masters.Character.Items.First().Id, score: 1200);
+			result.SetRepository(game.Masters);
+			var model = new AdventureResultSelectionContentModel(4, result, false);
+			var list = new GameObject("Results").AddComponent<ListView>();
+			list.transform.SetParent(_scene.transform);
+
+			list.DataContext = new[] { model };
+			PlayerLoop.Frame();
+			var protectedIcon = list.GetComponentsInChildren<Image>(true).Single(x => x.name == "protectedIconImage");
+			result.IsProtected = true;
+			Assert.True(model.IsProtected);
+			Assert.True(protectedIcon.gameObject.activeSelf);
+
+			list.DataContext = null;
+			PlayerLoop.Frame();
+			result.IsProtected = false;
+			Assert.True(model.IsProtected);
+			Assert.Empty(list.GetComponentsInChildren<AdventureResultSelectionContent>(true));
 		}
 	}
 }

@@ -36,6 +36,16 @@ namespace BrateVo.DotRike
         /// <summary>
         /// 次に敵を倒した経験値を２倍
         /// </summary>
-        ExpBonus = 1 << 19
+        ExpBonus = 1 << 19,
+
+        Poison = 1 << 20,
+        Paralysis = 1 << 21,
+
+        // 同じ状態の別名 (状態アイコンの名前から)
+        Fast = DoubleSpeed,
+        Slow = HalfSpeed,
+        Sight = Eyewash,
+        Pterrorism = PersistentPoison,
+        Crystal = PromiseCrystalDrop,
     }
 }

@@ -41,6 +41,12 @@ namespace BrateVo.DotRike.Pages.Home
 
         public int Capacity { get; private set; }
 
+        public ReadDramaModel ReadDramaModel { get; set; }
+
+        public bool CanExtendStorehouse => this.ItemModel.CanExtendStorehouse;
+
+        public ProductMaster ExtendStorehouseCapacityProductMaster => this.ItemModel.ExtendStorehouseCapacityProductMaster;
+
         public ItemStorageType SelectionType
         {
             get { return this._value.SelectionType; }
