@@ -11,7 +11,9 @@ namespace GeneratedCommon.Tasks
 		/// <summary>待たずに走らせ、失敗したらその例外をログに出します (エラー処理はログを受けて動きます)。</summary>
 		public static void FireAndForget(this Task task)
 		{
-			task.ContinueWith(x => UnityEngine.Debug.LogException(x.Exception.InnerExceptions.Count == 1 ? x.Exception.InnerException : x.Exception), TaskContinuationOptions.OnlyOnFaulted);
+			task.ContinueWith(x => UnityEngine.Debug.LogException(x.Exception.InnerExceptions.Count == 1 ? x.Exception.InnerException : x.Exception),
+				CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted,
+				SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Default);
 		}
 
 		/// <summary>成功したときだけ action を実行します。失敗やキャンセルはそのまま伝わります。</summary>

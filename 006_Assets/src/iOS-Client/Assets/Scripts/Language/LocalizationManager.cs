@@ -83,7 +83,7 @@ namespace BrateVo.DotRike {
 
         public string GetTerm(string key) {
             var master = _game.Masters.GetTermDefinition(new Identity(key));
-            return master != null ? master.DisplayTerm : string.Empty;
+            return master != null ? master.DisplayTerm : throw new System.Collections.Generic.KeyNotFoundException(key);
         }
     }
 }
