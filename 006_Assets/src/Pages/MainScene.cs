@@ -69,7 +69,7 @@ namespace BrateVo.DotRike.Pages
 			SetDataBagValue(_spriteStudioRenderTextureCameraView, "SpriteStudioRenderTextureCameraView");
 
 			GroupNavigator = new PageGroupNavigator(_pageRoot);
-			GroupNavigator.Register("StartupTitle", _ => new StartupTitleNavigator(_game));
+			GroupNavigator.Register("StartupTitle", _ => new StartupTitleNavigator());
 		}
 
 		protected override void StartInternal()

@@ -1,6 +1,5 @@
 using System.Threading;
 using System.Threading.Tasks;
-using BrateVo.DotRike.Game;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
 using TaskNavigation.Behaviours;
@@ -42,14 +41,10 @@ namespace BrateVo.DotRike.Pages.Startup
 	{
 		const int Title = 1;
 
-		readonly GameModel _game;
-
-		public StartupTitleNavigator(GameModel game) => _game = game;
-
 		protected override void Initialize() => AddState(Title, RunTitle);
 
 		Task<TransitionKey> RunTitle(CancellationToken ct) =>
-			RunAsync<StartupTitlePage>(_game, page => new Transition
+			RunAsync<StartupTitlePage>(null, page => new Transition
 			{
 				Transition.Item(c => page.AwaitStart(c), navigation => new TransitionKey("Home")),
 			}, ct);
