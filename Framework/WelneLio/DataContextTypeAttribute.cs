@@ -17,8 +17,9 @@ namespace WelneLio
 		Type DataContextType { get; }
 	}
 
-	/// <summary>ドラマを再生するビュー。</summary>
+	/// <summary>ドラマを再生するビュー。データバッグから DramaManager を取り出して再生します (DramaConsumerExtensions.PlayDrama)。</summary>
 	public interface IDramaConsumer
 	{
+		T GetDataBagValue<T>();
 	}
 }

@@ -36,6 +36,13 @@ namespace UniRx
 		public IObservable<int> ObserveCountChanged(bool notifyCurrentCount = false) =>
 			notifyCurrentCount ? Observable.Defer(() => _count.StartWith(Count)) : _count.AsObservable();
 
+		/// <summary>Adds each item in turn (each addition is told).</summary>
+		public void AddRange(System.Collections.Generic.IEnumerable<T> items)
+		{
+			foreach (var item in items)
+				Add(item);
+		}
+
 		protected override void InsertItem(int index, T item)
 		{
 			base.InsertItem(index, item);

@@ -263,5 +263,8 @@ namespace UnityEngine
 		static readonly System.Random _random = new System.Random();
 
 		public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : _random.Next(minInclusive, maxExclusive);
+
+		/// <summary>A float in [min, max] (both ends included, as in Unity).</summary>
+		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive);
 	}
 }

@@ -261,6 +261,9 @@ namespace UnityEngine
 
 		public Vector3 lossyScale => _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
+		/// <summary>Turns the object by <paramref name="eulers"/> degrees about its own axes.</summary>
+		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
+
 		static Vector3 Inverse(Vector3 v) => new Vector3(v.x == 0 ? 0 : 1 / v.x, v.y == 0 ? 0 : 1 / v.y, v.z == 0 ? 0 : 1 / v.z);
 
 		public Transform parent { get => _parent; set => SetParent(value); }

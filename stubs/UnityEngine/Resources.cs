@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): loading assets by path from the game's Resources folder
 // (Application.dataPath/Resources). Data files are read as TextAssets; a prefab is built from the component that the
-// plain table Resources/Prefabs.tsv names for its path; art and sound, which this tree does not hold, are blank
+// plain table Resources/Prefabs.tsv names for its path (and the other components the row names after it); art and sound, which this tree does not hold, are blank
 // placeholders named after their path.
 using System;
 using System.Collections.Generic;
@@ -36,7 +36,11 @@ namespace UnityEngine
 			if (typeof(TextAsset).IsAssignableFrom(type))
 				asset = ReadText(path);
 			else if (type == typeof(GameObject) || type == typeof(Object))
+			{
 				asset = BuildPrefab(path);
+				if (type == typeof(GameObject) && !(asset is GameObject))
+					asset = null;
+			}
 			else
 				asset = Prefabs.Placeholder<Object>(path, type);
 			if (asset == null)
@@ -44,8 +48,33 @@ namespace UnityEngine
 			return _loaded[(type, path)] = asset;
 		}
 
-		/// <summary>The assets in the folder or sheet at <paramref name="path"/>: sprite sheets are art, which this tree does not hold, so none.</summary>
-		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+		/// <summary>
+		/// The assets in the folder or sheet at <paramref name="path"/>. Sprite sheets are art, which this tree does not hold:
+		/// a sheet is a blank placeholder of <see cref="PlaceholderSheetSize"/> sprites named "{sheet}_{index}", as Unity
+		/// names the sprites it slices (the map chips are read by index); anything else is none.
+		/// </summary>
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			if (typeof(T) != typeof(Sprite))
+				return new T[0];
+			if (!_sheets.TryGetValue(path, out var sheet))
+			{
+				var name = Path.GetFileName(path);
+				sheet = Enumerable.Range(0, PlaceholderSheetSize).Select(i =>
+				{
+					var sprite = Prefabs.Placeholder<Sprite>(path);
+					sprite.name = name + "_" + i;
+					return (Object)sprite;
+				}).ToArray();
+				_sheets[path] = sheet;
+			}
+			return sheet.Cast<T>().ToArray();
+		}
+
+		/// <summary>Sprites in a placeholder sheet (a 12 x 12 grid of chips, the largest sheet the code indexes).</summary>
+		public const int PlaceholderSheetSize = 144;
+
+		static readonly Dictionary<string, Object[]> _sheets = new Dictionary<string, Object[]>();
 
 		static TextAsset ReadText(string path)
 		{
@@ -57,7 +86,7 @@ namespace UnityEngine
 			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = path };
 		}
 
-		static GameObject BuildPrefab(string path)
+		static Object BuildPrefab(string path)
 		{
 			if (_prefabs == null)
 			{
@@ -68,7 +97,12 @@ namespace UnityEngine
 			}
 			if (!_prefabs.TryGetValue(path, out var typeName))
 				return null;
-			return Prefabs.Build(Prefabs.FindType(typeName), Path.GetFileName(path));
+			var names = typeName.Split(' ');
+			var type = Prefabs.FindType(names[0]);
+			// a row whose type is an asset, not a component (an animation clip read as Object): a blank one of that type
+			if (type != null && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
+				return Prefabs.Placeholder<Object>(path, type);
+			return Prefabs.Build(type, Path.GetFileName(path), names.Skip(1).Select(Prefabs.FindType).ToArray());
 		}
 	}
 }

@@ -70,6 +70,9 @@ namespace UnityEngine
 
 		public static void Quit() => PlayerLoop.QuitRequested = true;
 
+		/// <summary>A new player starts with no one listening to the log.</summary>
+		internal static void ClearLogListeners() => logMessageReceived = null;
+
 		internal static void Write(string condition, string stackTrace, LogType type)
 		{
 			Console.Error.WriteLine($"[{type}] {condition}");

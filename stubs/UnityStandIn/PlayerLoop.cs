@@ -94,6 +94,7 @@ namespace UnityStandIn
 			Coroutines.Clear();
 			_context.Clear();
 			Time.Reset();
+			Application.ClearLogListeners();
 			QuitRequested = false;
 		}
 

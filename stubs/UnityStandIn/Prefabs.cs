@@ -1,27 +1,33 @@
 // Stand-in for the Unity engine: prefabs and art as Unity would load them from the game's asset bundles, which this
 // tree does not hold. A prefab is an object holding the view's component, with every serialized reference to an
 // engine object filled by a blank child named after the field, and the components that the plain table
-// Resources/Components.tsv says a component is built with (a CommonButton sits on a Button); art and sound are blank
-// placeholders.
+// Resources/Components.tsv says a component is built with (a CommonButton sits on a Button) or a field's object holds
+// (for a field of an abstract type, the first is the concrete component Unity's prefab has); a serialized array or
+// list of engine objects has the number of elements that Resources/Components.tsv gives for the field (none if it
+// gives none), and a scroll view has its viewport and scroll bar and scrolls the list view beside it; art and sound
+// are blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
 namespace UnityStandIn
 {
 	public static class Prefabs
 	{
-		static (string table, ILookup<string, Type> lookup) _companions;
+		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts) _companions;
 
 		/// <summary>A prefab (not in the scene; <see cref="Object.Instantiate{T}(T)"/> puts a copy there) holding <paramref name="component"/>.</summary>
-		public static GameObject Build(Type component, string name = null)
+		public static GameObject Build(Type component, string name = null, params Type[] with)
 		{
 			var go = new GameObject(name ?? component.Name, true);
 			go.ReplaceTransform();
+			foreach (var other in with)
+				Fill(Add(go, other), new HashSet<Type> { other });
 			Fill(Add(go, component), new HashSet<Type> { component });
 			return go;
 		}
@@ -39,21 +45,29 @@ namespace UnityStandIn
 		/// <summary>Adds the component and, first, the components it is built with (Resources/Components.tsv).</summary>
 		static Component Add(GameObject go, Type type)
 		{
-			var table = Path.Combine(Application.dataPath ?? "", "Resources", "Components.tsv");
-			if (_companions.table != table)
-			{
-				_companions.table = table;
-				_companions.lookup = (File.Exists(table) ? File.ReadAllLines(table) : new string[0])
-					.Select(x => x.Split('\t'))
-					.Where(x => x.Length == 2 && !x[0].StartsWith("#"))
-					.SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
-					.ToLookup(x => x.type, x => FindType(x.companion));
-			}
+			ReadTable();
 			for (var t = type; t != null; t = t.BaseType)
 				foreach (var companion in _companions.lookup[t.FullName])
 					if (go.GetComponent(companion) == null)
 						go.AddComponent(companion);
 			return go.AddComponent(type);
+		}
+
+		/// <summary>Reads Resources/Components.tsv: "type → companion components" rows and "type.field → element count" rows.</summary>
+		static void ReadTable()
+		{
+			var table = Path.Combine(Application.dataPath ?? "", "Resources", "Components.tsv");
+			if (_companions.table == table)
+				return;
+			var rows = (File.Exists(table) ? File.ReadAllLines(table) : new string[0])
+				.Select(x => x.Split('\t'))
+				.Where(x => x.Length == 2 && !x[0].StartsWith("#"))
+				.ToArray();
+			var counts = rows.Where(x => int.TryParse(x[1], out _)).ToArray();
+			_companions = (table,
+				rows.Except(counts).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
+					.ToLookup(x => x.type, x => FindType(x.companion)),
+				counts.ToDictionary(x => x[0], x => int.Parse(x[1])));
 		}
 
 		/// <summary>A component type by its full name, in any loaded assembly.</summary>
@@ -69,17 +83,42 @@ namespace UnityStandIn
 				{
 					if (!Cloner.IsSerialized(field) || field.GetValue(component) != null)
 						continue;
-					var value = Make(field.FieldType, field.Name, component.transform, path);
+					var value = Make(field.FieldType, field.Name, component.transform, path, $"{type.FullName}.{field.Name}");
 					if (value != null)
 						field.SetValue(component, value);
 				}
 			}
+			var listView = Fields(component).FirstOrDefault(x => IsA(x.GetType(), "WelneLio.UI.Controls.ListView")) as Component;
+			foreach (var scroll in Fields(component).OfType<ScrollRect>())
+			{
+				if (scroll.content == null && listView != null)
+					scroll.content = listView.transform as RectTransform;
+				scroll.viewport = scroll.viewport ?? (RectTransform)Make(typeof(RectTransform), "Viewport", scroll.transform, path, null);
+				scroll.verticalScrollbar = scroll.verticalScrollbar ?? (Scrollbar)Make(typeof(Scrollbar), "Scrollbar Vertical", scroll.transform, path, null);
+			}
 		}
 
-		static object Make(Type type, string name, Transform parent, HashSet<Type> path)
+		static IEnumerable<object> Fields(Component component) =>
+			component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where(Cloner.IsSerialized).Select(x => x.GetValue(component)).Where(x => x != null);
+
+		static bool IsA(Type type, string fullName) => type != null && (type.FullName == fullName || IsA(type.BaseType, fullName));
+
+		static object Make(Type type, string name, Transform parent, HashSet<Type> path, string key)
 		{
-			if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
-				return Array.CreateInstance(type.GetElementType(), 0);
+			var element = type.IsArray ? type.GetElementType()
+				: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
+			if (element != null && typeof(Object).IsAssignableFrom(element))
+			{
+				_companions.counts.TryGetValue(key, out var count);
+				var elements = Array.CreateInstance(element, count);
+				for (var i = 0; i < count; i++)
+					elements.SetValue(Make(element, $"{name}{i}", parent, path, null), i);
+				return type.IsArray ? elements : Activator.CreateInstance(type, elements);
+			}
+			var onField = key == null ? Type.EmptyTypes : _companions.lookup[key].ToArray();
+			if (type.IsAbstract)
+				type = onField.FirstOrDefault(type.IsAssignableFrom) ?? type;
 			if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Object))
 				return null;
 			if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
@@ -87,6 +126,8 @@ namespace UnityStandIn
 			var child = new GameObject(name.TrimStart('_'), true);
 			child.ReplaceTransform();
 			parent.AttachChild(child.transform);
+			foreach (var other in onField.Where(x => !type.IsAssignableFrom(x)))
+				Add(child, other);
 			if (type == typeof(GameObject))
 				return child;
 			if (typeof(Transform).IsAssignableFrom(type))

@@ -42,7 +42,8 @@ namespace BrateVo.Drama.Player
 
 		public bool RemoveElement(string name)
 		{
-			return RemoveElement(Root, name);
+			var e = GetElement<Element>(name);
+			return RemoveElement(_elements.Values.OfType<Panel>().FirstOrDefault(x => x.Children.Contains(e)) ?? Root, name);
 		}
 
 		public bool RemoveElement(Panel parent, string name)

@@ -35,10 +35,10 @@ namespace BrateVo.DotRike
 
 	public enum ItemCategoryType
 	{
-		Weapon = 1, Shield = 2, Accessory = 3, Arrow = 4, Food = 5, Potion = 6, Magic = 7, Wand = 8, Gold = 9, Crystal = 10, ExpeditionTicket = 11,
+		Weapon = 1, Shield = 2, Accessory = 3, Arrow = 4, Food = 5, Potion = 6, Magic = 7, Wand = 8, Gold = 9, Crystal = 10, ExpeditionTicket = 11, Seed = 12,
 		HandWeapon = Weapon, Sword = Weapon, WEAPON = Weapon,
 		HandShield = Shield, DEFENCE = Shield,
-		Ring = Accessory, Bow = Arrow, Bread = Food, Scroll = Magic, Rod = Wand, GOLD = Gold, RandomDungeonGold = Gold, Gem = Crystal,
+		Ring = Accessory, Bow = Arrow, Bread = Food, Scroll = Magic, Rod = Wand, GOLD = Gold, RandomDungeonGold = Gold, Gem = Crystal, StatusCrystal = Crystal, Ticket = ExpeditionTicket,
 	}
 
 	public enum AbilityType
@@ -95,7 +95,7 @@ namespace BrateVo.DotRike
 
 	public enum ClientPlatformType { Editor = 0, Standalone = 1, AppStore = 2, GooglePlay = 3 }
 
-	public enum ItemStorageType { Baggage = 0, Storehouse = 1 }
+	public enum ItemStorageType { Baggage = 0, Storehouse = 1, BaggageOrDeck = Baggage }
 
 	public enum ExpeditionCharacterType { Slash = 0, Mob = 1, Boss = 2 }
 
@@ -117,5 +117,10 @@ namespace BrateVo.DotRike
 		RightUp = NE, UpRight = NE, UpperRight = NE, NorthEast = NE, RearRight = NE,
 		Right = E, East = E,
 		RightDown = SE, DownRight = SE, LowerRight = SE, SouthEast = SE, FrontRight = SE,
+		// SkillBabyDragonFireBreath のスプライトの向き (0 度 = 下から反時計回り)
+		L = S, LB = SE, B = E, BF = NE, R = N, LBF = NW, F = W, LF = SW,
+		// ホーム画面: D = 下、UpDown = 正面 (Center)、DIRn = テンキーの並び
+		D = S, UpDown = Center,
+		DIR1 = SW, DIR2 = S, DIR3 = SE, DIR4 = W, DIR6 = E, DIR7 = NW, DIR8 = N, DIR9 = NE,
 	}
 }

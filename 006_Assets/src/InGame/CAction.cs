@@ -243,7 +243,7 @@ namespace InGame
         /// </summary>
         /// <param name="src"> 移動元 </param>
         /// <param name="dst"> 移動先 </param>
-        public static IEnumerator ShootArrow(Vector3 src, Vector3 dst, Dir arrowDir, int arrowImageId)
+        public static IEnumerator ShootArrow(Vector3 src, Vector3 dst, Dir arrowDir, int arrowImageId = 1)
         {
             // 飛ぶアローを作る
             var arrow = UnityUtils.Create(BundlePath.GetArrow(arrowImageId), null);

@@ -1,6 +1,10 @@
 using System.Collections;
 using System.IO;
 using BrateVo.DotRike.Game;
+using System.Collections.Generic;
+using System.Threading;
+using BrateVo.DotRike.Pages.Dungeon;
+using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.Pages.Startup;
 using BrateVo.DotRike.ResourceModel;
 using GeneratedCommon.Serialization.Json;
@@ -37,16 +41,32 @@ namespace BrateVo.DotRike.Pages
 		[SerializeField]
 		GamePadController _gamePadController;
 		[SerializeField]
-		Transform _spriteStudioCameraView;
+		RectTransform _upperPanel;
+		/// <summary>ページとダイアログの上に出すドラマを置く、画面いっぱいのレイヤー。</summary>
+		[SerializeField]
+		RectTransform _dramaLayer;
+		[SerializeField]
+		Animator _pageLoading;
+		[SerializeField]
+		Animator _syncLoading;
+		[SerializeField]
+		ApplicationSuspend _applicationSuspend;
+		/// <summary>SpriteStudio のカメラの絵を映す板 (キャラクタはこの下に置きます)。</summary>
+		[SerializeField]
+		MeshRenderer _spriteStudioCameraView;
 		[SerializeField]
 		Transform _spriteStudioRenderTextureCameraView;
 
 		GameModel _game;
+		ExceptionHandler _exceptionHandler;
 
 		/// <summary>動いているシーン (なければ null)。</summary>
 		public static MainScene Current { get; private set; }
 
 		public LocalizationManager LocalizationManager { get; private set; }
+
+		/// <summary>ページの上に重ねるパネル (スキップボタンなど)。</summary>
+		public RectTransform UpperPanel => _upperPanel;
 
 		public DialogManager DialogManager { get; } = new DialogManager();
 
@@ -60,16 +80,33 @@ namespace BrateVo.DotRike.Pages
 			LocalizationManager = new LocalizationManager(_game, MasterResourcePath, serializer);
 			LocalizationManager.Initialize();
 
+			var dialogGroup = new DialogGroup(_dialogRoot);
+			var audioPlayer = new AudioPlayer(new AssetManager().Sounds, gameObject);
+			var dramaManager = new DramaManager(() => _game.Masters, new AssetManager().Dramas, audioPlayer, _gamePadController, _dramaLayer.gameObject);
+			var clipboard = new ClipboardController();
 			SetDataBagValue(LocalizationManager);
-			SetDataBagValue(new DialogGroup(_dialogRoot));
+			SetDataBagValue(dialogGroup);
 			SetDataBagValue(_gamePadController);
-			SetDataBagValue(new AudioPlayer(new AssetManager().Sounds, gameObject));
+			SetDataBagValue(audioPlayer);
 			SetDataBagValue(new ScreenSetting(ReferenceResolution));
-			SetDataBagValue(_spriteStudioCameraView, "SpriteStudioCameraView");
+			SetDataBagValue(_spriteStudioCameraView.transform, "SpriteStudioCameraView");
 			SetDataBagValue(_spriteStudioRenderTextureCameraView, "SpriteStudioRenderTextureCameraView");
+			SetDataBagValue(new DialogModelFactory(_game));
+			SetDataBagValue(dramaManager);
+			SetDataBagValue(new HelpManager(dramaManager, dialogGroup, () => _game.Masters, _game.ReadDramaModel, _game.ReadTipsModel));
+			SetDataBagValue(new AdManager());
+			SetDataBagValue<ISuspend>(_applicationSuspend);
+			SetDataBagValue(new LocalNotificationController(_game.OptionModel, _game.ExpeditionModel, _applicationSuspend));
+			SetDataBagValue(new SocialController(_game, dialogGroup));
+			SetDataBagValue(clipboard);
+			SetDataBagValue<IClipboardController>(clipboard);
 
 			GroupNavigator = new PageGroupNavigator(_pageRoot);
 			GroupNavigator.Register("StartupTitle", _ => new StartupTitleNavigator());
+			GroupNavigator.Register("Home", _ => new HomeNavigator(new HomeGroupModel(_game)));
+			GroupNavigator.Register("Dungeon", model => new DungeonNavigator((DungeonGroupModel)model));
+
+			_exceptionHandler = new ExceptionHandler(GroupNavigator, () => _game, dialogGroup, _dialogRoot);
 		}
 
 		protected override void StartInternal()
@@ -82,6 +119,10 @@ namespace BrateVo.DotRike.Pages
 		{
 			yield return LocalizationManager.SetLanguageAsync(LocalizationManager.LanguageCode, DestroyToken);
 			_game.LoadAll();
+			// 課金はマスターの商品を読むので、読み込んだ後に作ります
+			var loading = new LoadingIndicator(new List<Animator> { _pageLoading, _syncLoading }, SynchronizationContext.Current);
+			SetDataBagValue<ILoading>(loading);
+			SetDataBagValue(new IAPManager(_game, loading));
 			GroupNavigator.NavigateAsync("StartupTitle", null).FireAndForget();
 		}
 

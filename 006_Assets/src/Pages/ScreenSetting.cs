@@ -11,6 +11,9 @@ namespace BrateVo.DotRike.Pages
 
 		public Vector2 ReferenceResolution { get; }
 
+		/// <summary>画面の大きさ (基準の解像度を 1 とした割合)。</summary>
+		public Vector2 ViewPortSize => new Vector2(Screen.width / ReferenceResolution.x, Screen.height / ReferenceResolution.y);
+
 		/// <summary>ダイアログの縮尺: 画面が基準より縦長なら、横幅に収まるように小さくします。</summary>
 		public float DialogScale => Mathf.Min(1f, Screen.width / (float)Screen.height / (ReferenceResolution.x / ReferenceResolution.y));
 

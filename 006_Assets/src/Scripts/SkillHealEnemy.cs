@@ -16,7 +16,7 @@ namespace InGame
         public override IEnumerator Apply(Enemy sender, CharacterBase target, MainSystem sys)
         {
             var cureHp = Utils.RandomRange(Value2, Value3, sys.Random);
-            var cure = new SkillCure(new Skill(SkillType.CureHp, cureHp), Owner);
+            var cure = new SkillCure(new Skill(SkillType.CureHp, new[] { cureHp }), Owner);
             yield return cure.Use(target, sys);
         }
     }

@@ -108,7 +108,7 @@ namespace InGame
             {
                 switch (SkillId)
                 {
-                    case SkillType.RageBlast:
+                    case SkillType.Blast:
                         return CauseAttribute.DisallowEnemyBlast;
 
                     default:

@@ -1,4 +1,5 @@
 using System.Text;
+using WelneLio;
 
 namespace BrateVo.DotRike
 {
@@ -97,12 +98,12 @@ namespace BrateVo.DotRike
             if (offense.HasValue)
             {
                 var selectedWeaponPower = model.EquippedWeapon != null ? model.EquippedWeapon.Offense : 0;
-                text.AppendLine(TermDefinition.Common.Attack.FormatComparisonText(selectedWeaponPower, (int)offense));
+                text.AppendLine(TermExtensions.FormatComparisonText(TermDefinition.Common.Attack, selectedWeaponPower, (int)offense, false));
             }
             else if (defense.HasValue)
             {
                 var selectedShieldPower = model.EquippedShield != null ? model.EquippedShield.Defense : 0;
-                text.AppendLine(TermDefinition.Common.Defence.FormatComparisonText(selectedShieldPower, (int)defense));
+                text.AppendLine(TermExtensions.FormatComparisonText(TermDefinition.Common.Defence, selectedShieldPower, (int)defense, false));
             }
 
             return text.ToString().Trim(new char[] { '\r', '\n' });

@@ -40,7 +40,7 @@ namespace WelneLio.Storage
 		{
 			if (Directory.Exists(PathOf(file)))
 				Directory.Delete(PathOf(file), true);
-			else
+			else if (File.Exists(PathOf(file)))
 				File.Delete(PathOf(file));
 		}
 

@@ -101,5 +101,7 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public virtual string text { get; set; } = "";
+
+		public int fontSize { get; set; } = 14;
 	}
 }

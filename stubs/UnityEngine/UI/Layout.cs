@@ -13,6 +13,10 @@ namespace UnityEngine.UI
 		public RectOffset padding { get; set; } = new RectOffset();
 	}
 
+	public class VerticalLayoutGroup : LayoutGroup
+	{
+	}
+
 	public class GridLayoutGroup : LayoutGroup
 	{
 		public Vector2 cellSize { get; set; } = new Vector2(100, 100);

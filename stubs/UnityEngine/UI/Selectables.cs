@@ -66,7 +66,10 @@ namespace UnityEngine.UI
 		};
 
 		public Transition transition { get; set; } = Transition.ColorTint;
-		public Graphic targetGraphic { get; set; }
+		Graphic _targetGraphic;
+
+		/// <summary>The graphic the transitions tint: unless set, a Graphic on the same object (as the editor's Selectable.Reset assigns it).</summary>
+		public Graphic targetGraphic { get => _targetGraphic ?? (_targetGraphic = GetComponent<Graphic>()); set => _targetGraphic = value; }
 		public AnimationTriggers animationTriggers { get; set; } = new AnimationTriggers();
 		public Animator animator => GetComponent<Animator>();
 

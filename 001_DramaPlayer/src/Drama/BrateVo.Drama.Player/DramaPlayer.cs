@@ -51,7 +51,7 @@ namespace BrateVo.Drama.Player
             Scene = scene;
             AudioPlayer = audioPlayer;
             AnimationProvider = animationProvider;
-            ElementStateManager = elementStateManager;
+            ElementStateManager = elementStateManager ?? NullElementStateManager.Instance;
         }
 
         public async Task PlayAsync(Drama drama, CancellationToken ct)
@@ -89,6 +89,7 @@ namespace BrateVo.Drama.Player
                     libetto.Width ?? Scene.Size.Width,
                     libetto.Height ?? Scene.Size.Height);
             }
+            context.Root.Size = Scene.Size;
             await PlayAsync(libetto.Instruction, context, ct);
         }
 
@@ -629,7 +630,7 @@ namespace BrateVo.Drama.Player
             }
             var map = action.Items
                 .ToDictionary(x => x.ElementName, x => context.GetElement<Element>(x.ElementName)!);
-            await Task.WhenAll(map.Select(x => ElementStateManager.GoToStateAsync(x.Value, "Selection ", ct)));
+            await Task.WhenAll(map.Select(x => ElementStateManager.GoToStateAsync(x.Value, "Selection", ct)));
             var resultElement = await _waiting.Receive(map.Values, ct);
             var selectedKv = map
                 .FirstOrDefault(kv => kv.Value == resultElement);
@@ -656,12 +657,14 @@ namespace BrateVo.Drama.Player
         private async Task RunSkippableAsync(Func<CancellationToken, Task> func, CancellationToken ct)
         {
             using var cts = new CancellationTokenSource();
-            var receiver = _waiting.Receive(Enumerable.Empty<Element>(), ct);
+            using var receiverCts = CancellationTokenSource.CreateLinkedTokenSource(ct);
+            var receiver = _waiting.Receive(Enumerable.Empty<Element>(), receiverCts.Token);
             await Task.WhenAny(receiver, func(cts.Token));
             if (receiver.IsCompleted)
             {
                 cts.Cancel();
             }
+            receiverCts.Cancel();
         }
     }
 }

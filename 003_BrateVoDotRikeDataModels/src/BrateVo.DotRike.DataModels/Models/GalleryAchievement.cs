@@ -71,6 +71,9 @@ namespace BrateVo.DotRike
 
         protected MasterRepository MasterRepository => _masters;
 
+        /// <summary>この達成の図鑑の項目。</summary>
+        public GalleryMaster GalleryMaster => MasterRepository.GetGallery(GalleryMasterId);
+
         void IDependent<MasterRepository>.SetRepository(MasterRepository repository)
         {
             _masters = repository;

@@ -1,4 +1,3 @@
-using BrateVo.Bcl;
 using BrateVo.Drama;
 using BrateVo.Drama.Generator;
 using GeneratedCommon.Drama;

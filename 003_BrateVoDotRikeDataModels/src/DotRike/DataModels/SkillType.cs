@@ -172,6 +172,11 @@ namespace BrateVo.DotRike
         IdentifyItem = 2400,
 
         /// <summary>
+        /// 識別の巻物: この道具そのものは最初から識別されている (DungeonItemFactory)
+        /// </summary>
+        IdentifyDirectly = IdentifyItem,
+
+        /// <summary>
         /// 巻物　もぐらの巻き
         /// </summary>
         EnemyTransformation = 2402,
@@ -428,7 +433,46 @@ namespace BrateVo.DotRike
         /// <summary>
         /// ２０％の確率で次の一回の倒した敵が２倍の経験値を得る
         /// </summary>
-        CrystalExpBonus = 5411
+        CrystalExpBonus = 5411,
+
+        #endregion
+
+        #region アイテム・敵の種類を見分けるスキル (固有の効果は使う側の処理にある)
+
+        /// <summary>
+        /// 幸運の薬: 飲んでも装備の見た目を戻さない薬 (ActPlayerUseItemBase)
+        /// </summary>
+        LuckyPotion = 1107,
+
+        /// <summary>
+        /// 使うと先に正面を向いて投げる道具 (ActPlayerUseItem)
+        /// </summary>
+        ThrowToFront = 1205,
+
+        /// <summary>
+        /// 指輪: 識別済みの階には置かない (FloorBuilder)
+        /// </summary>
+        PassionShrink = 2500,
+
+        /// <summary>
+        /// 反射の指輪: 識別済みの階には置かない (FloorBuilder)
+        /// </summary>
+        RingOfReflection = 2501,
+
+        /// <summary>
+        /// 落とした敵の力を使う魔石
+        /// </summary>
+        UseEnemysCrystal = 5500,
+
+        /// <summary>
+        /// 落とした敵の力を一度だけ使う魔石
+        /// </summary>
+        UseEnemysCrystalOneTimeOnly = 5501,
+
+        /// <summary>
+        /// アイテムに化ける敵 (ミミック): 階にはアイテムとして置かれ、拾おうとすると現れる (FloorBuilder, ActPlayerEncounterMimic)
+        /// </summary>
+        ScaleEnemy = Mimic,
 
         #endregion
     }

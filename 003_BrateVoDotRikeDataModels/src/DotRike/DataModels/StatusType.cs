@@ -47,5 +47,56 @@ namespace BrateVo.DotRike
         Sight = Eyewash,
         Pterrorism = PersistentPoison,
         Crystal = PromiseCrystalDrop,
+
+        // キャラクター (InGame) の呼び名
+        /// <summary>溜め (詠唱) 中: 行動できない</summary>
+        Chant = 1 << 22,
+        /// <summary>魅了: 受けるダメージが減る</summary>
+        Charm = 1 << 23,
+        /// <summary>液体金属の守り: 空腹以外のダメージを受けない</summary>
+        LiquidCoinAtkBlock = 1 << 24,
+        /// <summary>会話中</summary>
+        Talk = 1 << 25,
+        /// <summary>その場から動かず攻撃もしない (チュートリアルなどの固定フロアの敵)。ダメージを受けると解ける</summary>
+        Passive = 1 << 26,
+        /// <summary>整列: その場から動かず攻撃もしない (デバッグ用のフロア)</summary>
+        Attention = 1 << 27,
+
+        // スキルの状態 (空いているビット)
+        /// <summary>オトリ: 敵の攻撃を引きつける</summary>
+        Decoy = 1 << 5,
+        /// <summary>気絶 (エリクサーで治る)</summary>
+        Faint = 1 << 28,
+        /// <summary>疲労 (エリクサーで治る)</summary>
+        Exhausted = 1 << 29,
+        /// <summary>幽霊化 (エリクサーで治る)</summary>
+        Ghost = 1 << 30,
+        /// <summary>膨張: 鈍足にならない</summary>
+        Swelling = 1 << 31,
+        Sleeping = Sleep,
+        DeepSleeping = DeepSleep,
+        Yawning = LightSleep,
+        /// <summary>CharacterBase: 歩く動きが速くなり 2 回行動する (倍速)</summary>
+        SlowDown = DoubleSpeed,
+        Speedy = DoubleSpeed,
+        God = Invincible,
+        GhostVision = Eyewash,
+        Freeze = Paralysis,
+
+        // ほかの呼び名 (Strategy の日本語名、デバッグメニュー、スキル)
+        Normal = None,
+        毒 = PersistentPoison,
+        暗闇 = Blindness,
+        混乱 = Confusion,
+        隠密 = Stealth,
+        SpeedUp = DoubleSpeed,
+        SpeedDown = HalfSpeed,
+        SkillSeal = Seal,
+        Attack = OffenseUp,
+        Defense = DefenseUp,
+        ExpUpAct = ExpBonus,
+        ItemDropUp = ItemDropProbabilityBonus,
+        InBlind = Eyewash,
+        Deepsleep = DeepSleep,
     }
 }

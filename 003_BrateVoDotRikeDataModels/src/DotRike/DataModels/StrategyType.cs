@@ -75,6 +75,18 @@ namespace BrateVo.DotRike
         /// <summary>
         /// ソードスライムクローン
         /// </summary>
-        SwordSlimeClone
+        SwordSlimeClone,
+
+        /// <summary>
+        /// 女王スライム専用
+        /// </summary>
+        QueenSlime,
+
+        // Strategy.cs の名前 (同じ値の別名)。通常 は「隣に来たら待つだけで攻撃しない」行動なので NPC の Npc
+        通常 = Npc, 尻尾 = ArrowAttack, 逃げない = Runaway, 死にかけたら逃げる = RunawayDoubleSpeed, ランダム移動 = MoveRandom,
+        部屋から出ない = DevilOrDevilDragon, 女王スライム = QueenSlime, 呪神騎士 = BossKnight, 壁 = Blocker,
+
+        // スキルの名前 (同じ値の別名)。Base は SkillBlast で連鎖して爆発する爆弾の敵
+        RunAway = Runaway, Base = Blast,
     }
 }

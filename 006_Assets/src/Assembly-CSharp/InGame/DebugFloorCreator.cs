@@ -628,7 +628,7 @@ namespace InGame
             // アイテム.
             var fieldItems = new List<FieldItemContentModel>();
             var row = 0;
-            foreach (var itemMasters in _itemMasters.Where(e => e.Type != ItemCategoryType.Artifact).OrderBy(e => e.Id).GroupBy(e => e.Id / 100))
+            foreach (var itemMasters in _itemMasters.Where(e => e.Type != ItemCategoryType.ExpeditionTicket).OrderBy(e => e.Id).GroupBy(e => e.Id / 100))
             {
                 var loop = 1;
                 switch (itemMasters.First().Id / 100 * 100)

@@ -9,6 +9,7 @@ namespace InGame
 	using WelneLio.Randoms;
 	using BrateVo.DotRike;
 	using BrateVo.DotRike.ResourceModel;
+	using DungeonPage = BrateVo.DotRike.TermDefinition.DungeonPage;
 	using UnityEngine;
 
 	public class SkillCrystalSuccessiveAttack : SkillBase
@@ -194,7 +195,7 @@ namespace InGame
 			else
 				target.PlayWalk();
 
-			yield return sys.Parallel(this.DamageRange(player, target, Extensions.CollectNotNull(findResult.Target as Enemy), sys));
+			yield return sys.Parallel(this.DamageRange(player, target, Extensions.CollectNotNull(new[] { findResult.Target as Enemy }), sys));
 
 			// Warped if on top of the water
 			if (target.Hp > 0 && sys.Floor.IsWaterCell(target.Loc))

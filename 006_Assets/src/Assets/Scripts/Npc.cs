@@ -10,7 +10,7 @@ namespace InGame
         /// コンストラクター
         public Npc(string name, Loc loc, SSCharacter ssCharacter, EnemyMaster enemyMaster,
             EnemyAnimationParams animParams, GameSettingMasterDungeon settingMaster)
-            : base(new HpData(enemyMaster.Hp, enemyMaster.Hp), StrategyType.NPC, loc, Dir.None, null, false, 0, 0, default(Loc?), ssCharacter, animParams, enemyMaster, settingMaster)
+            : base(new HpData(enemyMaster.Hp, enemyMaster.Hp), StrategyType.Npc, loc, Dir.None, null, false, 0, 0, default(Loc?), ssCharacter, animParams, enemyMaster, settingMaster)
         {
             _name = name;
         }

@@ -55,7 +55,7 @@ namespace BrateVo.DotRike
             var builder = ConfigurationBuilder.Instance (StandardPurchasingModule.Instance ());
 
             foreach (var product in _products) {
-                builder.AddProduct (product.Id, product.Type, product.StoreIDs);
+                builder.AddProduct (product.Id, (UnityEngine.Purchasing.ProductType)product.Type, product.StoreIDs);
             }
 
             UnityPurchasing.Initialize (this, builder);

@@ -146,7 +146,7 @@ namespace BrateVo.DotRike
                 if (!string.IsNullOrEmpty(leaderboardId))
                 {
                     long time;
-                    if (dungeon.DungeonType == DungeonType.NormalTimeAttack)
+                    if (dungeon.DungeonType == DungeonType.TimeAttack)
                     {
                         if (Application.platform == RuntimePlatform.Android) {
                             time = result.ElapsedSeconds * 1000;

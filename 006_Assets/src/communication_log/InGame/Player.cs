@@ -661,7 +661,7 @@ namespace InGame
 				}
 			}
 			var divergence = EquippedWeapon.DowngradeStrength(delta, equipmentCorrectionValueLowerLimit);
-			return divergence ? DowngradingEquipmentResultType.Divergence : DowngradingEquipmentResultType.Downgraded;
+			return divergence ? DowngradingEquipmentResultType.Downgraded : DowngradingEquipmentResultType.LowerLimit;
 		}
 
 		/// <summary>
@@ -685,7 +685,7 @@ namespace InGame
 				}
 			}
 			var divergence = EquippedShield.DowngradeStrength(delta, equipmentCorrectionValueLowerLimit);
-			return divergence ? DowngradingEquipmentResultType.Divergence : DowngradingEquipmentResultType.Downgraded;
+			return divergence ? DowngradingEquipmentResultType.Downgraded : DowngradingEquipmentResultType.LowerLimit;
 		}
 
 		public override void OnTurnStart()
@@ -1038,7 +1038,7 @@ namespace InGame
 			this.EquippedWeapon = item;
 			_equipmentChanged.OnNext(item);
 			View.EquipWeapon(item);
-			return item.IsCursed ? EquipResult.EquippedButCursed : EquipResult.Equipped;
+			return item.IsCursed ? EquipResult.EquippedCursed : EquipResult.Equipped;
 		}
 
 		public EquipResult EquipShield(DungeonItem item)
@@ -1066,7 +1066,7 @@ namespace InGame
 			this.EquippedShield = item;
 			_equipmentChanged.OnNext(item);
 			View.EquipShield(item);
-			return item.IsCursed ? EquipResult.EquippedButCursed : EquipResult.Equipped;
+			return item.IsCursed ? EquipResult.EquippedCursed : EquipResult.Equipped;
 		}
 
 		public EquipResult EquipAccessory(DungeonItem item)
@@ -1093,7 +1093,7 @@ namespace InGame
 
 			this.EquippedAccessory = item;
 			_equipmentChanged.OnNext(item);
-			return item.IsCursed ? EquipResult.EquippedButCursed : EquipResult.Equipped;
+			return item.IsCursed ? EquipResult.EquippedCursed : EquipResult.Equipped;
 		}
 
 		public EquipResult EquipArrow(DungeonItem item)

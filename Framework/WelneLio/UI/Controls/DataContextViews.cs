@@ -24,7 +24,9 @@ namespace WelneLio.UI.Controls
 				.ToLookup(x => x.model, x => x.view);
 			for (var t = modelType; t != null; t = t.BaseType)
 			{
-				var view = _views[t].FirstOrDefault(viewBase.IsAssignableFrom);
+				// 同じモデルのビューが二つあれば、モデルの名前から "Model" を除いた名前のもの (XxxModel → Xxx) を選びます。
+				var views = _views[t].Where(viewBase.IsAssignableFrom).ToList();
+				var view = views.FirstOrDefault(x => x.Name + "Model" == t.Name) ?? views.FirstOrDefault();
 				if (view != null)
 					return view;
 			}

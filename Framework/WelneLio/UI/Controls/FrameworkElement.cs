@@ -45,6 +45,13 @@ namespace WelneLio.UI.Controls
 			}
 		}
 
+		/// <summary>DataContext を設定します。設定し終えると完了します。</summary>
+		public Task SetDataContextAsync(object dataContext)
+		{
+			DataContext = dataContext;
+			return Task.CompletedTask;
+		}
+
 		public IObservable<object> DataContextChanged => _dataContextChanged;
 
 		/// <summary>今の DataContext の PropertyChanged。</summary>

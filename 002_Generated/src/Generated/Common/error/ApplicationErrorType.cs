@@ -18,5 +18,9 @@ namespace GeneratedCommon.Api {
 		#region for App Layer
 		, ContactCustomerSupport, MustInitialize, UpdateMaster, Quit
 		#endregion
+		#region for the client's error dialog (ExceptionHandler, IAPManager)
+		, Unexpected, NotExist, IdValidation, SessionExpired, AssetAge, ConcurrentLogin, Maintenance, Other, Updating, Regulation,
+		InAppPurchaseError, InAppPurchaseNotInitializedError
+		#endregion
 	}
 }

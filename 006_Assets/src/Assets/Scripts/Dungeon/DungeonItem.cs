@@ -261,6 +261,8 @@ namespace InGame
 
     public SkillEscapeDungeonType EscapeType => _skill.EscapeType;
 
+    public bool IsMoveNextFloorRequested => _skill.IsMoveNextFloorRequested;
+
     /// <summary>
     /// デバッグ用のアビリティ付与
     /// </summary>

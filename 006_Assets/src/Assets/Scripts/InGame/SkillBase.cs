@@ -7,53 +7,6 @@ using BrateVo.DotRike;
 namespace InGame {
 
 /// <summary>
-/// スキルの種類。
-/// </summary>
-public enum SkillExecuteType {
-    /// <summary>
-    /// 通常。
-    /// </summary>
-    Normal,
-
-    /// <summary>
-    /// 魔力。
-    /// </summary>
-    Magic,
-}
-
-/// <summary>
-/// ダメージ属性。
-/// </summary>
-public enum SkillDamageAttribute
-{
-    /// <summary>
-    /// なし。
-    /// </summary>
-    None,
-    /// <summary>
-    /// 炎。
-    /// </summary>
-    Fire,
-    /// <summary>
-    /// 雷。
-    /// </summary>
-    Thunder,
-    /// <summary>
-    /// 爆発。
-    /// </summary>
-    Blast,
-    /// <summary>
-    /// 氷。
-    /// </summary>
-    Ice,
-    /// <summary>
-    /// HP割合減衰。
-    /// </summary>
-    PercentageDamage,
-}
-
-
-/// <summary>
 /// スキルの基底。
 /// </summary>
 public abstract class SkillBase {

@@ -11,7 +11,7 @@ public class SkillBlindnessInRoom : SkillApplyInRoom {
     public SkillBlindnessInRoom(Skill skill, SkillOwner skillOwner) : base(skill, skillOwner) { }
 
     override protected IEnumerator Apply(CharacterBase target, MainSystem sys) {
-        var status = new SkillBlindness(new Skill(SkillType.Blindness, Values), Owner);
+        var status = new SkillBlindness(new Skill(SkillType.Blind, Values), Owner);
         yield return status.Use(target, sys);
     }
 }

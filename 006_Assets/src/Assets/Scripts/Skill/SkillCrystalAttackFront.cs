@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
+using WelneLio;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
@@ -293,7 +294,7 @@ namespace InGame
 
         protected override IEnumerator Apply(CharacterBase target, MainSystem sys)
         {
-            var transformationType = (Value1 == 0 ? EnemyTransformationType.Low : EnemyTransformationType.High);
+            var transformationType = (Value1 == 0 ? EnemyTransformationType.FloorPopupOnly : EnemyTransformationType.Dungeon);
             yield return Proc.TryTransformEnemy(target, transformationType, sys);
         }
     }
@@ -468,7 +469,7 @@ namespace InGame
 
         public override IEnumerator Use(CharacterBase sender, MainSystem sys)
         {
-            var skillCure = new SkillCure(new Skill(SkillType.Cure, Values), Owner);
+            var skillCure = new SkillCure(new Skill(SkillType.CureHp, Values), Owner);
             yield return skillCure.Use(sender, sys);
         }
     }
@@ -485,7 +486,7 @@ namespace InGame
 
         public override IEnumerator Use(CharacterBase sender, MainSystem sys)
         {
-            var skillCure = new SkillCure(new Skill(SkillType.Cure, Values), Owner);
+            var skillCure = new SkillCure(new Skill(SkillType.CureHp, Values), Owner);
             yield return skillCure.Use(sender, sys);
 
             var isRemoved = sender.RemoveStatus(StatusType.PersistentPoison);
@@ -508,7 +509,7 @@ namespace InGame
 
         public override IEnumerator Use(CharacterBase sender, MainSystem sys)
         {
-            var skillCure = new SkillCure(new Skill(SkillType.Cure, Values), Owner);
+            var skillCure = new SkillCure(new Skill(SkillType.CureHp, Values), Owner);
             yield return skillCure.Use(sender, sys);
 
             yield return sys.Warp(sender);
@@ -528,7 +529,7 @@ namespace InGame
         public override IEnumerator Use(CharacterBase sender, MainSystem sys)
         {
             var hpUpValue = Value1;
-            var skillCure = new SkillCure(new Skill(SkillType.Cure, new[] { hpUpValue }), Owner);
+            var skillCure = new SkillCure(new Skill(SkillType.CureHp, new[] { hpUpValue }), Owner);
             yield return skillCure.Use(sender, sys);
 
             var satietyUpValue = Value2;
@@ -584,6 +585,11 @@ namespace InGame
             var addValue = Utils.RandomRange(Math.Max(1, Value1), Value2, sys.Random);
             var max = increaseUpperLimit - targetItem.Value;
             addValue = Math.Min(max, addValue);
+            if (addValue <= 0)
+            {
+                yield return LogNothingHappened(sys);
+                yield break;
+            }
 
             sys.Play(SoundEffects.EffectGoodness2);
             targetItem.IncreaseValue(addValue);
@@ -610,6 +616,13 @@ namespace InGame
             var equippedShield = player.EquippedShield;
             if (equippedShield == null)
             {
+                yield return sys.MessageWithWait(TermDefinition.SkillCrystal.NoEffectDowngradeEquippedShield_NotEquipped);
+                yield break;
+            }
+
+            if (equippedShield.TemporaryAbility?.Id == AbilityType.UnconverterForAttackAndDefense)
+            {
+                yield return sys.MessageWithWait(TermDefinition.SkillCrystal.NoEffectDowngradeEquippedShield_AlreadyAttached);
                 yield break;
             }
 

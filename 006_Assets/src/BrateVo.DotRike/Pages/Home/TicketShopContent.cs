@@ -93,7 +93,7 @@ namespace BrateVo.DotRike.Pages.Home
 			_priceText.text = iapManager.GetLocalizedPriceString(value.Master.ProductMaster.Id);
 
 			// 販売アイテムのサムネイル
-			_thumbnaiImage.SetItemIcon(ItemCategoryType.Ticket, 0);
+			_thumbnaiImage.SetItemIcon(ItemCategoryType.ExpeditionTicket, 0);
 
 		}
 

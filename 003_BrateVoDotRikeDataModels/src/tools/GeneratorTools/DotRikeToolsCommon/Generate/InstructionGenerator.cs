@@ -35,7 +35,7 @@ namespace BrateVo.DotRike
             context.MessageWindow.SetCaptionBackground("Message/NamePlateLeft", Color.White);
             context.MessageWindow.SetBackground("Message/MessageWindow", Color.White);
             context.Narration.SetFont(fontSize);
-            context.Narration.SetTextAlignment(Drama.PrimitiveTypes.HorizontalAlignment.Left, Drama.PrimitiveTypes.VerticalAlignment.Top);
+            context.Narration.SetTextAlignment(BrateVo.Drama.PrimitiveTypes.HorizontalAlignment.Left, BrateVo.Drama.PrimitiveTypes.VerticalAlignment.Top);
             context.Submit();
         }
 

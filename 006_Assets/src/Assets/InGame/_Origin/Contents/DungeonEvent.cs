@@ -32,7 +32,7 @@ namespace InGame
             Vector3 dst = new Vector3(target.x, target.y, src.z);
 
             // カメラを対象に向けて移動する
-            yield return CAction.Ease(EaseType.OutQuad, time: time, begin: src, end: dst, onNewValue: pos =>
+            yield return CAction.Ease(EaseType.OutQuad, duration: time, src: src, dst: dst, action: pos =>
             {
                 Camera.main.transform.position = pos;
             });
@@ -45,7 +45,7 @@ namespace InGame
             Vector3 dst = new Vector3(target.x, target.y, src.z);
 
             // カメラを対象に向けて移動する
-            yield return CAction.Lerp(time: time, begin: src, end: dst, onNewValue: pos =>
+            yield return CAction.Lerp(duration: time, src: src, dst: dst, action: pos =>
             {
                 Camera.main.transform.position = pos;
             });
@@ -262,7 +262,7 @@ namespace InGame
                 yield return CAction.MoveCharacterWithSyncCamera(player, player.Loc, nextLoc, default(CancellationToken));
             }
 
-            player.PlayWalk(Dir.Center, isChangeAnimation: false);
+            player.PlayWalk(Dir.Center, dontRestoreEquipment: false);
 
             // 3. カメラのフォーカス設定
             Vector3 originalCameraPosition = Camera.main.transform.position;

@@ -12,7 +12,7 @@ namespace InGame
 
         public override IEnumerator Apply(Enemy sender, CharacterBase target, MainSystem sys)
         {
-            var skill = new Skill(SkillType.RustShield, new int[] { this.Value1 });
+            var skill = new Skill(SkillType.DowngradeEquippedShield, new int[] { this.Value1 });
             yield return new SkillDowngradeEquippedShield(skill, this.Owner).Apply(sender, target, sys);
         }
     }

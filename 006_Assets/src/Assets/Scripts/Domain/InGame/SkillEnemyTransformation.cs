@@ -13,8 +13,8 @@ namespace InGame
         public override IEnumerator Hit(CharacterBase sender, CharacterBase target, MainSystem sys)
         {
             var transformationType = Value1 == 0
-                ? EnemyTransformationType.Random
-                : EnemyTransformationType.Weaker;
+                ? EnemyTransformationType.Dungeon
+                : EnemyTransformationType.FloorPopupOnly;
 
             yield return Proc.TryTransformEnemy(target, transformationType, sys);
         }

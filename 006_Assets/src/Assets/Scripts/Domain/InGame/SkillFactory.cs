@@ -16,24 +16,24 @@ namespace InGame
 
             switch (skill.Id)
             {
-                case SkillType.Nothing:
+                case SkillType.None:
                     return new SkillNone(skill, skillOwner);
 
                 #region ヒーリング
 
-                case SkillType.Heal:
+                case SkillType.CureHp:
                     return new SkillCure(skill, skillOwner);
 
-                case SkillType.Food:
+                case SkillType.Bread:
                     return new SkillBread(skill, skillOwner);
 
                 case SkillType.MoldyBread:
                     return new SkillMoldyBread(skill, skillOwner);
 
-                case SkillType.Power:
+                case SkillType.RecoverPower:
                     return new SkillRecoverPower(skill, skillOwner);
 
-                case SkillType.PersistentPoisonHeal:
+                case SkillType.RecoverPersistentPoison:
                     return new SkillRecoverPersistentPoison(skill, skillOwner);
 
                 case SkillType.Elixir:
@@ -46,7 +46,7 @@ namespace InGame
 
                 #region ヒットスキル
 
-                case SkillType.Normal:
+                case SkillType.SimpleDamage:
                     return new SkillSimpleDamage(skill, skillOwner);
 
                 case SkillType.FrontLineDamage:
@@ -62,25 +62,25 @@ namespace InGame
 
                 #region 戦闘スキル
 
-                case SkillType.EnemyHeal:
+                case SkillType.HealEnemy:
                     return new SkillHealEnemy(skill, skillOwner);
 
-                case SkillType.EnemyFireBreath:
+                case SkillType.FireBreath:
                     return new SkillFireBreath(skill, skillOwner);
 
-                case SkillType.EnemyBossSkillAttack:
+                case SkillType.BossSkillAttack:
                     return new SkillBossSkillAttack(skill, skillOwner);
 
-                case SkillType.EnemyBossDragonBeam:
+                case SkillType.BossDragonBeam:
                     return new SkillBossDragonBeam(skill, skillOwner);
 
-                case SkillType.EnemyBabyDragonFireBreath:
+                case SkillType.BabyDragonFireBreath:
                     return new SkillBabyDragonFireBreath(skill, skillOwner);
 
-                case SkillType.EnemyPoisonWitchBlockerAttack:
+                case SkillType.BlockerAttack:
                     return new SkillBlockerAttack(skill, skillOwner);
 
-                case SkillType.EnemyShamanAttack:
+                case SkillType.ShamanAttack:
                     return new SkillShamanAttack(skill, skillOwner);
 
                 #endregion
@@ -90,25 +90,25 @@ namespace InGame
                 case SkillType.DeepSleep:
                     return new SkillDeepSleep(skill, skillOwner);
 
-                case SkillType.InBlindHeal:
+                case SkillType.Eyewash:
                     return new SkillEyewash(skill, skillOwner);
 
-                case SkillType.Strong:
+                case SkillType.OffenseUp:
                     return new SkillOffenseUp(skill, skillOwner);
 
-                case SkillType.Tough:
+                case SkillType.DefenseUp:
                     return new SkillDefenseUp(skill, skillOwner);
 
                 case SkillType.Confusion:
                     return new SkillConfusion(skill, skillOwner);
 
-                case SkillType.Hyper:
+                case SkillType.DoubleSpeed:
                     return new SkillDoubleSpeed(skill, skillOwner);
 
-                case SkillType.Blindness:
+                case SkillType.Blind:
                     return new SkillBlindness(skill, skillOwner);
 
-                case SkillType.Low:
+                case SkillType.HalfSpeed:
                     return new SkillHalfSpeed(skill, skillOwner);
 
                 case SkillType.Invincible:
@@ -120,6 +120,9 @@ namespace InGame
                 case SkillType.PromiseCrystalDrop:
                     return new SkillPromiseCrystalDrop(skill, skillOwner);
 
+                case SkillType.Stealth:
+                    return new SkillStealth(skill, skillOwner);
+
                 #endregion
 
                 #region 妨害スキル
@@ -127,146 +130,146 @@ namespace InGame
                 case SkillType.Warp:
                     return new SkillWarp(skill, skillOwner);
 
-                case SkillType.Teleport:
+                case SkillType.SwapLoc:
                     return new SkillSwapLoc(skill, skillOwner);
 
-                case SkillType.Rust:
+                case SkillType.DowngradeEquippedWeapon:
                     return new SkillDowngradeEquippedWeapon(skill, skillOwner);
 
-                case SkillType.RustShield:
+                case SkillType.DowngradeEquippedShield:
                     return new SkillDowngradeEquippedShield(skill, skillOwner);
 
-                case SkillType.RustPlus:
+                case SkillType.DowngradeEquippedWeaponOrShield:
                     return new SkillDowngradeEquippedWeaponOrShield(skill, skillOwner);
 
-                case SkillType.Silence:
+                case SkillType.Seal:
                     return new SkillSeal(skill, skillOwner);
 
-                case SkillType.Hunger:
+                case SkillType.DecreaseSatiety:
                     return new SkillDecreaseSatiety(skill, skillOwner);
 
-                case SkillType.FallIntoTrap:
+                case SkillType.Trip:
                     return new SkillTrip(skill, skillOwner);
 
-                case SkillType.CursedCapsule:
+                case SkillType.RemoveEquipment:
                     return new SkillRemoveEquipment(skill, skillOwner);
 
-                case SkillType.ChangeTrap:
+                case SkillType.TrapCurse:
                     return new SkillTrapCurse(skill, skillOwner);
 
                 #endregion
 
                 #region ドット強化スキル
 
-                case SkillType.EnemyTransform:
+                case SkillType.EnemyTransformation:
                     return new SkillEnemyTransformation(skill, skillOwner);
 
-                case SkillType.Map:
+                case SkillType.DisplayMinimap:
                     return new SkillDisplayMinimap(skill, skillOwner);
 
-                case SkillType.PolishWeapon:
+                case SkillType.UpgradeEquippedWeapon:
                     return new SkillUpgradeEquippedWeapon(skill, skillOwner);
 
-                case SkillType.PolishShield:
+                case SkillType.UpgradeEquippedSheild:
                     return new SkillUpgradeEquippedShield(skill, skillOwner);
 
-                case SkillType.Appraisal:
+                case SkillType.RevealFloorItemAll:
                     return new SkillRevealFloorItemAll(skill, skillOwner);
 
-                case SkillType.Revealing:
+                case SkillType.RevealFloorEnemyAll:
                     return new SkillRevealFloorEnemyAll(skill, skillOwner);
 
-                case SkillType.EnemyCloning:
+                case SkillType.EnemyDivision:
                     return new SkillEnemyDivision(skill, skillOwner);
 
-                case SkillType.IncreaseMaximumHp:
+                case SkillType.MaxHpUp:
                     return new SkillMaxHpUp(skill, skillOwner);
 
-                case SkillType.IncreasePower:
+                case SkillType.MaxPowerUp:
                     return new SkillMaxPowerUp(skill, skillOwner);
 
-                case SkillType.IncreaseMaximumSatiety:
+                case SkillType.MaxSatietyUp:
                     return new SkillMaxSatietyUp(skill, skillOwner);
 
                 #endregion
 
                 #region 範囲スキル
 
-                case SkillType.AllRes:
+                case SkillType.DamageInRoom:
                     return new SkillDamageInRoom(skill, skillOwner);
 
-                case SkillType.AllIdentify:
+                case SkillType.IdentifyItem:
                     return new SkillIdentifyItem(skill, skillOwner);
 
                 #endregion
 
                 #region 投げる
 
-                case SkillType.InflameSoil:
+                case SkillType.TrapArrow:
                     return new SkillTrapArrow(skill, skillOwner);
 
-                case SkillType.Spark:
+                case SkillType.Blast:
                     return new SkillBlast(skill, skillOwner);
 
-                case SkillType.ForceCall:
+                case SkillType.Alert:
                     return new SkillAlert(skill, skillOwner);
 
-                case SkillType.RottenMeat:
+                case SkillType.DecayBread:
                     return new SkillDecayBread(skill, skillOwner);
 
                 #endregion
 
                 #region 特殊
 
-                case SkillType.DownStair:
+                case SkillType.MoveNextFloor:
                     return new SkillMoveNextFloor(skill, skillOwner);
 
-                case SkillType.EnemyCall:
+                case SkillType.SummonEnemyAround:
                     return new SkillSummonEnemyAround(skill, skillOwner);
 
-                case SkillType.Steal:
+                case SkillType.StealGold:
                     return new SkillStealGold(skill, skillOwner);
 
                 case SkillType.StealItem:
                     return new SkillStealItem(skill, skillOwner);
 
-                case SkillType.EnemySwordSlimeFusion:
+                case SkillType.SwordSlimeFusion:
                     return new SkillSwordSlimeFusion(skill, skillOwner);
 
-                case SkillType.ValidateSkillDamageAgainstLv3Shield:
+                case SkillType.DowngradeShieldAttack:
                     return new SkillDowngradeShieldAttack(skill, skillOwner);
 
-                case SkillType.EnemyAdditionalDowngradeShieldAttack:
+                case SkillType.AdditionalDowngradeShieldAttack:
                     return new SkillAdditionalDowngradeShieldAttack(skill, skillOwner);
 
-                case SkillType.EnemyAdditionalPersistentPoison:
+                case SkillType.AdditionalPersistentPoison:
                     return new SkillAdditionalPersistentPoison(skill, skillOwner);
 
-                case SkillType.EnemyTransformToRaccoon:
+                case SkillType.RaccoonTransformation:
                     return new SkillRaccoonTransformation(skill, skillOwner);
 
-                case SkillType.EnemyLevelDown:
+                case SkillType.LevelDown:
                     return new SkillLevelDown(skill, skillOwner);
 
-                case SkillType.EnemyAdditionalCurseEquipment:
+                case SkillType.AdditionalCurseEquipment:
                     return new SkillAdditionalCurseEquipment(skill, skillOwner);
 
-                case SkillType.EnemyAdditionalDowngradeEquippedWeaponOrShield:
+                case SkillType.AdditionalDowngradeEquippedWeaponOrShield:
                     return new SkillAdditionalDowngradeEquippedWeaponOrShield(skill, skillOwner);
 
                 case SkillType.LevelUp:
                     return new SkillLevelUp(skill, skillOwner);
 
-                case SkillType.BirdWing:
+                case SkillType.EscapeDungeon:
                     return new SkillEscapeDungeon(skill, skillOwner);
 
-                case SkillType.BrokenCrystal:
+                case SkillType.AutoEscapeDungeon:
                     return new SkillAutoEscapeDungeon(skill, skillOwner);
 
                 case SkillType.RemoveCurse:
                     return new SkillRemoveCurse(skill, skillOwner);
 
-                case SkillType.Yomigaeru:
+                case SkillType.Revive:
                     return new SkillRevive(skill, skillOwner);
 
                 case SkillType.SwapHp:
@@ -278,7 +281,7 @@ namespace InGame
                 case SkillType.DeepSleepInRoom:
                     return new SkillDeepSleepInRoom(skill, skillOwner);
 
-                case SkillType.ForgetMap:
+                case SkillType.ForgetMinimapAndIncreaseSatiety:
                     return new SkillForgetMinimapAndIncreaseSatiety(skill, skillOwner);
 
                 case SkillType.RouletteEnemyTransformation:
@@ -290,123 +293,123 @@ namespace InGame
                 case SkillType.BlindnessInRoom:
                     return new SkillBlindnessInRoom(skill, skillOwner);
 
-                case SkillType.EnemySkillMimicCopyFromPlayer:
+                case SkillType.Mimic:
                     return new SkillMimic(skill, skillOwner);
 
                 #region クリスタルスキル
 
-                case SkillType.CrystalDungeonHeal:
+                case SkillType.CrystalHeal:
                     return new SkillCrystalHeal(skill, skillOwner);
 
-                case SkillType.CrystalDungeonHealAndPoisonRecovery:
+                case SkillType.CrystalHealAndCurePoison:
                     return new SkillCrystalHealAndCurePoison(skill, skillOwner);
 
-                case SkillType.CrystalDungeonStatues:
+                case SkillType.CrystalSatisfiedAndElixir:
                     return new SkillCrystalSatisfiedAndElixir(skill, skillOwner);
 
-                case SkillType.CrystalDungeonRestoresHpSatiety:
+                case SkillType.CrystalHealHpAndSatiety:
                     return new SkillCrystalHealHpAndSatiety(skill, skillOwner);
 
-                case SkillType.CrystalDungeonHealAndWarp:
+                case SkillType.CrystalHealAndWarp:
                     return new SkillCrystalHealAndWarp(skill, skillOwner);
 
-                case SkillType.CrystalDungeonPierceFrontSlash:
+                case SkillType.CrystalAttackFront1:
                     return new SkillCrystalAttackFront1(skill, skillOwner);
 
-                case SkillType.CrystalDungeonPierceFront3:
+                case SkillType.CrystalAttackFront3:
                     return new SkillCrystalAttackFront3(skill, skillOwner);
 
-                case SkillType.CrystalDungeonSlashSuccession:
+                case SkillType.CrystalSuccessiveAttack:
                     return new SkillCrystalSuccessiveAttack(skill, skillOwner);
 
-                case SkillType.CrystalDungeonPierceFrontAndWarp:
+                case SkillType.CrystalAttackAndWarp:
                     return new SkillCrystalAttackAndWarp(skill, skillOwner);
 
-                case SkillType.CrystalDungeonTrapClashToTarget:
+                case SkillType.CrystalDestruct:
                     return new SkillCrystalDestruct(skill, skillOwner);
 
-                case SkillType.CrystalDungeonTrapClashToTargetAndSlow:
+                case SkillType.CrystalDestructAndHalfSpeed:
                     return new SkillCrystalDestructAndHalfSpeed(skill, skillOwner);
 
-                case SkillType.CrystalDungeonFang:
+                case SkillType.CrystalShoot3:
                     return new SkillCrystalShoot3(skill, skillOwner);
 
-                case SkillType.CrystalDungeonThroughOtherCharaFang:
+                case SkillType.CrystalThroughShoot3:
                     return new SkillCrystalThroughShoot3(skill, skillOwner);
 
-                case SkillType.CrystalDungeonSlash:
+                case SkillType.CrystalAttackFront:
                     return new SkillCrystalAttackFront(skill, skillOwner);
 
-                case SkillType.CrystalDungeonSlashCriticalTarget:
+                case SkillType.CrystalAttackFrontForCriticalHit:
                     return new SkillCrystalAttackFrontForCriticalHit(skill, skillOwner);
 
-                case SkillType.CrystalDungeonFireballThroughOtherChara:
+                case SkillType.CrystalFireballThrough:
                     return new SkillCrystalFireballThrough(skill, skillOwner);
 
-                case SkillType.CrystalDungeonFireballFront3:
+                case SkillType.CrystalFireballFront3:
                     return new SkillCrystalFireballFront3(skill, skillOwner);
 
-                case SkillType.CrystalDungeonThrust:
+                case SkillType.CrystalThrust:
                     return new SkillCrystalThrust(skill, skillOwner);
 
-                case SkillType.CrystalDungeonIceFront:
+                case SkillType.CrystalIceFront:
                     return new SkillCrystalIceFront(skill, skillOwner);
 
-                case SkillType.CrystalDungeonFloorDamage:
+                case SkillType.CrystalPercentageDamageInFloor:
                     return new SkillPercentageDamageInFloor(skill, skillOwner);
 
-                case SkillType.CrystalDungeonBulkSlash:
+                case SkillType.CrystalAttackFront3AndItemDropProbabilityBonus:
                     return new SkillCrystalAttackFront3AndItemDropProbabilityBonus(skill, skillOwner);
 
-                case SkillType.CrystalDungeonSlashAndSlow:
+                case SkillType.CrystalAttackAndHalfSpeed:
                     return new SkillCrystalAttackAndHalfSpeed(skill, skillOwner);
 
-                case SkillType.CrystalDungeonConfusionInRoom:
+                case SkillType.CrystalConfusionInRoom:
                     return new SkillCrystalConfusionInRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonSlowInRoom:
+                case SkillType.CrystalHalfSpeedInRoom:
                     return new SkillCrystalHalfSpeedInRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonPoisonInRoom:
+                case SkillType.CrystalPersistentPoisonInRoom:
                     return new SkillCrystalPersistentPoisonInRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonDeepSleepInRoom:
+                case SkillType.CrystalDeepSleepInRoom:
                     return new SkillCrystalDeepSleepInRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonStealAndWarp:
+                case SkillType.CrystalStealItemAndWarp:
                     return new SkillCrystalStealItemAndWarp(skill, skillOwner);
 
-                case SkillType.CrystalDungeonRaccoonInRoom:
+                case SkillType.CrystalWarpStairsRoom:
                     return new SkillCrystalWarpStairsRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonTransformationInRoom:
+                case SkillType.CrystalEnemyTransformationInRoom:
                     return new SkillCrystalEnemyTransformationInRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonForcedTransformationToCrowdEnemyInRoom:
+                case SkillType.CrystalEnemyTransformationToTargetInRoom:
                     return new SkillCrystalEnemyTransformationToTargetInRoom(skill, skillOwner);
 
-                case SkillType.CrystalDungeonRevolve:
+                case SkillType.CrystalRedrawBonusAbility:
                     return new SkillCrystalRedrawBonusAbility(skill, skillOwner);
 
-                case SkillType.CrystalDungeonCrumbleShield:
+                case SkillType.CrystalNoEffectDowngradeEquippedShield:
                     return new SkillCrystalNoEffectDowngradeEquippedShield(skill, skillOwner);
 
-                case SkillType.CrystalDungeonSlashStealAndWarp:
+                case SkillType.CrystalAttackAndStealItemAndWarp:
                     return new SkillCrystalAttackAndStealItemAndWarp(skill, skillOwner);
 
-                case SkillType.CrystalDungeonMagicWandCount:
+                case SkillType.CrystalIncreaseUsageCountForWand:
                     return new SkillCrystalIncreaseUsageCountForWand(skill, skillOwner);
 
-                case SkillType.CrystalDungeonInvisibility:
+                case SkillType.CrystalStealth:
                     return new SkillCrystalStealth(skill, skillOwner);
 
-                case SkillType.CrystalDungeonThunder:
+                case SkillType.CrystalSpark:
                     return new SkillCrystalSpark(skill, skillOwner);
 
-                case SkillType.CrystalDungeonBreakTrap:
+                case SkillType.CrystalBreakTrap:
                     return new SkillCrystalBreakTrap(skill, skillOwner);
 
-                case SkillType.CrystalDungeonExpBonus:
+                case SkillType.CrystalExpBonus:
                     return new SkillCrystalExpBonus(skill, skillOwner);
 
                 #endregion
@@ -414,7 +417,7 @@ namespace InGame
                 #endregion
 
                 default:
-                    return new SkillNone(new Skill(SkillType.Nothing, null), skillOwner);
+                    return new SkillNone(new Skill(SkillType.None, null), skillOwner);
             }
         }
     }

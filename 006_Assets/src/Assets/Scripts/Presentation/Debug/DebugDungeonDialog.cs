@@ -162,20 +162,20 @@ namespace BrateVo.DotRike.Development
             DebugMenu_RemoveStatusAllEnemyAll();
             DebugMenu_ApplyStatusEnemyAll(StatusType.Blindness, "目つぶし");
             DebugMenu_ApplyStatusEnemyAll(StatusType.Confusion, "混乱");
-            DebugMenu_ApplyStatusEnemyAll(StatusType.SpeedUp, "倍速");
-            DebugMenu_ApplyStatusEnemyAll(StatusType.SpeedDown, "鈍足");
+            DebugMenu_ApplyStatusEnemyAll(StatusType.DoubleSpeed, "倍速");
+            DebugMenu_ApplyStatusEnemyAll(StatusType.HalfSpeed, "鈍足");
             DebugMenu_ApplyStatusEnemyAll(StatusType.Sleep, "睡眠");
-            DebugMenu_ApplyStatusEnemyAll(StatusType.SkillSeal, "封印");
+            DebugMenu_ApplyStatusEnemyAll(StatusType.Seal, "封印");
 
             DebugMenu_RemoveStatusAllPlayer();
             DebugMenu_ApplyStatusPlayer(StatusType.Invincible, "無敵");
             DebugMenu_ApplyStatusPlayer(StatusType.Blindness, "目つぶし");
             DebugMenu_ApplyStatusPlayer(StatusType.Confusion, "混乱");
-            DebugMenu_ApplyStatusPlayer(StatusType.SpeedUp, "倍速");
-            DebugMenu_ApplyStatusPlayer(StatusType.SpeedDown, "鈍足");
+            DebugMenu_ApplyStatusPlayer(StatusType.DoubleSpeed, "倍速");
+            DebugMenu_ApplyStatusPlayer(StatusType.HalfSpeed, "鈍足");
             DebugMenu_ApplyStatusPlayer(StatusType.Sleep, "睡眠");
-            DebugMenu_ApplyStatusPlayer(StatusType.Attack, "攻撃アップ");
-            DebugMenu_ApplyStatusPlayer(StatusType.Defense, "防御アップ");
+            DebugMenu_ApplyStatusPlayer(StatusType.OffenseUp, "攻撃アップ");
+            DebugMenu_ApplyStatusPlayer(StatusType.DefenseUp, "防御アップ");
         }
 
         private void ShowMenuSetting()
@@ -430,12 +430,12 @@ namespace BrateVo.DotRike.Development
             _debugListView.Clear(resetScrollPosition);
             var list = new[] {
                 new { Name="武器", Category=ItemCategoryType.Weapon },
-                new { Name="盾", Category=ItemCategoryType.Wheel },
+                new { Name="盾", Category=ItemCategoryType.Shield },
                 new { Name="矢", Category=ItemCategoryType.Arrow },
                 new { Name="パン", Category=ItemCategoryType.Food },
-                new { Name="ポーション", Category=ItemCategoryType.Medicine },
+                new { Name="ポーション", Category=ItemCategoryType.Potion },
                 new { Name="巻物", Category=ItemCategoryType.Scroll },
-                new { Name="杖", Category=ItemCategoryType.Stick },
+                new { Name="杖", Category=ItemCategoryType.Wand },
                 new { Name="ゴールド", Category=ItemCategoryType.Gold },
                 new { Name="アクセ", Category=ItemCategoryType.Accessory },
                 new { Name="クリスタル", Category=ItemCategoryType.Gem },

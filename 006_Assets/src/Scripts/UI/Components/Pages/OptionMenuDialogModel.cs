@@ -20,6 +20,8 @@ namespace BrateVo.DotRike.Pages {
 
 		public bool IsSignin { get { return _optionModel.IsSignin; } }
 		public bool UsePushNotifications { get { return _optionModel.UsePushNotifications; } }
+		public bool IsLiveBroadcasting { get { return _isLiveBroadcasting; } set { SetProperty(ref _isLiveBroadcasting, value, nameof(IsLiveBroadcasting)); } }
+		bool _isLiveBroadcasting;
 		public ProductMaster HideAdBannerProductMaster { get { return _masters.HomeSettingMaster.HideAdBannerProductMaster; } }
 		public IObservable<IInventoryItemChangedArg<bool>> HideAdBannerChanged { get { return _homeModel.HideAdBanner.Changed; } }
 		

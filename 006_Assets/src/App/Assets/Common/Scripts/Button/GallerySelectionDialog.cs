@@ -10,6 +10,7 @@ using BrateVo.DotRike.Game.Children;
 using TaskNavigation.Navigatables.Dialogs;
 using GeneratedCommon.Tasks;
 using BrateVo.DotRike.Dialog;
+using InGame;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,7 +126,7 @@ namespace BrateVo.DotRike.Pages
 
             if (value.CrystalCount != null)
             {
-                _crystalIconImage.SetItemIcon(ItemCategoryType.CrystalInternal);
+                _crystalIconImage.SetItemIcon(ItemCategoryType.Crystal);
                 _crystalCountText.text = value.CrystalCount.Format();
                 _crystalCountGroup.SetActive(true);
             }

@@ -10,6 +10,7 @@ using BrateVo.DotRike.ResourceModel;
 using Library_SpriteStudio.Utility;
 using Library_SpriteStudio.Control;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace InGame
 {

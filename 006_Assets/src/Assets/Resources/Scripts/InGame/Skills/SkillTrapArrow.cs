@@ -76,7 +76,7 @@ public class SkillTrapCurse : SkillBase {
 				effect.Play();
 				sys.Play(SoundEffects.EffectBadness);
 				yield return effect.WaitAnimation(/*frameCount*/60);
-				yield return senderPlayer.ActionDamage(senderPlayer.Dir);
+				yield return senderPlayer.ActionDamage(senderPlayer.Dir, false);
 				yield return Proc.CurseEquipment(senderPlayer, sys);
 			}
 		}

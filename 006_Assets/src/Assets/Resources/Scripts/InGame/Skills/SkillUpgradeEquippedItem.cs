@@ -1,3 +1,5 @@
+using BrateVo.DotRike.ResourceModel;
+
 namespace InGame {
 
 /// <summary>

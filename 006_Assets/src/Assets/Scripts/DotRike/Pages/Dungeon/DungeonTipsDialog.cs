@@ -131,7 +131,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
                 _closeButton.Label = TermDefinition.Common.Close;
                 _closeButton.Sound = SoundEffects.SystemCancel;
                 gamePadController.ClickButtonDown(GamePadController.Button.A, _closeButton, DataContextDisposables, () => Close(_isSelected));
-                gamePadController.ButtonDown(GamePadController.Button.B, _closeButton, DataContextDisposables, () => Close(null));
+                gamePadController.ButtonDown(GamePadController.Button.B, _closeButton, DataContextDisposables, () => Close(null), false);
             }
 
             if (value.IsSuppressible)

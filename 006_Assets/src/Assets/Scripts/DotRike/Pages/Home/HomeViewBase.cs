@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using WelneLio;
+using WelneLio.Audio;
 using WelneLio.UI;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Dialog;
@@ -298,7 +299,7 @@ namespace BrateVo.DotRike.Pages.Home
                         if (ConfirmTime(model))
                         {
                             ExpeditionResult r = FinishExpedition(model, currentExpedition);
-                            _expeditionButtonClicked.OnNext(r);
+                            if (r != null) _expeditionButtonClicked.OnNext(r);
                         }
                     }
                     else
@@ -353,7 +354,7 @@ namespace BrateVo.DotRike.Pages.Home
                     if (showMovieTask.Result)
                     {
                         ExpeditionResult result = FinishExpedition(model, currentExpedition, dt);
-                        _expeditionButtonClicked.OnNext(result);
+                        if (result != null) _expeditionButtonClicked.OnNext(result);
                     }
                 }
             }
@@ -424,20 +425,20 @@ namespace BrateVo.DotRike.Pages.Home
                         switch (memoriesTask.Result)
                         {
                             case MemoriesDialogResult.EnemyGallery:
-                                type = GalleryMasterType.Monster;
+                                type = GalleryMasterType.Enemy;
                                 break;
                             case MemoriesDialogResult.ItemGallery:
-                                type = GalleryMasterType.Normal;
+                                type = GalleryMasterType.Item;
                                 break;
                             case MemoriesDialogResult.EquipmentGallery:
                                 type = GalleryMasterType.Equipment;
                                 break;
                             default:
-                                type = GalleryMasterType.Monster;
+                                type = GalleryMasterType.Enemy;
                                 break;
                         }
 
-                        GallerySelectionDialogModel gm = dmf.CreateGallerySelection(type);
+                        GallerySelectionDialogModel gm = dmf.CreateGallerySelection(type, null);
                         Task t1 = dg.ShowAsync(gm, ct);
                         yield return t1;
 
@@ -476,7 +477,7 @@ namespace BrateVo.DotRike.Pages.Home
                     yield break;
                 }
 
-                AdventureResultSelectionDialogModel arm = dmf.CreateAdventureResultSelection(dungeonMasterId.Value);
+                AdventureResultSelectionDialogModel arm = dmf.CreateAdventureResultSelection(dungeonMasterId.Value, null);
                 yield return ShowRankingSelectionDialogIterator(arm, model, ct);
             }
         }

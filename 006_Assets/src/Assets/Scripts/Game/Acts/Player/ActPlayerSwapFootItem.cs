@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
+using static BrateVo.DotRike.TermDefinition;
 
 namespace InGame
 {

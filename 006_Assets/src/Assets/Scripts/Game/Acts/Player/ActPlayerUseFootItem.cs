@@ -20,6 +20,8 @@ namespace InGame
 
         public override SkillEscapeDungeonType EscapeType => _fieldItem.Item.EscapeType;
 
+        public override bool IsMoveNextFloorRequested => _fieldItem.Item.IsMoveNextFloorRequested;
+
         protected override IEnumerator Run(MainSystem sys)
         {
             _fieldItem.Visible = false;

@@ -20,6 +20,8 @@ namespace InGame
 
         public override SkillEscapeDungeonType EscapeType => _item.EscapeType;
 
+        public override bool IsMoveNextFloorRequested => _item.IsMoveNextFloorRequested;
+
         protected override IEnumerator Run(MainSystem sys)
         {
             return UseItemInternal(_item, _isForceTurnAroundFront, _targetItem, sys);

@@ -96,7 +96,7 @@ namespace BrateVo.DotRike
             var dramaId = master.DramaMasterId;
             if (dramaId.HasValue)
             {
-                if (master.IsRepeat || _readDramaModel.IsUnread(DramaCategory.Help, dramaId.Value))
+                if (master.IsRepeat || _readDramaModel.IsUnread(DramaCategory.Help, dramaId.Value, null))
                 {
                     return true;
                 }

@@ -99,6 +99,10 @@ namespace BrateVo.DotRike.Pages
             var pad = this.GetDataBagValue<GamePadController>();
             // B 上ボタン下でダイアログを閉じる
             pad.ClickButtonDown(GamePadController.Button.B, _closeButton, DataContextDisposables, () => Close(false));
+            _titleText.text = value.Title;
+            _continueButton.Label = TermDefinition.Common.ContinuePlay;
+            DataContextDisposables.Add(_continueButton.Click.Subscribe(_ => Close(true)));
+            DataContextDisposables.Add(_copyClipboardButton.Click.Subscribe(_ => this.GetDataBagValue<IClipboardController>()?.CopyToClipboard(value.Description)));
         }
     }
 }

@@ -142,6 +142,7 @@ namespace BrateVo.DotRike.Pages.Home
         protected override void StartInternal()
         {
             base.StartInternal();
+            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             OnStart();
             ScreenSetting.SetDialogScale(this);
             this.Play(SoundEffects.SystemOpenDialog);
@@ -153,7 +154,6 @@ namespace BrateVo.DotRike.Pages.Home
             _okButton.Sound = SoundEffects.SystemOk;
             _backButton.Sound = SoundEffects.SystemCancel;
 
-            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             
         }
 
@@ -295,14 +295,14 @@ namespace BrateVo.DotRike.Pages.Home
                         rot = !rot;
                     }
                     dir_i += (rot ? 1 : -1);
-                    if (dir_i < (int)Dir.DIR4)
+                    if (dir_i < (int)Dir.S)
                     {
-                        dir = Dir.DIR1;
+                        dir = Dir.SE;
                         
                     }
-                    else if (dir_i > (int)Dir.DIR1)
+                    else if (dir_i > (int)Dir.SE)
                     {
-                        dir = Dir.DIR4;
+                        dir = Dir.S;
                         
                     }
                     else

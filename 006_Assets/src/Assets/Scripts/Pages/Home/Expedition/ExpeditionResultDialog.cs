@@ -7,7 +7,7 @@ using WelneLio.UI.Controls;
 using UnityEngine;
 using UnityEngine.UI;
 using GeneratedCommon.Tasks;
-using ResultType = BrateVo.DotRike.ResultType;
+using ResultType = BrateVo.DotRike.Pages.Home.ResultType;
 
 namespace BrateVo.DotRike.Pages.Home
 {

@@ -177,8 +177,8 @@ namespace BrateVo.DotRike.Pages.Home
             {
                 switch (data.Master.UnlockCondition.Discriminator)
                 {
-                    case UnlockConditionType.RequiredLevel:
-                    case UnlockConditionType.Mission:
+                    case UnlockConditionType.Dungeon:
+                    case UnlockConditionType.Expedition:
                         // ロック解除条件のテキストを表示
                         yield return this.GetDialogGroup().ShowAsync(data.Master.UnlockMessage);
                         break;

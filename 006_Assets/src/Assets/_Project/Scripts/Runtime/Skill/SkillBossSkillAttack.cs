@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using WelneLio.Audio;
 using BrateVo.DotRike;
+using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
-using Player = BrateVo.DotRike.Player;
 
 namespace InGame
 {
@@ -30,7 +30,7 @@ namespace InGame
 		public static int DarknessReduction(CharacterBase target, int damage)
 		{
 			var reductionFactor = target.GetAbilityProductValue(AbilityType.DarknessReduction, v => v / 100f) ?? 1f;
-			return (int)(damage + (damage * (1f - reductionFactor)));
+			return (int)(damage * reductionFactor);
 		}
 
 		private IEnumerator StartAttack(CharacterBase sender, CharacterBase target, MainSystem sys)

@@ -1,7 +1,6 @@
 using System.Collections;
 using BrateVo.DotRike;
 using UnityEngine;
-using Player = BrateVo.DotRike.Player;
 
 namespace InGame
 {

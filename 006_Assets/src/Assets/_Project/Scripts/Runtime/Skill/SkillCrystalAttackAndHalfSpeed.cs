@@ -1,8 +1,6 @@
 using System.Collections;
 using BrateVo.DotRike;
 using UnityEngine;
-using Player = BrateVo.DotRike.Player;
-using ValueChange = BrateVo.DotRike.ValueChange;
 
 namespace InGame
 {
@@ -24,7 +22,7 @@ namespace InGame
 				yield return ProcPlayerDirectAttack.Run(player, target, sys);
 				if (target.Hp > 0 && target.Hp != oldHp && !target.IsStatus(StatusType.Swelling) && sys.IsFire(Value2))
 				{
-					var s = new SkillHalfSpeed(new Skill(SkillType.StatusDownOfSpeedOneFloor, Value1), Owner);
+					var s = new SkillHalfSpeed(new Skill(SkillType.HalfSpeed, new[] { Value1 }), Owner);
 					yield return (s.Use(target, sys));
 				}
 			}

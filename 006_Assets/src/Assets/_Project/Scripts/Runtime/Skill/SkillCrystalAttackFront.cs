@@ -1,6 +1,5 @@
 using System.Collections;
 using BrateVo.DotRike;
-using Player = BrateVo.DotRike.Player;
 using UnityEngine;
 
 namespace InGame

@@ -5,7 +5,6 @@ using System.Linq;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
-using Player = BrateVo.DotRike.Player;
 
 namespace InGame
 {
@@ -57,6 +56,10 @@ namespace InGame
 			for (var i = 0; i < range; i++)
 			{
 				loc = loc.Forward(front);
+				if (sys.IsWallCell(loc))
+				{
+					break;
+				}
 				var target = sys.FindEnemy(loc);
 				if (target != null && targets.IndexOf(target) == -1)
 				{

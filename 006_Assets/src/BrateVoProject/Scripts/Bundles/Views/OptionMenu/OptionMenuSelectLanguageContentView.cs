@@ -75,6 +75,8 @@ namespace BrateVo.DotRike.Pages {
 
 		public string Label { get { return this.LanguageMaster.Name; } }
 
+		public LanguageCode LanguageCode { get { return this.LanguageMaster.Code; } }
+
 		NotifyRecord _value;
 		struct NotifyRecord {
 			public bool IsSelected;

@@ -83,7 +83,7 @@ namespace InGame
             return radius;
         }
 
-        public static Vector3 ClampInScreen(Vector3 src, Vector3 dst)
+        public static Vector3 ClampInScreen(this Vector3 src, Vector3 dst)
         {
             bool isRow2Row = !Mathf.Approximately(src.x, dst.x) && !Mathf.Approximately(src.y, dst.y);
             const float half = 4f;
@@ -154,7 +154,7 @@ namespace InGame
             return new Vector3(s, s, 1f);
         }
 
-        public static bool IsFire(int probability, RandomBase random)
+        public static bool IsFire(this int probability, RandomBase random)
         {
             if (probability <= 0)
                 return false;
@@ -320,7 +320,7 @@ namespace InGame
             return new Vector3(Mathf.Lerp(a.x, b.x, t), Mathf.Lerp(a.y, b.y, t), z);
         }
 
-        public static float Distance2D(Vector3 a, Vector3 b)
+        public static float Distance2D(this Vector3 a, Vector3 b)
         {
             return Vector2.Distance(new Vector2(a.x, a.y), new Vector2(b.x, b.y));
         }
@@ -423,7 +423,7 @@ namespace InGame
             return set.ToArray();
         }
 
-        public static T[] ExceptWith<T>(T[] xs, IEnumerable<T> other1, IEnumerable<T> other2) where T : IEquatable<T>
+        public static T[] ExceptWith<T>(this T[] xs, IEnumerable<T> other1, IEnumerable<T> other2) where T : IEquatable<T>
         {
             var set = new HashSet<T>(xs);
             set.ExceptWith(other1);
@@ -456,7 +456,7 @@ namespace InGame
             }
         }
 
-        public static bool IsMetalBody(CharacterBase character)
+        public static bool IsMetalBody(this CharacterBase character)
         {
             Enemy enemy = character as Enemy;
             return enemy != null && (enemy.IsMetalKingSlime || enemy.IsMetalSlime);

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using GeneratedCommon.Tasks;
+using BrateVo.DotRike.Dialog;
 using WelneLio;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.Game.Children;

@@ -1,4 +1,5 @@
 using InGame;
+using static System.ObservableExtensions;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
@@ -132,6 +133,12 @@ namespace BrateVo.DotRike.Pages.Dungeon
                 yield return ExecuteReplayIterator(model.AdventureResult, interruptionManager, model);
                 _return.OnNext(NavigationType.Home);
             }
+            else if(model.Mode == DungeonGroupModel.ExecMode.DungeonReplayFromJson)
+            {
+                var replayManager = new ReplayManager(model.Masters.DungeonSettingMaster.FloorReplayTurns, ReplayBuffer.From(model.DungeonReplayData));
+                yield return _mainSystem.ReplayDungeonAsync(model, interruptionManager, replayManager, NavigationToken);
+                _return.OnNext(NavigationType.Home);
+            }
             else if(model.Mode == DungeonGroupModel.ExecMode.Expedition)
             {
                 var t = _mainSystem.StartExpeditionAsync(model, model.ExpeditionResult, interruptionManager, model.OffsetItemId, NavigationToken);
@@ -246,7 +253,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
         private Task<bool> ShowMovieRewardConfirmAsync(PlayerInterruptionData player)
         {
             var items = player.EquippedItems
-                .Where(x => x.ItemMaster.Type == ItemCategoryType.Weapon || x.ItemMaster.Type == ItemCategoryType.Armor)
+                .Where(x => x.ItemMaster.Type == ItemCategoryType.Weapon || x.ItemMaster.Type == ItemCategoryType.Shield)
                 .ToArray();
 
             if(!items.Any())

@@ -85,7 +85,7 @@ namespace BrateVo.DotRike.Pages.Home
             _closeButton.Sound = SoundEffects.SystemCancel;
 
             // Pressed Button
-            Disposables.Add(_contentListView.ItemClicked.Subscribe(x => Close(x.DungeonMasterId)));
+            Disposables.Add(_contentListView.ItemClicked.Subscribe<DungeonSelectionContentModel>(x => Close(x.DungeonMasterId)));
 
             // Added GamePad scroll
             Disposables.Add(new GamePadScroll(this.GetDataBagValue<GamePadController>(), _scrollRect, index =>

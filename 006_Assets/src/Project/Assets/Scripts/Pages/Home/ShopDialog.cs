@@ -100,7 +100,7 @@ namespace BrateVo.DotRike.Pages.Home
         private void SetBindingThis(ShopDialogModel value)
         {
             // Bought item to pressed button
-            DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe(x => TaskHelper.StartCoroutine(this.BuyIterator(value, x.Master), null).FireAndForget()));
+            DataContextDisposables.Add(_contentListView.ItemClicked.Subscribe<ShopContentModel>(x => TaskHelper.StartCoroutine(this.BuyIterator(value, x.Master), null).FireAndForget()));
 
             // Added GamePad scroll
             DataContextDisposables.Add(new GamePadScroll(this.GetDataBagValue<GamePadController>(), _scrollRect, index =>

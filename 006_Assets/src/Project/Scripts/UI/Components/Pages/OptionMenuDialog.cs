@@ -110,7 +110,7 @@ namespace BrateVo.DotRike.Pages {
 						this.GetDialogGroup().ShowAsync(vm).FireAndForget();
 					};
 					break;
-				case OptionMenuType.Social:
+				case OptionMenuType.SocialSignin:
 					label = model.IsSignin.Format(item.Title);
 					controllerGuideButton = "Controller";
 					
@@ -136,16 +136,16 @@ namespace BrateVo.DotRike.Pages {
 						TaskHelper.StartCoroutine(CreditIterator(), null).FireAndForget();
 					};
 					break;
-				case OptionMenuType.StartFilm:
+				case OptionMenuType.Opening:
 					selectedAction = _ => this.Close(OptionMenuDialogResult.Opening);
 					break;
-				case OptionMenuType.EndFilm:
+				case OptionMenuType.Ending:
 					selectedAction = _ => this.Close(OptionMenuDialogResult.Ending);
 					break;
-				case OptionMenuType.RestorePurchase:
+				case OptionMenuType.Restore:
 					selectedAction = _ => this.GetDataBagValue<IAPManager>().RestorePurchases();
 					break;
-				case OptionMenuType.OpenEveryplay:
+				case OptionMenuType.Everyplay:
 					selectedAction = _ => Everyplay.Show();
 					break;
 				case OptionMenuType.OpenUrl:
@@ -157,6 +157,11 @@ namespace BrateVo.DotRike.Pages {
 						this.GetDialogGroup().ShowAsync(vm).FireAndForget();
 						this.Close();
 					};
+					break;
+				case OptionMenuType.SelectLanguage:
+					var localizationManager = this.GetDataBagValue<LocalizationManager>();
+					label = GetLanguageLabel(localizationManager);
+					selectedAction = _ => TaskHelper.StartCoroutine(SelectLanguageIterator(localizationManager), null).FireAndForget();
 					break;
 				default:
 					throw new Exception("想定外のオプションタイプです" + item.Discriminator);

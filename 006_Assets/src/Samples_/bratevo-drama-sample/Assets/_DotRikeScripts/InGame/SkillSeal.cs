@@ -1,6 +1,7 @@
 using System.Collections;
 using WelneLio.Audio;
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 namespace InGame
 {

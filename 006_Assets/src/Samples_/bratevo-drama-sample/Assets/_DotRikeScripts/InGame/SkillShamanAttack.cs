@@ -1,5 +1,6 @@
 using System.Collections;
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 namespace InGame
 {

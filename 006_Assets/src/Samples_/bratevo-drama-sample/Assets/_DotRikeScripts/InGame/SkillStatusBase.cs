@@ -1,6 +1,7 @@
 using System.Collections;
 using WelneLio.Audio;
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 using UnityEngine;
 
 namespace InGame
@@ -90,8 +91,8 @@ namespace InGame
             if (StatusType == StatusType.Slow)
             {
                 return target is Player
-                    ? new StatusParams(Values.SafeGet(0))
-                    : new StatusParams(Values.SafeGet(1));
+                    ? new StatusParams(Values.SafeGet(0, 0))
+                    : new StatusParams(Values.SafeGet(1, 0));
             }
 
             return new StatusParams(Values);
@@ -107,6 +108,7 @@ namespace InGame
         protected IEnumerator Run(CharacterBase target, bool isSuppressLog, bool isSuppressPopupResist,
             MainSystem sys)
         {
+            _isStatusApplied = false;
             if (IsInvalidStatusData())
             {
                 yield break;

@@ -20,7 +20,7 @@ namespace InGame
             var gold = Math.Min(300, target.Gold.Value);
             target.Gold.Value -= gold;
 
-            var itemMaster = sys.Masters.Items.FirstOrDefault(x => x.Type == ItemCategoryType.MagicSceptor);
+            var itemMaster = sys.Masters.Items.FirstOrDefault(x => x.Type == ItemCategoryType.Gold);
             if (itemMaster != null)
             {
                 var dungeonItem = DungeonItemFactory.CreateWithValue(itemMaster, gold, null,

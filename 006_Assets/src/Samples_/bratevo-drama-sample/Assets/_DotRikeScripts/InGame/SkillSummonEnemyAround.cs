@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 
 namespace InGame
 {

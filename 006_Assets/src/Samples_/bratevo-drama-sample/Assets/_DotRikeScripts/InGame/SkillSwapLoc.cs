@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 using UnityEngine;
 
 namespace InGame

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using BrateVo.DotRike;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 using UnityEngine;
 
 namespace InGame
@@ -164,7 +165,7 @@ namespace InGame
             if (IsTrip)
             {
                 var skillTrip = SkillFactory.Create(
-                    new Skill(SkillType.DirectDropItem, ItemDropRange),
+                    new Skill(SkillType.Trip, new[] { ItemDropRange }),
                     Owner);
 
                 if (!findResult.IsWallCollided)

@@ -96,10 +96,10 @@ namespace BrateVo.DotRike.Pages.Home
 			switch (value)
 			{
 				case ItemStorageType.Storehouse:
-					MoveButton.Label = TermDefinition.HomeItemSelectionDialog.MoveToStorehouse;
+					MoveButton.Label = TermDefinition.HomeItemSelectionDialog.MoveToBaggage;
 					break;
 				case ItemStorageType.Baggage:
-					MoveButton.Label = TermDefinition.HomeItemSelectionDialog.MoveToBaggage;
+					MoveButton.Label = TermDefinition.HomeItemSelectionDialog.MoveToStorehouse;
 					break;
 			}
 		}

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using GeneratedCommon.Tasks;
 using WelneLio;
 using WelneLio.Audio;
+using WelneLio.Timeline;
 using WelneLio.Timeline.Unity;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike.ResourceModel;
@@ -16,6 +17,7 @@ using BrateVo.DotRike.UI;
 using UnityEngine;
 
 using SSCharacter = InGame.SSCharacter;
+using CharacterType = InGame.CharacterType;
 
 namespace BrateVo.DotRike.Pages.Home
 {
@@ -161,7 +163,7 @@ namespace BrateVo.DotRike.Pages.Home
                 {
                     yield break;
                 }
-                character.PlayWalk(_dir);
+                character.PlayWalk(_dir, 1);
                 animationPlaying?.Invoke(false);
                 if (canSkip)
                 {
@@ -302,7 +304,7 @@ namespace BrateVo.DotRike.Pages.Home
                 var to = nextNode.Position;
 
                 _dir = GetDirection(from, to);
-                _characterPlayer.PlayWalk(_dir);
+                _characterPlayer.PlayWalk(_dir, 1);
 
                 if (nextId == 14)
                 {
@@ -386,7 +388,7 @@ namespace BrateVo.DotRike.Pages.Home
                         yield return TaskHelper.Delay(1f, this, ct);
                         break;
                 }
-                _characterPlayer.PlayWalk(_dir);
+                _characterPlayer.PlayWalk(_dir, 1);
                 previousId = currentId;
                 currentId = nextId;
             }
@@ -522,7 +524,7 @@ namespace BrateVo.DotRike.Pages.Home
                     var startPos = pos.ToVector();
                     var endPos = nextPos.ToVector();
                     _dir = GetDirection(startPos, endPos);
-                    _characterCat.PlayWalk(_dir);
+                    _characterCat.PlayWalk(_dir, 1);
                     var speed = runAwayCountDown > 1 ? 400 : runAwayCountDown > 0 ? 200 : 120;
                     yield return WaitMoveAsync(_characterCat, startPos, endPos, speed, waitingClickCt);
                     if (runAwayCountDown > 0)
@@ -538,7 +540,7 @@ namespace BrateVo.DotRike.Pages.Home
                 }
                 else if (rnd < 95)
                 {
-                    var time = UnityEngine.Random.Range(1, 2);
+                    var time = UnityEngine.Random.Range(1f, 2f);
                     yield return Delay(time, waitingClickCt);
                 }
                 else
@@ -567,13 +569,13 @@ namespace BrateVo.DotRike.Pages.Home
                         _characterCat.PlayYawn();
                         yield return WaitAnimationAsync(_characterCat, waitingClickCt);
                         _dir = Dir.LeftUp;
-                        _characterCat.PlayWalk(_dir);
+                        _characterCat.PlayWalk(_dir, 1);
                         yield return Delay(1, waitingClickCt);
                     }
                     else
                     {
                         _dir = Dir.LeftUp;
-                        _characterCat.PlayWalk(_dir);
+                        _characterCat.PlayWalk(_dir, 1);
                         yield return Delay(1, waitingClickCt);
                     }
                 }
@@ -601,7 +603,7 @@ namespace BrateVo.DotRike.Pages.Home
                     continue;
                 }
                 var r = nodesCat.FirstOrDefault(x => x == pos);
-                if (r != default(NodePosition))
+                if (nodesCat.Any(x => x == pos))
                 {
                     yield return r;
                 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
 
 namespace InGame

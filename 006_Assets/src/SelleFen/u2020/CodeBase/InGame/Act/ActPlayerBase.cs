@@ -1,6 +1,7 @@
 using System.Collections;
 using BrateVo.DotRike;
 using BrateVo.DotRike.ResourceModel;
+using static BrateVo.DotRike.TermDefinition;
 using UnityEngine;
 
 namespace InGame

@@ -9,6 +9,7 @@ using WelneLio.Resource;
 using WelneLio.UI.Controls;
 using BrateVo.DotRike;
 using BrateVo.DotRike.UI;
+using ResourceModel = BrateVo.DotRike.ResourceModel;
 using BrateVo.Drama;
 using BrateVo.Drama.Player;
 using BrateVo.Drama.Views.Unity;
@@ -53,7 +54,7 @@ namespace InGame {
         var drama = libretto.ToGeneralDrama(title, (int)rt.rect.size.x, (int)rt.rect.size.y, setting);
         return Play(drama, rp, audioPlayer, gamePad, isSkipEnable, ct);
     }
-    public Task Play(Drama drama, IResourceProvider rp, AudioPlayer audioPlayer, GamePadController gamePad, bool isSkipEnable, CancellationToken ct)
+    public Task Play(BrateVo.Drama.Drama drama, IResourceProvider rp, AudioPlayer audioPlayer, GamePadController gamePad, bool isSkipEnable, CancellationToken ct)
     {
         var scene = new BrateVo.Drama.ViewModels.Scene();
         var stateManager = new ElementStateManager(_sceneView);
@@ -141,8 +142,8 @@ namespace InGame {
 
                 if (gamePad != null)
                 {
-                    disposables.Add(gamePad.ButtonDowns[GamePadController.Button.B].Subscribe(submit));
-                    disposables.Add(gamePad.ButtonDowns[GamePadController.Button.A].Subscribe(submit));
+                    disposables.Add(gamePad.ButtonDowns[(int)GamePadController.Button.B].Subscribe(submit));
+                    disposables.Add(gamePad.ButtonDowns[(int)GamePadController.Button.A].Subscribe(submit));
                 }
             }
             disposables.Add(ct.Register(() =>
@@ -154,8 +155,8 @@ namespace InGame {
         return tcs.Task.ContinueWith(t =>
         {
             disposables.Dispose();
-            return t.Result;
-        });
+            return t;
+        }).Unwrap();
     }
 }
 }

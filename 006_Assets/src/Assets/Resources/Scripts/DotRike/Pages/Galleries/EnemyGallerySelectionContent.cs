@@ -93,7 +93,7 @@ namespace BrateVo.DotRike.Pages
 
             if (value.IsAcquiredCrystal)
             {
-                _crystalIconImage.SetItemIcon(ItemCategoryType.Material, 0);
+                _crystalIconImage.SetItemIcon(ItemCategoryType.Crystal, 0);
             }
             else
             {

@@ -1,5 +1,6 @@
 namespace BrateVo.DotRike.Pages
 {
+    using System;
     using System.ComponentModel;
     using System.Linq;
 

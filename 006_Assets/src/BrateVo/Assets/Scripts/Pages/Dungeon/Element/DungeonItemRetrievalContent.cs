@@ -61,6 +61,12 @@ namespace BrateVo.DotRike.Pages.Dungeon
 
     public class DungeonItemRetrievalContentModel
     {
+        public DungeonItemRetrievalContentModel(Item item)
+        {
+            Thumbnail = new ItemThumbnailContentModel(item, isEquipped: true);
+            DisplayName = item.GetDisplayName();
+        }
+
         public ItemThumbnailContentModel Thumbnail { get; private set; }
         public string DisplayName { get; private set; }
     }

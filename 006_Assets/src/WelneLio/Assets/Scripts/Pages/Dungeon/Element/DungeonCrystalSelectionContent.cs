@@ -90,6 +90,8 @@ namespace BrateVo.DotRike.Pages.Dungeon
     {
         public DungeonItem Item { get; private set; }
         public string ItemName { get; private set; }
+        public ItemCategoryType ItemType { get { return Item.Type; } }
+        public string FontColor { get { return Item.IsCursed && !Item.IsUnidentified ? ColorConstants.CursedColor : ColorConstants.DefaultColor; } }
         public DungeonCrystalSelectionContentModel(DungeonItem item)
         {
             Item = item;

@@ -115,6 +115,8 @@ namespace BrateVo.DotRike.Pages.Dungeon
         public bool IsSelected { get; private set; }
 
         public string ItemName { get; private set; }
+
+        public ItemCategoryType ItemType { get { return Item.Type; } }
         public DungeonItemSelectionContentModel(DungeonItem item, bool isEquipped) : this(item, isEquipped, isSelected: false) { }
         public DungeonItemSelectionContentModel(DungeonItem item, bool isEquipped, bool isSelected)
         {

@@ -128,9 +128,9 @@ namespace BrateVo.DotRike.Pages.Dungeon
             controller.ToggleChangedButtonDown(GamePadController.Button.Left, ItemTab, this.DataContextDisposables, _ => value.SetIsCrystal(false));
             controller.ToggleChangedButtonDown(GamePadController.Button.Right, CrystaTab, this.DataContextDisposables, _ => value.SetIsCrystal(true));
 
-            controller.ClickButtonDown(GamePadController.Button.Y, _underfootButton, this.DataContextDisposables, () => Close(DungeonItemSelectionDialogResult.CreateShowFoot()), repetition: false);
-            controller.ClickButtonDown(GamePadController.Button.B, _closeButton, this.DataContextDisposables, () => Close(DungeonItemSelectionDialogResult.CreateClose()), repetition: false);
-            controller.ClickButtonDown(GamePadController.Button.X, _sortButton, this.DataContextDisposables, () => value.SortItems(), repetition: false);
+            controller.ClickButtonDown(GamePadController.Button.Y, _underfootButton, this.DataContextDisposables, () => Close(DungeonItemSelectionDialogResult.CreateShowFoot()));
+            controller.ClickButtonDown(GamePadController.Button.B, _closeButton, this.DataContextDisposables, () => Close(DungeonItemSelectionDialogResult.CreateClose()));
+            controller.ClickButtonDown(GamePadController.Button.X, _sortButton, this.DataContextDisposables, () => value.SortItems());
             _contentListView
                 .SubscribeResult<DungeonItem>((x) => Close(DungeonItemSelectionDialogResult.CreateSelectItem(x, value.IsCrystal, _scrollRect)));
 

@@ -139,7 +139,7 @@ namespace BrateVo.DotRike.Pages.Home
         #region Properties
         public string Description { get; private set; }
 
-        public string ItemName { get { return _master.GetDisplayName(); } }
+        public string ItemName { get { return _master.GetDisplayName(0); } }
 
         public ItemThumbnailContentModel Thumbnail { get; private set; }
 

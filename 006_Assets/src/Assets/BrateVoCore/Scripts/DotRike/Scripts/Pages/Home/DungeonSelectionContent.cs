@@ -93,7 +93,7 @@ namespace BrateVo.DotRike.Pages.Home
             {
                 default:
                 case DungeonType.Normal:
-                case DungeonType.Boss:
+                case DungeonType.BossRush:
                     _backgroundImage.sprite = NormalDungeonBackground;
                     break;
                 case DungeonType.TimeAttack:

@@ -13,7 +13,7 @@ using static GeneratedCommon.Tasks.TaskApplicationExtensions;
 namespace BrateVo.DotRike.Pages.Home
 {
     [DataContextType(typeof(DungeonSelectionDialogModel))]
-    public class DungeonSelectionDialog : ResultDialogBase<DungeonMaster>
+    public class DungeonSelectionDialog : ResultDialogBase<DungeonMaster>, IDialogUser
     {
         [SerializeField] Text _titleText;
 

@@ -114,7 +114,7 @@ namespace BrateVo.DotRike.Pages.Home
         private Task ConfirmAsync()
         {
             var helpManager = GetDataBagValue<HelpManager>();
-            return helpManager.PlaySuppressibleTipsAsync(7200).OnSuccess(r =>
+            return helpManager.PlaySuppressibleTipsAsync(7200, true).OnSuccess(r =>
             {
                 if (r)
                     Close(true);

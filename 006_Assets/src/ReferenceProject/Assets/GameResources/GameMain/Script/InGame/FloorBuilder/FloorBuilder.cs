@@ -279,7 +279,7 @@ namespace InGame.FloorBuilder
 
         private FieldTrap[] PlaceTraps(Loc[] locs, int[] trapIds)
         {
-            Assert.IsTrue(locs.Length <= trapIds.Length, "足らないときはnullで乗せるので足らない時がある");
+            Assert.IsTrue(locs.Length <= trapIds.Length); // 足らないときはnullで乗せるので足らない時がある
 
             return trapIds.ZipEx(locs, (id, loc) => _trapCreator.CreateOrNull(id, loc)).CollectNotNull().ToArray();
         }
@@ -476,7 +476,7 @@ namespace InGame.FloorBuilder
 
             // アイテム配置と罠配置では固定配置済みの座標を避ける必要がある
             locs.Shuffle(sys.Random);
-            var exceptLocs = locs.ExceptWith(fieldItems.Select(e => e.Loc), fieldTraps.Select(e => e.Loc)).ToArray();
+            var exceptLocs = Utils.ExceptWith(locs, fieldItems.Select(e => e.Loc), fieldTraps.Select(e => e.Loc)).ToArray();
             exceptLocs.Shuffle(sys.Random);
             var placeInfo = Place(enemyCount, itemCount, trapCount, false, locs, exceptLocs, playerLoc.Value, map, sys);
 

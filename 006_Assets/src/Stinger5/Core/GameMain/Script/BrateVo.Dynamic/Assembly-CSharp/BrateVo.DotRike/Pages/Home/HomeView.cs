@@ -164,6 +164,7 @@ namespace BrateVo.DotRike.Pages.Home
 
             if (GamePadController.IsConnected)
             {
+                CreateCursor();
                 _buttons = new[]
                 {
                     _dungeonButton.UIButton,

@@ -1,0 +1,8 @@
+namespace BrateVo.Drama
+{
+	/// <summary>BGM を止める命令です。</summary>
+	public class InstructionStopBgm : Instruction
+	{
+		public int FadeDuration { get; set; }
+	}
+}
