@@ -1,8 +1,14 @@
+using System.Collections;
 using System.Threading;
 using System.Threading.Tasks;
+using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Pages.Dungeon;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
+using GeneratedCommon.Tasks;
+using InGame;
 using TaskNavigation.Behaviours;
+using TaskNavigation.Navigatables.Dialogs;
 using TaskNavigation.Navigation;
 using TaskStateMachine;
 using UnityEngine;
@@ -11,7 +17,10 @@ using WelneLio.UI.Controls;
 
 namespace BrateVo.DotRike.Pages.Startup
 {
-	/// <summary>タイトル画面: START (ゲームパッドの A) で進みます。</summary>
+	/// <summary>
+	/// タイトル画面: START (ゲームパッドの A) で進みます。中断したダンジョンがあれば、つづきから遊ぶか聞きます
+	/// (遊ばなければ中断データを消します。壊れた中断データは消します)。結果を見る前のダンジョンは、その結果から続けます。
+	/// </summary>
 	public class StartupTitlePage : PageViewBase<MainScene>, IAudioConsumer
 	{
 		[SerializeField]
@@ -19,13 +28,53 @@ namespace BrateVo.DotRike.Pages.Startup
 
 		readonly TaskCompletionSource<NavigationType> _navigation = new TaskCompletionSource<NavigationType>();
 
+		internal GameModel Game => this.GetDataBagValue<DialogModelFactory>().Game;
+
 		protected override void StartInternal()
 		{
 			base.StartInternal();
 			this.Play(Musics.BgmTitle);
 			_startButton.Label = TermDefinition.StartupTitlePage.Start;
 			this.GetDataBagValue<GamePadController>().ClickButtonDown(GamePadController.Button.A, _startButton, Disposables,
-				() => _navigation.TrySetResult(NavigationType.Forward));
+				() => TaskHelper.StartCoroutine<NavigationType>(DecideIterator, gameObject)
+					.OnSuccess(navigation => _navigation.TrySetResult(navigation))
+					.FireAndForget());
+		}
+
+		/// <summary>START で進む先を決めます。</summary>
+		IEnumerator DecideIterator(System.Action<NavigationType> setResult)
+		{
+			var dungeon = Game.DungeonModel;
+			if (new DungeonResultManager(dungeon.DungeonResultStorage, Game.Masters).Exists())
+			{
+				setResult(NavigationType.Dungeon);
+				yield break;
+			}
+			var interruption = new InterruptionManager(dungeon.DungeonInterruptionStorage, dungeon.DungeonReplayInterruptionStorage);
+			if (!interruption.Exists())
+			{
+				setResult(NavigationType.Forward);
+				yield break;
+			}
+			var dialogs = this.GetDataBagValue<DialogGroup>();
+			var validation = interruption.Validate();
+			if (validation != ValidateResultType.Success)
+			{
+				interruption.Delete();
+				yield return dialogs.ShowAsync(TermDefinition.StartupTitlePage.SaveDataWasDiscarded);
+				setResult(NavigationType.Forward);
+				yield break;
+			}
+			var resume = dialogs.ShowAsync(TermDefinition.StartupTitlePage.ConfirmContinueMessage, CommonDialogMode.YesNo);
+			yield return resume;
+			if (resume.Result)
+			{
+				setResult(NavigationType.Dungeon);
+				yield break;
+			}
+			interruption.Delete();
+			yield return dialogs.ShowAsync(TermDefinition.StartupTitlePage.DeletedSaveDataMessage);
+			setResult(NavigationType.Forward);
 		}
 
 		/// <summary>タイトルから進む先を待ちます。</summary>
@@ -36,7 +85,7 @@ namespace BrateVo.DotRike.Pages.Startup
 		}
 	}
 
-	/// <summary>"StartupTitle" のページグループ: タイトルを出し、START でホームへ進みます。</summary>
+	/// <summary>"StartupTitle" のページグループ: タイトルを出し、START でホームへ (中断したダンジョンはダンジョンへ) 進みます。</summary>
 	public class StartupTitleNavigator : StateMachinePageNavigatorBase
 	{
 		const int Title = 1;
@@ -46,7 +95,9 @@ namespace BrateVo.DotRike.Pages.Startup
 		Task<TransitionKey> RunTitle(CancellationToken ct) =>
 			RunAsync<StartupTitlePage>(null, page => new Transition
 			{
-				Transition.Item(c => page.AwaitStart(c), navigation => new TransitionKey("Home")),
+				Transition.Item(c => page.AwaitStart(c), navigation => navigation == NavigationType.Dungeon
+					? new TransitionKey("Dungeon", new DungeonGroupModel(page.Game))
+					: new TransitionKey("Home")),
 			}, ct);
 	}
 }
