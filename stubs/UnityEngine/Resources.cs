@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): loading assets by path from the game's Resources folder
 // (Application.dataPath/Resources). Data files are read as TextAssets; a prefab is built from the component that the
-// plain table Resources/Prefabs.tsv names for its path (and the other components the row names after it); art and sound, which this tree does not hold, are blank
+// plain table Resources/Prefabs.tsv names for its path (and the other components the row names after it, and in a
+// third column the parameters of its Animator's controller); art and sound, which this tree does not hold, are blank
 // placeholders named after their path.
 using System;
 using System.Collections.Generic;
@@ -22,7 +23,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<(Type, string), Object> _loaded = new Dictionary<(Type, string), Object>();
-		static Dictionary<string, string> _prefabs;
+		static Dictionary<string, string[]> _prefabs;
 
 		static string Folder => Path.Combine(Application.dataPath ?? "", "Resources");
 
@@ -92,17 +93,20 @@ namespace UnityEngine
 			{
 				var table = Path.Combine(Folder, "Prefabs.tsv");
 				_prefabs = File.Exists(table)
-					? File.ReadAllLines(table).Select(x => x.Split('\t')).Where(x => x.Length == 2 && !x[0].StartsWith("#")).ToDictionary(x => x[0], x => x[1])
-					: new Dictionary<string, string>();
+					? File.ReadAllLines(table).Select(x => x.Split('\t')).Where(x => x.Length >= 2 && !x[0].StartsWith("#")).ToDictionary(x => x[0], x => x)
+					: new Dictionary<string, string[]>();
 			}
-			if (!_prefabs.TryGetValue(path, out var typeName))
+			if (!_prefabs.TryGetValue(path, out var row))
 				return null;
-			var names = typeName.Split(' ');
+			var names = row[1].Split(' ');
 			var type = Prefabs.FindType(names[0]);
 			// a row whose type is an asset, not a component (an animation clip read as Object): a blank one of that type
 			if (type != null && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
 				return Prefabs.Placeholder<Object>(path, type);
-			return Prefabs.Build(type, Path.GetFileName(path), names.Skip(1).Select(Prefabs.FindType).ToArray());
+			var prefab = Prefabs.Build(type, Path.GetFileName(path), names.Skip(1).Select(Prefabs.FindType).ToArray());
+			if (row.Length > 2)
+				prefab.GetComponent<Animator>().parameterNames = row[2].Split(' ');
+			return prefab;
 		}
 	}
 }

@@ -105,8 +105,10 @@ namespace UnityEngine
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController { name = "controller" };
 
-		/// <summary>The controller's parameters; the stand-in's controllers declare none.</summary>
-		public AnimatorControllerParameter[] parameters => new AnimatorControllerParameter[0];
+		/// <summary>The names of the controller's parameters: those the prefab table gives the prefab (none if it gives none).</summary>
+		internal string[] parameterNames = new string[0];
+
+		public AnimatorControllerParameter[] parameters => parameterNames.Select(x => new AnimatorControllerParameter { name = x }).ToArray();
 
 		public void SetTrigger(string name)
 		{
