@@ -4,8 +4,8 @@
 // Resources/Components.tsv says a component is built with (a CommonButton sits on a Button) or a field's object holds
 // (for a field of an abstract type, the first is the concrete component Unity's prefab has); a serialized array or
 // list of engine objects has the number of elements that Resources/Components.tsv gives for the field (none if it
-// gives none), and a scroll view has its viewport and scroll bar and scrolls the list view beside it; art and sound
-// are blank placeholders.
+// gives none), a scroll view has its viewport and scroll bar and scrolls the list view beside it, and a slider has
+// its fill image; art and sound are blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -96,6 +96,11 @@ namespace UnityStandIn
 				scroll.viewport = scroll.viewport ?? (RectTransform)Make(typeof(RectTransform), "Viewport", scroll.transform, path, null);
 				scroll.verticalScrollbar = scroll.verticalScrollbar ?? (Scrollbar)Make(typeof(Scrollbar), "Scrollbar Vertical", scroll.transform, path, null);
 			}
+			foreach (var slider in Fields(component).OfType<Slider>().Where(x => x.fillRect == null))
+				slider.fillRect = (RectTransform)((Image)Make(typeof(Image), "Fill", slider.transform, path, null)).transform;
+			// a slider of a prefab has its fill (an Image) as Unity's default slider has
+			foreach (var slider in Fields(component).OfType<Slider>().Where(x => x.fillRect == null))
+				slider.fillRect = ((Image)Make(typeof(Image), "Fill", slider.transform, path, null)).transform as RectTransform;
 		}
 
 		static IEnumerable<object> Fields(Component component) =>

@@ -191,10 +191,10 @@ namespace InGame
 			return _master.Skill != null && !(Skill is SkillNone) && !IsStatus(StatusType.Seal);
 		}
 
-		/// <summary>溜め中、凍りついている、その場で待つ (Passive / Attention) などで行動できないか。</summary>
+		/// <summary>眠っている、溜め中、凍りついている、その場で待つ (Passive / Attention) などで行動できないか。</summary>
 		public bool CannotAct()
 		{
-			return IsStatusAny(StatusType.Chant, StatusType.Freeze, StatusType.Passive, StatusType.Attention);
+			return IsStatusSleepFamily() || IsStatusAny(StatusType.Chant, StatusType.Freeze, StatusType.Passive, StatusType.Attention);
 		}
 
 		/// <summary>loc (プレイヤーなど) が見えるか (隣、または同じ部屋)。暗闇では見えません。</summary>

@@ -181,7 +181,8 @@ namespace InGame
 			RestoreFromInterruptionData(data);
 			_state = GameState.ContinueFromInterruptionData;
 
-			// 中断データのリプレイ区間 (フロアの初めからの記録) にそのまま続けて記録する
+			// 中断データには敵の追う相手などが残らないので、リプレイはここから取り直す
+			TakeSnapshot(SnapshotType.FloorEventOccured);
 			yield return ShowFloor(false);
 
 			yield return RunDungeon();

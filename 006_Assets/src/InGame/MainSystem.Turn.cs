@@ -598,7 +598,7 @@ namespace InGame
 		/// <summary>このフロアの初めからやり直す (パズル)</summary>
 		private IEnumerator RetryFloor()
 		{
-			var start = _replayManager != null && _replayManager.Primary != null ? _replayManager.Primary.Snapshot : null;
+			var start = _replayManager?.FloorStartSnapshot;
 			if (start == null)
 			{
 				Finish(DungeonResultType.GameOver);

@@ -13,8 +13,8 @@ using ApplicationException = GeneratedCommon.Api.ApplicationException;
 namespace BrateVo.DotRike
 {
     public class IAPManager  : IStoreListener {
-        private static IStoreController _storeController;
-        private static IExtensionProvider _storeExtensionProvider;
+        private IStoreController _storeController;
+        private IExtensionProvider _storeExtensionProvider;
 
         private readonly List<BillingProduct> _products = new List<BillingProduct>();
         private GameModel _game;

@@ -360,7 +360,7 @@ namespace BrateVo.DotRike.Game.Children
             }
             else
             {
-                dungeonRecord = new ActionRecordDungeon(dungeonId);
+                dungeonRecord = new ActionRecordDungeon(dungeonId, unlocked: true);
                 updateRecord = new SyncDifferenceItem(nameof(Repository.DungeonRecords), InventoryItemChangedArg.Add(dungeonRecord));
             }
 
