@@ -98,9 +98,6 @@ namespace UnityStandIn
 			}
 			foreach (var slider in Fields(component).OfType<Slider>().Where(x => x.fillRect == null))
 				slider.fillRect = (RectTransform)((Image)Make(typeof(Image), "Fill", slider.transform, path, null)).transform;
-			// a slider of a prefab has its fill (an Image) as Unity's default slider has
-			foreach (var slider in Fields(component).OfType<Slider>().Where(x => x.fillRect == null))
-				slider.fillRect = ((Image)Make(typeof(Image), "Fill", slider.transform, path, null)).transform as RectTransform;
 		}
 
 		static IEnumerable<object> Fields(Component component) =>

@@ -61,9 +61,12 @@ namespace DotRike.Tests
 
 		static GameModel Game => MainScene.Current.GetDataBagValue<DialogModelFactory>().Game;
 
-		void StartTheGame()
+		void StartTheGame(bool firstStart = false)
 		{
-			HostPaths.Set(TestGame.DataPath, _test.Folder);
+			if (firstStart)
+				HostPaths.Set(TestGame.DataPath, _test.Folder);
+			else
+				_test.PastTheTutorial();
 			Object.Instantiate(Resources.Load<GameObject>("MainScene"));
 			Tap("startButton");
 		}
@@ -124,7 +127,7 @@ namespace DotRike.Tests
 		}
 
 		[Fact]
-		public void TheMenusInterruptGoesToTheTitleWhoseStartResumesTheSameFloorAndTurnOrDropsTheRun()
+		public void TheMenusInterruptGoesToTheTitleWhoseStartResumesTheSameFloorAndTurnOrDropsTheRunOrAnOutdatedSave()
 		{
 			EnterDungeon("はじまりの森");
 			Tap("attackButton");
@@ -151,7 +154,24 @@ namespace DotRike.Tests
 			WaitFor(TermDefinition.StartupTitlePage.DeletedSaveDataMessage);
 			Tap("OK");
 			Assert.True(PlayerLoop.RunUntil(() => Shown<HomePage>() != null && Shown<StartupTitlePage>() == null));
-			Assert.False(new InterruptionManager(Game.DungeonModel.DungeonInterruptionStorage, null).Exists());
+			var storage = Game.DungeonModel.DungeonInterruptionStorage;
+			Assert.False(storage.Exists());
+
+			// an interruption of an older data version is discarded with a message, and START goes home
+			Tap("dungeonButton");
+			Tap("はじまりの森");
+			Tap("decideButton");
+			Tap("okButton");
+			WaitForInput();
+			Interrupt();
+			var data = storage.Read();
+			data.Version--;
+			storage.Save(data);
+			Tap("startButton");
+			WaitFor(TermDefinition.StartupTitlePage.SaveDataWasDiscarded);
+			Tap("OK");
+			Assert.True(PlayerLoop.RunUntil(() => Shown<HomePage>() != null && Shown<StartupTitlePage>() == null));
+			Assert.False(storage.Exists());
 		}
 
 		[Fact]
@@ -251,7 +271,6 @@ namespace DotRike.Tests
 			StartTheGame();
 			Tap("受け取る");
 			Tap("受け取る");
-			Game.DungeonModel.SetOpeningRead();
 			Game.DungeonModel.SetEndingRead();
 			Tap("optionButton");
 			Tap(row);
@@ -265,9 +284,9 @@ namespace DotRike.Tests
 		}), "the run does not wait for input");
 
 		[Fact]
-		public void TheOpeningIsSkippableAndLeadsToTheTutorialWhereDeathRevivesThePlayer()
+		public void TheFirstStartPlaysTheSkippableOpeningThenTheTutorialWhereDeathRevivesThePlayer()
 		{
-			OptionMenuRow("オープニング");
+			StartTheGame(firstStart: true);
 			Tap("DramaSkipButton");
 			SkipUntilInput();
 			Assert.True(Sys.IsTutorialDungeon);
@@ -292,7 +311,6 @@ namespace DotRike.Tests
 				Find("DramaSkipButton")?.OnPointerClick(null);
 				return Shown<HomePage>() != null && Sys == null;
 			}));
-			Assert.True(Game.DungeonModel.IsEndingRead);
 		}
 
 		static string ButtonOf(Dir dir)

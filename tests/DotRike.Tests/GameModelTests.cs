@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Pages;
 using GeneratedCommon.Dependency;
 using GeneratedCommon.Serialization.Json;
 using TimeServerStandIn;
@@ -39,6 +40,24 @@ namespace DotRike.Tests
 			game.LoadMastersAsync(masters, game.Serializer, CancellationToken.None).Wait();
 			game.LoadAll();
 			return game;
+		}
+
+		/// <summary>The save of a player who has seen the opening and cleared the tutorial, as the game writes it: START leads home.</summary>
+		public TestGame PastTheTutorial()
+		{
+			HostPaths.Set(DataPath, Folder);
+			if (Directory.Exists(Folder))
+				return this;
+			var game = new GameModel(new LocalFolderStorage(Folder), new LocalFolderStorage(Path.Combine(Folder, "Cache")), new JsonSerializerFactory(), MainScene.AesKey);
+			game.LoadMastersAsync(new RawDataResourceProvider(new AssetBundleResourceProvider { RootPath = "Masters" }), game.Serializer, CancellationToken.None).Wait();
+			game.LoadAll();
+			game.DungeonModel.SetOpeningRead();
+			var tutorial = game.DungeonModel.FindTutorialDungeonMasterId().Value;
+			var clear = new AdventureResult(dungeonMasterId: tutorial, characterMasterId: 1, date: DateTimeOffset.UtcNow);
+			clear.SetRepository(game.Masters);
+			game.DungeonModel.AddAdventureResult(DungeonResultType.GameClear, clear);
+			game.SaveAll();
+			return this;
 		}
 
 		public void Dispose()

@@ -81,7 +81,7 @@ namespace DotRike.Tests
 		/// <summary>Starts the game, goes home and takes the gifts of the first day (bread, 3 tickets, 100G).</summary>
 		HomePageModel StartToHome()
 		{
-			HostPaths.Set(TestGame.DataPath, _test.Folder);
+			_test.PastTheTutorial();
 			StartAgain();
 			Tap("受け取る");
 			Wait("今日のプレゼント");

@@ -46,7 +46,7 @@ namespace DotRike.Tests
 		{
 			TimeService.NtpServers = new[] { _ntp.Host };
 			TimeService.NtpPort = _ntp.Port;
-			HostPaths.Set(TestGame.DataPath, _test.Folder);
+			_test.PastTheTutorial();
 			Object.Instantiate(Resources.Load<GameObject>("MainScene"));
 			Tap("START");
 			Tap("受け取る");
@@ -172,10 +172,9 @@ namespace DotRike.Tests
 			var turn = sys.FloorTurnCount;
 			Assert.Equal(turn + 1, Tap(sys, "stepButton"));
 
-			Run(sys, Skill(SkillType.DoubleSpeed, 3).Use(sys.Player, sys));
+			Run(sys, Skill(SkillType.DoubleSpeed, 5).Use(sys.Player, sys));
 			Assert.True(sys.Player.IsStatus(StatusType.DoubleSpeed));
-			Assert.Equal(turn + 1, Tap(sys, "stepButton"));
-			Assert.Equal(turn + 2, Tap(sys, "stepButton"));
+			Assert.Equal(new[] { 1, 2, 2, 3 }, Enumerable.Range(0, 4).Select(_ => Tap(sys, "stepButton") - turn));
 
 			sys.Player.RemoveStatus(StatusType.DoubleSpeed);
 			Run(sys, Skill(SkillType.HalfSpeed, 10).Use(sys.Player, sys));

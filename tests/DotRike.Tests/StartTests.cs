@@ -39,6 +39,7 @@ namespace DotRike.Tests
 
 		HomePage StartToHome()
 		{
+			_test.PastTheTutorial();
 			StartTheGame();
 			Click("START");
 			Assert.True(PlayerLoop.RunUntil(() => Shown<HomePage>() != null && Shown<StartupTitlePage>() == null));

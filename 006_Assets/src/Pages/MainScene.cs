@@ -26,7 +26,7 @@ namespace BrateVo.DotRike.Pages
 	public class MainScene : MainSceneBase
 	{
 		/// <summary>セーブファイルの暗号鍵。</summary>
-		const string AesKey = "DotRikeSaveDataEncryptionKey2016";
+		internal const string AesKey = "DotRikeSaveDataEncryptionKey2016";
 
 		/// <summary>画面を作った基準の解像度。</summary>
 		static readonly Vector2 ReferenceResolution = new Vector2(1280, 720);

@@ -20,6 +20,7 @@ namespace BrateVo.DotRike.Pages.Startup
 	/// <summary>
 	/// タイトル画面: START (ゲームパッドの A) で進みます。中断したダンジョンがあれば、つづきから遊ぶか聞きます
 	/// (遊ばなければ中断データを消します。壊れた中断データは消します)。結果を見る前のダンジョンは、その結果から続けます。
+	/// はじめての START はオープニング (そのあとチュートリアル)、チュートリアルを踏破するまではチュートリアルへ進みます。
 	/// </summary>
 	public class StartupTitlePage : PageViewBase<MainScene>, IAudioConsumer
 	{
@@ -53,7 +54,9 @@ namespace BrateVo.DotRike.Pages.Startup
 			var interruption = new InterruptionManager(dungeon.DungeonInterruptionStorage, dungeon.DungeonReplayInterruptionStorage);
 			if (!interruption.Exists())
 			{
-				setResult(NavigationType.Forward);
+				setResult(!dungeon.IsOpeningRead ? NavigationType.Opening
+					: !dungeon.IsTutorialCleared && dungeon.FindTutorialDungeonMasterId() != null ? NavigationType.Tutorial
+					: NavigationType.Forward);
 				yield break;
 			}
 			var dialogs = this.GetDataBagValue<DialogGroup>();
@@ -85,7 +88,7 @@ namespace BrateVo.DotRike.Pages.Startup
 		}
 	}
 
-	/// <summary>"StartupTitle" のページグループ: タイトルを出し、START でホームへ (中断したダンジョンはダンジョンへ) 進みます。</summary>
+	/// <summary>"StartupTitle" のページグループ: タイトルを出し、START でホームへ (中断したダンジョン、オープニング、チュートリアルはダンジョンへ) 進みます。</summary>
 	public class StartupTitleNavigator : StateMachinePageNavigatorBase
 	{
 		const int Title = 1;
@@ -95,9 +98,20 @@ namespace BrateVo.DotRike.Pages.Startup
 		Task<TransitionKey> RunTitle(CancellationToken ct) =>
 			RunAsync<StartupTitlePage>(null, page => new Transition
 			{
-				Transition.Item(c => page.AwaitStart(c), navigation => navigation == NavigationType.Dungeon
-					? new TransitionKey("Dungeon", new DungeonGroupModel(page.Game))
-					: new TransitionKey("Home")),
+				Transition.Item(c => page.AwaitStart(c), navigation =>
+				{
+					switch (navigation)
+					{
+						case NavigationType.Dungeon:
+							return new TransitionKey("Dungeon", new DungeonGroupModel(page.Game));
+						case NavigationType.Opening:
+							return new TransitionKey("Dungeon", DungeonGroupModel.CreateModelForOpening(page.Game));
+						case NavigationType.Tutorial:
+							return new TransitionKey("Dungeon", new DungeonGroupModel(page.Game).CreateModelForTutorial());
+						default:
+							return new TransitionKey("Home");
+					}
+				}),
 			}, ct);
 	}
 }
