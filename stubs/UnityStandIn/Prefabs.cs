@@ -129,7 +129,14 @@ namespace UnityStandIn
 			child.ReplaceTransform();
 			parent.AttachChild(child.transform);
 			foreach (var other in onField.Where(x => !type.IsAssignableFrom(x)))
-				Add(child, other);
+			{
+				var extra = Add(child, other);
+				if (path.Add(other))
+				{
+					Fill(extra, path);
+					path.Remove(other);
+				}
+			}
 			if (type == typeof(GameObject))
 				return child;
 			if (typeof(Transform).IsAssignableFrom(type))
