@@ -146,6 +146,7 @@ namespace DotRike.Tests
 			Tap("近くの草原");
 			Tap(TermDefinition.Common.Decide);
 			Wait(TermDefinition.ExpeditionProgressDialog.Complete);
+			Assert.DoesNotContain(string.Format(TermDefinition.ExpeditionProgressDialog.RemainderTimeFormat, TimeSpan.Zero.Format()), Texts());
 			Assert.Equal(2, home.ExpeditionTicket);
 			Assert.Equal(1, home.CurrentExpedition.ExpeditionMasterId);
 			Assert.Contains(Texts(), x => Regex.IsMatch(x, "^29:5[0-9]$"));

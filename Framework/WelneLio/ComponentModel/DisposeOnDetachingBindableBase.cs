@@ -23,9 +23,9 @@ namespace WelneLio.ComponentModel
 		{
 		}
 
-		/// <summary>付いている間、interval ごとに update を実行します。</summary>
+		/// <summary>付いている間、すぐと、そのあと interval ごとに update を実行します (ビューは付いたときから今の値を出します)。</summary>
 		protected void AddIntervalUpdate(Action update, TimeSpan interval) =>
-			Disposables.Add(IntervalUpdater.Start(update, interval, ErrorHandlingMethod.StopTimer, false));
+			Disposables.Add(IntervalUpdater.Start(update, interval, ErrorHandlingMethod.StopTimer, true));
 
 		/// <summary>ビューが DataContext にこのモデルを取ったとき (FrameworkElement が呼びます)。</summary>
 		internal void Attach()
