@@ -1,20 +1,27 @@
 // The host: does Unity's part for the game and no more. It sets the resources folder (006_Assets/Resources) and the
 // data folder (save files: the first argument, else ./save), points the game's time servers at the NTP stand-in,
 // creates the MainScene object, steps the player loop and reads typed commands from standard input:
-//   screen        prints the texts and the buttons ([label] name) of the active objects
-//   tap NAME      clicks the button with that object name or label
-//   key BUTTON    presses a game-pad button (A, B, X, Y, Start … or an input name such as Fire1) for one frame
-//   wait SECONDS  runs the game for that long
+//   screen        prints the texts, the buttons ([label] name), the toggles ([label] name, "on" when on) and the
+//                 sliders (name value) of the active objects
+//   tap NAME      clicks the button or toggle with that object name or one of its texts, else the button of a list
+//                 row that shows that text beside it
+//   key BUTTON    presses a game-pad button (A, B, X, Y, Start … or an input name such as Fire1) for one frame, or
+//                 holds a direction of the pad (Up, Down, Left, Right) for one frame
+//   wait SECONDS  runs the game for that long, frame by frame at the pace of real time
 //   quit          ends
 using System;
 using System.IO;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using BrateVo.DotRike;
 using BrateVo.DotRike.Game;
 using TimeServerStandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandIn;
+using WelneLio.UI.Controls;
 using Object = UnityEngine.Object;
 
 static class Program
@@ -47,11 +54,10 @@ static class Program
 					Tap(argument);
 					break;
 				case "key":
-					HostInput.Tap(Enum.TryParse(argument, out GamePadController.Button button) ? GamePadController.GetButtonName(button) : argument);
-					PlayerLoop.Run(2 * PlayerLoop.FrameSeconds);
+					Key(argument);
 					break;
 				case "wait":
-					PlayerLoop.Run(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
+					Wait(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
 					break;
 				case "quit":
 					return 0;
@@ -74,10 +80,44 @@ static class Program
 		throw new DirectoryNotFoundException("006_Assets/Resources");
 	}
 
-	static Button[] Buttons() =>
-		PlayerLoop.Roots.SelectMany(x => x.GetComponentsInChildren<Button>()).Where(x => x.interactable).ToArray();
+	/// <summary>A button, or a direction of the pad (its axis held for one frame).</summary>
+	static void Key(string name)
+	{
+		var isButton = Enum.TryParse(name, out GamePadController.Button button);
+		if (!isButton || button < GamePadController.Button.Up)
+		{
+			HostInput.Tap(isButton ? GamePadController.GetButtonName(button) : name);
+			PlayerLoop.Run(2 * PlayerLoop.FrameSeconds);
+			return;
+		}
+		var axis = button == GamePadController.Button.Up || button == GamePadController.Button.Down ? "Vertical" : "Horizontal";
+		HostInput.SetAxis(axis, button == GamePadController.Button.Up || button == GamePadController.Button.Right ? 1 : -1);
+		PlayerLoop.Frame();
+		HostInput.SetAxis(axis, 0);
+		PlayerLoop.Run(2 * PlayerLoop.FrameSeconds);
+	}
 
-	static string Label(Button button) => button.GetComponentInChildren<Text>()?.text;
+	/// <summary>Runs frames for that much game time, each no sooner than its time has come (the game also waits on the clock).</summary>
+	static void Wait(float seconds)
+	{
+		var clock = Stopwatch.StartNew();
+		for (var time = 0f; time < seconds - PlayerLoop.FrameSeconds / 2; time += PlayerLoop.FrameSeconds)
+		{
+			PlayerLoop.Frame();
+			var ahead = time + PlayerLoop.FrameSeconds - clock.Elapsed.TotalSeconds;
+			if (ahead > 0)
+				Thread.Sleep(TimeSpan.FromSeconds(ahead));
+		}
+	}
+
+	static Selectable[] Selectables() =>
+		PlayerLoop.Roots.SelectMany(x => x.GetComponentsInChildren<Selectable>()).Where(x => (x is Button || x is Toggle) && x.interactable).ToArray();
+
+	static string[] Texts(Component component) =>
+		component.GetComponentsInChildren<Text>().Select(x => x.text).Where(x => !string.IsNullOrEmpty(x)).ToArray();
+
+	/// <summary>The texts that a button or toggle shows (a list row shows several).</summary>
+	static string Label(Selectable selectable) => string.Join(" ", Texts(selectable));
 
 	static void PrintScreen()
 	{
@@ -86,22 +126,29 @@ static class Program
 			foreach (var t in root.GetComponentsInChildren<Transform>())
 			{
 				var button = t.GetComponent<Button>();
+				var toggle = t.GetComponent<Toggle>();
 				if (button != null)
 					Console.WriteLine($"[{Label(button)}] {t.name}");
-				else if (t.GetComponent<Text>() is Text text && !string.IsNullOrEmpty(text.text) && t.GetComponentInParent<Button>() == null)
+				else if (toggle != null)
+					Console.WriteLine($"[{Label(toggle)}] {t.name}{(toggle.isOn ? " on" : "")}");
+				else if (t.GetComponent<Slider>() is Slider slider)
+					Console.WriteLine($"{t.name} {slider.value:0.00}");
+				else if (t.GetComponent<Text>() is Text text && !string.IsNullOrEmpty(text.text) && t.GetComponentInParent<Button>() == null && t.GetComponentInParent<Toggle>() == null)
 					Console.WriteLine(text.text);
 			}
 	}
 
 	static void Tap(string name)
 	{
-		var button = Buttons().FirstOrDefault(x => x.name == name) ?? Buttons().FirstOrDefault(x => Label(x) == name);
-		if (button == null)
+		var selectable = Selectables().FirstOrDefault(x => x.name == name) ?? Selectables().FirstOrDefault(x => Texts(x).Contains(name))
+			?? Selectables().OfType<Button>().FirstOrDefault(x => x.GetComponentInParent<ListView>() != null
+				&& x.transform.parent.GetComponentsInChildren<Text>().Any(t => t.transform.parent == x.transform.parent && t.text == name));
+		if (selectable == null)
 		{
 			Console.WriteLine($"? no button {name}");
 			return;
 		}
-		button.OnPointerClick(null);
+		((IPointerClickHandler)selectable).OnPointerClick(null);
 		PlayerLoop.Frame();
 	}
 }

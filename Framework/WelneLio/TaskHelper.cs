@@ -41,13 +41,15 @@ namespace WelneLio
 		}
 
 		public static Task Delay(float seconds, Component owner, CancellationToken ct = default) =>
-			StartCoroutine(Wait(new WaitForSeconds(seconds)), ct, owner != null ? owner.gameObject : null);
+			StartCoroutine(Wait(seconds), ct, owner != null ? owner.gameObject : null);
 
 		public static Task DelayFrame(int frames) => StartCoroutine(Frames(frames));
 
-		static IEnumerator Wait(object instruction)
+		/// <summary>フレームごとに待つので、Run が毎フレームキャンセルを見ます。</summary>
+		static IEnumerator Wait(float seconds)
 		{
-			yield return instruction;
+			for (var end = Time.time + seconds; Time.time < end;)
+				yield return null;
 		}
 
 		static IEnumerator Frames(int frames)

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): loading assets by path from the game's Resources folder
 // (Application.dataPath/Resources). Data files are read as TextAssets; a prefab is built from the component that the
-// plain table Resources/Prefabs.tsv names for its path (and the other components the row names after it, and in a
-// third column the parameters of its Animator's controller); art and sound, which this tree does not hold, are blank
+// plain table Resources/Prefabs.tsv names for its path, or for a folder of art as "folder/*" (and the other components
+// the row names after it, and in a third column the parameters of its Animator's controller); art and sound, which this tree does not hold, are blank
 // placeholders named after their path.
 using System;
 using System.Collections.Generic;
@@ -87,6 +87,17 @@ namespace UnityEngine
 			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = path };
 		}
 
+		/// <summary>The table's row for the path, else the row "folder/*" of the nearest folder that holds it (art: blank ones).</summary>
+		static string[] FindRow(string path)
+		{
+			if (_prefabs.TryGetValue(path, out var row))
+				return row;
+			for (var folder = Path.GetDirectoryName(path); !string.IsNullOrEmpty(folder); folder = Path.GetDirectoryName(folder))
+				if (_prefabs.TryGetValue(folder + "/*", out row))
+					return row;
+			return null;
+		}
+
 		static Object BuildPrefab(string path)
 		{
 			if (_prefabs == null)
@@ -96,7 +107,8 @@ namespace UnityEngine
 					? File.ReadAllLines(table).Select(x => x.Split('\t')).Where(x => x.Length >= 2 && !x[0].StartsWith("#")).ToDictionary(x => x[0], x => x)
 					: new Dictionary<string, string[]>();
 			}
-			if (!_prefabs.TryGetValue(path, out var row))
+			var row = FindRow(path);
+			if (row == null)
 				return null;
 			var names = row[1].Split(' ');
 			var type = Prefabs.FindType(names[0]);

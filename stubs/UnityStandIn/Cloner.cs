@@ -81,6 +81,20 @@ namespace UnityStandIn
 		internal static bool IsSerialized(FieldInfo field) =>
 			field.DeclaringType.Assembly == Engine || field.IsPublic || field.IsDefined(typeof(SerializeField));
 
+		/// <summary>A type of the game's code (built against the engine), not of the engine or the base library.</summary>
+		internal static bool IsGameType(Type type)
+		{
+			if (!GameAssemblies.TryGetValue(type.Assembly, out var game))
+				GameAssemblies[type.Assembly] = game = type.Assembly != Engine && type.Assembly.GetReferencedAssemblies().Any(x => x.Name == Engine.GetName().Name);
+			return game;
+		}
+
+		static readonly Dictionary<Assembly, bool> GameAssemblies = new Dictionary<Assembly, bool>();
+
+		/// <summary>A [Serializable] struct or class of the game's that Unity stores field by field inside a component.</summary>
+		internal static bool IsRecord(Type type) =>
+			type.IsSerializable && !type.IsEnum && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && IsGameType(type);
+
 		/// <summary>The value for the copy; <paramref name="keep"/> when the copy keeps what its constructor gave it.</summary>
 		static object Copy(object value, Type type, Dictionary<Object, Object> map, out bool keep)
 		{
@@ -105,7 +119,7 @@ namespace UnityStandIn
 					return newList;
 			}
 			var valueType = value.GetType();
-			if (valueType.IsValueType)
+			if (valueType.IsValueType && !IsRecord(valueType))
 				return value;
 			if (valueType.IsSerializable && !typeof(Delegate).IsAssignableFrom(valueType))
 			{

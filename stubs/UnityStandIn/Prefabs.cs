@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine: prefabs and art as Unity would load them from the game's asset bundles, which this
 // tree does not hold. A prefab is an object holding the view's component, with every serialized reference to an
-// engine object filled by a blank child named after the field, and the components that the plain table
-// Resources/Components.tsv says a component is built with (a CommonButton sits on a Button) or a field's object holds
-// (for a field of an abstract type, the first is the concrete component Unity's prefab has); a serialized array or
-// list of engine objects has the number of elements that Resources/Components.tsv gives for the field (none if it
-// gives none), a scroll view has its viewport and scroll bar and scrolls the list view beside it, and a slider has
-// its fill image; art and sound are blank placeholders.
+// engine object filled by a blank child named after the field (also inside a serializable struct or class of the
+// game's), and the components that the plain table Resources/Components.tsv says a component is built with (a
+// CommonButton sits on a Button) or a field's object holds (for a field of an abstract type, the first is the concrete
+// component Unity's prefab has), or under which other field's object it sits ("in _field"); a serialized array or
+// list has the number of elements that Resources/Components.tsv gives for the field (none if it gives none), under one
+// object holding the components the table names for the field (the ToggleGroup of tabs); a scroll view has its
+// viewport and scroll bar and scrolls the list view beside it, and a slider has its fill image; art and sound are
+// blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +21,7 @@ namespace UnityStandIn
 {
 	public static class Prefabs
 	{
-		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts) _companions;
+		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts, Dictionary<string, string> parents) _companions;
 
 		/// <summary>A prefab (not in the scene; <see cref="Object.Instantiate{T}(T)"/> puts a copy there) holding <paramref name="component"/>.</summary>
 		public static GameObject Build(Type component, string name = null, params Type[] with)
@@ -53,7 +55,8 @@ namespace UnityStandIn
 			return go.AddComponent(type);
 		}
 
-		/// <summary>Reads Resources/Components.tsv: "type → companion components" rows and "type.field → element count" rows.</summary>
+		/// <summary>Reads Resources/Components.tsv: "type → companion components" rows, "type.field → element count" rows and
+		/// "type.field → in otherField" rows (the field's object sits under the other field's object).</summary>
 		static void ReadTable()
 		{
 			var table = Path.Combine(Application.dataPath ?? "", "Resources", "Components.tsv");
@@ -64,10 +67,12 @@ namespace UnityStandIn
 				.Where(x => x.Length == 2 && !x[0].StartsWith("#"))
 				.ToArray();
 			var counts = rows.Where(x => int.TryParse(x[1], out _)).ToArray();
+			var parents = rows.Where(x => x[1].StartsWith("in ")).ToArray();
 			_companions = (table,
-				rows.Except(counts).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
+				rows.Except(counts).Except(parents).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
 					.ToLookup(x => x.type, x => FindType(x.companion)),
-				counts.ToDictionary(x => x[0], x => int.Parse(x[1])));
+				counts.ToDictionary(x => x[0], x => int.Parse(x[1])),
+				parents.ToDictionary(x => x[0], x => x[1].Substring(3)));
 		}
 
 		/// <summary>A component type by its full name, in any loaded assembly.</summary>
@@ -77,17 +82,7 @@ namespace UnityStandIn
 
 		static void Fill(Component component, HashSet<Type> path)
 		{
-			for (var type = component.GetType(); type != null && type.Assembly != typeof(Object).Assembly; type = type.BaseType)
-			{
-				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (!Cloner.IsSerialized(field) || field.GetValue(component) != null)
-						continue;
-					var value = Make(field.FieldType, field.Name, component.transform, path, $"{type.FullName}.{field.Name}");
-					if (value != null)
-						field.SetValue(component, value);
-				}
-			}
+			FillFields(component, component.transform, path, "");
 			var listView = Fields(component).FirstOrDefault(x => IsA(x.GetType(), "WelneLio.UI.Controls.ListView")) as Component;
 			foreach (var scroll in Fields(component).OfType<ScrollRect>())
 			{
@@ -100,22 +95,48 @@ namespace UnityStandIn
 				slider.fillRect = (RectTransform)((Image)Make(typeof(Image), "Fill", slider.transform, path, null)).transform;
 		}
 
+		/// <summary>Fills the serialized fields of a component, or of a serializable struct or class that it holds.</summary>
+		static void FillFields(object target, Transform parent, HashSet<Type> path, string prefix)
+		{
+			for (var type = target.GetType(); type != null && Cloner.IsGameType(type); type = type.BaseType)
+			{
+				foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					var value = field.GetValue(target);
+					if (!Cloner.IsSerialized(field) || value != null && !Cloner.IsRecord(field.FieldType))
+						continue;
+					var key = $"{type.FullName}.{field.Name}";
+					var under = _companions.parents.TryGetValue(key, out var holder) ? type.GetField(holder, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target) : null;
+					value = Make(field.FieldType, prefix + field.Name, (under as GameObject)?.transform ?? (under as Component)?.transform ?? parent, path, key, value);
+					if (value != null)
+						field.SetValue(target, value);
+				}
+			}
+		}
+
 		static IEnumerable<object> Fields(Component component) =>
 			component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.Where(Cloner.IsSerialized).Select(x => x.GetValue(component)).Where(x => x != null);
 
 		static bool IsA(Type type, string fullName) => type != null && (type.FullName == fullName || IsA(type.BaseType, fullName));
 
-		static object Make(Type type, string name, Transform parent, HashSet<Type> path, string key)
+		static object Make(Type type, string name, Transform parent, HashSet<Type> path, string key, object record = null)
 		{
+			if (Cloner.IsRecord(type))
+			{
+				record = record ?? Activator.CreateInstance(type, true);
+				FillFields(record, parent, path, name);
+				return record;
+			}
 			var element = type.IsArray ? type.GetElementType()
 				: type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-			if (element != null && typeof(Object).IsAssignableFrom(element))
+			if (element != null && (typeof(Object).IsAssignableFrom(element) || Cloner.IsRecord(element)))
 			{
 				_companions.counts.TryGetValue(key, out var count);
+				var holder = key != null && _companions.lookup[key].Any() ? (Transform)Make(typeof(Transform), name, parent, path, key) : parent;
 				var elements = Array.CreateInstance(element, count);
 				for (var i = 0; i < count; i++)
-					elements.SetValue(Make(element, $"{name}{i}", parent, path, null), i);
+					elements.SetValue(Make(element, $"{name}{i}", holder, path, null), i);
 				return type.IsArray ? elements : Activator.CreateInstance(type, elements);
 			}
 			var onField = key == null ? Type.EmptyTypes : _companions.lookup[key].ToArray();

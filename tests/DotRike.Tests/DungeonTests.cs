@@ -117,6 +117,18 @@ namespace DotRike.Tests
 			Assert.Equal("2", Texts()[Array.IndexOf(Texts(), "FLOOR") + 1]);
 		}
 
+		[Fact]
+		public void TheMenusStatusShowsTheCharactersRows()
+		{
+			EnterDungeon("はじまりの森");
+			Tap("menuButton");
+			Tap(TermDefinition.DungeonMenuDialog.ShowStatus);
+			WaitFor(TermDefinition.DungeonCharacterStatusDialog.TillNextLevelExperience);
+			var texts = Texts();
+			Assert.Equal(TermDefinition.Common.None, texts[Array.IndexOf(texts, TermDefinition.DungeonCharacterStatusDialog.Weapon) + 1]);
+			Assert.Equal(Sys.FloorTurnCount.ToString(), texts[Array.IndexOf(texts, TermDefinition.Common.NumberOfTurns) + 1]);
+		}
+
 		static void Interrupt()
 		{
 			Tap("menuButton");
@@ -183,6 +195,9 @@ namespace DotRike.Tests
 			Sys.Debug_PlayerDie();
 			WaitFor("冒険の結果");
 			Assert.Contains(Texts(), x => x.Contains("はじまりの森の1Fで"));
+			// its rows: the label, then the value
+			Assert.Equal("1F", Texts()[Array.IndexOf(Texts(), TermDefinition.AdventureResultDetailDialog.StartFloor) + 1]);
+			Assert.Equal("1", Texts()[Array.IndexOf(Texts(), TermDefinition.AdventureResultDetailDialog.Level) + 1]);
 
 			Tap("replayButton");
 			Assert.True(PlayerLoop.RunUntil(() => Find("replayButton") == null));

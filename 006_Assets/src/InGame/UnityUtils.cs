@@ -1,4 +1,3 @@
-using System.IO;
 using BrateVo.DotRike;
 using BrateVo.DotRike.UI;
 using UnityEngine;
@@ -25,26 +24,8 @@ namespace InGame
 		public static GameObject CreateUIView(string resourcePath, GameObject parent) =>
 			Object.Instantiate(Resources.Load<GameObject>(resourcePath), parent == null ? null : parent.transform, false);
 
-		/// <summary>
-		/// resourcePath のプレハブ (マップのオブジェクト、SpriteStudio のエフェクト …) を parent の下に作ります。
-		/// 資源にないものは、パスの名前の空のオブジェクトにします (SpriteStudio のものはアニメーションの再生部を持ちます)。
-		/// </summary>
-		public static GameObject Create(string resourcePath, GameObject parent = null)
-		{
-			var prefab = Resources.Load<GameObject>(resourcePath);
-			var parentTransform = parent == null ? null : parent.transform;
-			if (prefab != null)
-				return Object.Instantiate(prefab, parentTransform, false);
-
-			var gameObject = new GameObject(Path.GetFileName(resourcePath));
-			if (parentTransform != null)
-				gameObject.transform.SetParent(parentTransform, false);
-			if (resourcePath.StartsWith("SpriteStudio/"))
-				gameObject.AddComponent<Script_SpriteStudio_Root>();
-			else
-				gameObject.AddComponent<SpriteRenderer>();
-			return gameObject;
-		}
+		/// <summary>resourcePath のプレハブ (マップのオブジェクト、SpriteStudio のエフェクト …) を parent の下に作ります。</summary>
+		public static GameObject Create(string resourcePath, GameObject parent = null) => CreateUIView(resourcePath, parent);
 
 		/// <summary>開発用のボタンを parent の下に作ります。</summary>
 		public static CommonButton CreateButton(GameObject parent, string label, DevelopmentButtonType type = DevelopmentButtonType.Normal)

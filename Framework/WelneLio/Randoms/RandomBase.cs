@@ -40,7 +40,8 @@ namespace WelneLio.Randoms
 	{
 		uint _x, _y, _z, _w;
 
-		public XorshiftRandom() : this((uint)DateTime.UtcNow.Ticks)
+		/// <summary>毎回ちがう種 (時計の下位ビットだけでは、Next(n) の使う上位ビットが数分のあいだ同じになります)。</summary>
+		public XorshiftRandom() : this((uint)Guid.NewGuid().GetHashCode())
 		{
 		}
 
