@@ -6,6 +6,7 @@
 //   key BUTTON    presses a game-pad button (A, B, X, Y, Start … or an input name such as Fire1) for one frame
 //   wait SECONDS  runs the game for that long
 //   quit          ends
+// With the option --debug it runs as a development build (Debug.isDebugBuild: the debug overlay and menus).
 using System;
 using System.IO;
 using System.Linq;
@@ -22,6 +23,8 @@ static class Program
 	static int Main(string[] args)
 	{
 		var assets = FindAssets();
+		Debug.isDebugBuild = args.Contains("--debug");
+		args = args.Where(x => !x.StartsWith("--")).ToArray();
 		var data = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
 		Directory.CreateDirectory(data);
 		HostPaths.Set(assets, data);

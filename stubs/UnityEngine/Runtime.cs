@@ -38,6 +38,9 @@ namespace UnityEngine
 	/// <summary>Logging: every message goes to <see cref="Application.logMessageReceived"/> and to standard error.</summary>
 	public static class Debug
 	{
+		/// <summary>Whether this is a development build: the host sets it from its --debug option.</summary>
+		public static bool isDebugBuild { get; set; }
+
 		public static void Log(object message) => Application.Write(message?.ToString(), Environment.StackTrace, LogType.Log);
 		public static void LogWarning(object message) => Application.Write(message?.ToString(), Environment.StackTrace, LogType.Warning);
 		public static void LogError(object message) => Application.Write(message?.ToString(), Environment.StackTrace, LogType.Error);

@@ -4,8 +4,9 @@
 // Resources/Components.tsv says a component is built with (a CommonButton sits on a Button) or a field's object holds
 // (for a field of an abstract type, the first is the concrete component Unity's prefab has); a serialized array or
 // list of engine objects has the number of elements that Resources/Components.tsv gives for the field (none if it
-// gives none), a scroll view has its viewport and scroll bar and scrolls the list view beside it, and a slider has
-// its fill image; art and sound are blank placeholders.
+// gives none), a field for which it gives an earlier field (`_button`) is a component on that field's object, a scroll
+// view has its viewport and scroll bar and scrolls the list view beside it, and a slider has its fill image; art and
+// sound are blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +20,7 @@ namespace UnityStandIn
 {
 	public static class Prefabs
 	{
-		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts) _companions;
+		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts, Dictionary<string, string> sameObject) _companions;
 
 		/// <summary>A prefab (not in the scene; <see cref="Object.Instantiate{T}(T)"/> puts a copy there) holding <paramref name="component"/>.</summary>
 		public static GameObject Build(Type component, string name = null, params Type[] with)
@@ -53,7 +54,7 @@ namespace UnityStandIn
 			return go.AddComponent(type);
 		}
 
-		/// <summary>Reads Resources/Components.tsv: "type → companion components" rows and "type.field → element count" rows.</summary>
+		/// <summary>Reads Resources/Components.tsv: "type → companion components", "type.field → element count" and "type.field → earlier field" rows.</summary>
 		static void ReadTable()
 		{
 			var table = Path.Combine(Application.dataPath ?? "", "Resources", "Components.tsv");
@@ -64,10 +65,12 @@ namespace UnityStandIn
 				.Where(x => x.Length == 2 && !x[0].StartsWith("#"))
 				.ToArray();
 			var counts = rows.Where(x => int.TryParse(x[1], out _)).ToArray();
+			var sameObject = rows.Where(x => x[1].StartsWith("_")).ToArray();
 			_companions = (table,
-				rows.Except(counts).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
+				rows.Except(counts).Except(sameObject).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
 					.ToLookup(x => x.type, x => FindType(x.companion)),
-				counts.ToDictionary(x => x[0], x => int.Parse(x[1])));
+				counts.ToDictionary(x => x[0], x => int.Parse(x[1])),
+				sameObject.ToDictionary(x => x[0], x => x[1]));
 		}
 
 		/// <summary>A component type by its full name, in any loaded assembly.</summary>
@@ -83,7 +86,10 @@ namespace UnityStandIn
 				{
 					if (!Cloner.IsSerialized(field) || field.GetValue(component) != null)
 						continue;
-					var value = Make(field.FieldType, field.Name, component.transform, path, $"{type.FullName}.{field.Name}");
+					var key = $"{type.FullName}.{field.Name}";
+					var value = _companions.sameObject.TryGetValue(key, out var other)
+						? Add(((Component)type.GetField(other, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(component)).gameObject, field.FieldType)
+						: Make(field.FieldType, field.Name, component.transform, path, key);
 					if (value != null)
 						field.SetValue(component, value);
 				}

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using BrateVo.DotRike;
+using BrateVo.DotRike.Development;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.Pages.Dungeon;
@@ -209,14 +210,36 @@ namespace DotRike.Tests
 			EnterDungeon("はじまりの森");
 			Sys.Debug_GiveEquipItemToPlayer();
 			var player = Sys.Player;
+			Assert.Equal(Sys.Masters.Items.Where(x => x.Type == ItemCategoryType.Weapon || x.Type == ItemCategoryType.Shield).Select(x => x.Id), player.Items.Select(x => x.MasterId));
 			var weaponAndShield = new[] { player.EquippedWeapon.MasterId, player.EquippedShield.MasterId };
-			Assert.NotNull(player.EquippedAccessory);
+			var ring = DungeonItemFactory.Create(Sys.Masters.Items.First(x => x.Type == ItemCategoryType.Accessory), null, Sys.Random, ItemIdentificationType.All);
+			Assert.True(player.AddItem(ring));
+			player.EquipAccessory(ring);
 			Sys.Debug_PlayerDie();
 			// the movie watched: the run counts as rebuilt, the result dialogs are skipped, the equipped weapon and shield come home
 			MainScene.Current.GetDataBagValue<AdManager>().MovieRewardWatched = true;
 			Tap("freeButton");
 			Assert.True(PlayerLoop.RunUntil(() => Shown<HomePage>() != null && Sys == null));
 			Assert.Equal(weaponAndShield.OrderBy(x => x), Game.ItemModel.BaggageItems.Items.Select(x => x.ItemMasterId).OrderBy(x => x));
+		}
+
+		[Fact]
+		public void PadButton12OpensTheDebugMenuOnlyInADevelopmentBuild()
+		{
+			EnterDungeon("はじまりの森");
+			HostInput.Tap("Fire12");
+			PlayerLoop.Run(1);
+			Assert.Null(Shown<DebugDungeonDialog>());
+			try
+			{
+				UnityEngine.Debug.isDebugBuild = true;
+				HostInput.Tap("Fire12");
+				Assert.True(PlayerLoop.RunUntil(() => Shown<DebugDungeonDialog>() != null));
+			}
+			finally
+			{
+				UnityEngine.Debug.isDebugBuild = false;
+			}
 		}
 
 		[Fact]

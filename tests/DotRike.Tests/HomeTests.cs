@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using BrateVo.DotRike;
+using BrateVo.DotRike.Development;
 using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.Pages.Home;
@@ -89,6 +90,24 @@ namespace DotRike.Tests
 			Assert.True(PlayerLoop.RunUntil(() => !Object.FindObjectsOfType<DialogBase>().Any()));
 			Wait("100G");
 			return Shown<HomePage>().ViewModel;
+		}
+
+		[Fact]
+		public void InADevelopmentBuildTheOverlayOpensTheDebugSettingsWhoseButtonsAddGold()
+		{
+			try
+			{
+				UnityEngine.Debug.isDebugBuild = true;
+				var home = StartToHome();
+				Shown<DebugInfoView>().GetComponentInChildren<Button>().OnPointerClick(null);
+				Tap("+1,000G", typeof(DebugInfoDialog));
+				Wait("1,100G");
+				Assert.Equal(1100, home.Gold.Item);
+			}
+			finally
+			{
+				UnityEngine.Debug.isDebugBuild = false;
+			}
 		}
 
 		[Fact]

@@ -25,7 +25,7 @@ namespace InGame
 			Shoot,
 			Step,
 			Turn,
-			/// <summary>開発用：デバッグメニュー (キーボード・パッドの Fire12 だけ)</summary>
+			/// <summary>開発用：デバッグメニュー (開発ビルドでキーボード・パッドの Fire12 だけ)</summary>
 			Debug,
 		}
 
@@ -234,7 +234,7 @@ namespace InGame
 			PollButton(GamePadController.Button.InGameMap, CommandType.Map);
 			PollButton(GamePadController.Button.InGameShoot, CommandType.Shoot);
 			PollButton(GamePadController.Button.InGameStep, CommandType.Step);
-			if (Input.GetButtonDown(DebugButtonName))
+			if (Debug.isDebugBuild && Input.GetButtonDown(DebugButtonName))
 			{
 				Enqueue(new Command(CommandType.Debug, default(Dir)));
 			}

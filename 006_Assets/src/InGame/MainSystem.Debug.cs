@@ -44,26 +44,20 @@ namespace InGame
 			_isBossEncountered = false;
 		}
 
-		/// <summary>武器・盾・指輪を1つずつ持たせて装備させる</summary>
+		/// <summary>全ての武器・盾を持たせる (持ち物に入るだけ)。装備していない種類は、はじめに入ったものを装備させる</summary>
 		public void Debug_GiveEquipItemToPlayer()
 		{
-			foreach (var type in new[] { ItemCategoryType.Weapon, ItemCategoryType.Shield, ItemCategoryType.Accessory })
+			foreach (var master in Masters.Items.Where(e => e.Type == ItemCategoryType.Weapon || e.Type == ItemCategoryType.Shield))
 			{
-				var master = Masters.Items.FirstOrDefault(e => e.Type == type);
-				if (master == null)
-				{
-					continue;
-				}
 				var item = DungeonItemFactory.Create(master, null, Random, ItemIdentificationType.All);
 				if (!_player.AddItem(item))
 				{
 					continue;
 				}
-				switch (type)
+				switch (master.Type)
 				{
-					case ItemCategoryType.Weapon: _player.EquipWeapon(item); break;
-					case ItemCategoryType.Shield: _player.EquipShield(item); break;
-					case ItemCategoryType.Accessory: _player.EquipAccessory(item); break;
+					case ItemCategoryType.Weapon when _player.EquippedWeapon == null: _player.EquipWeapon(item); break;
+					case ItemCategoryType.Shield when _player.EquippedShield == null: _player.EquipShield(item); break;
 				}
 			}
 			SaveSnapshot();

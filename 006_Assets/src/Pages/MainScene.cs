@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using BrateVo.DotRike.Development;
 using BrateVo.DotRike.Game;
 using System.Collections.Generic;
 using System.Threading;
@@ -16,6 +17,7 @@ using UnityEngine;
 using WelneLio;
 using WelneLio.Audio;
 using WelneLio.Storage;
+using WelneLio.UI.Controls;
 
 namespace BrateVo.DotRike.Pages
 {
@@ -112,6 +114,9 @@ namespace BrateVo.DotRike.Pages
 		protected override void StartInternal()
 		{
 			base.StartInternal();
+			// 開発ビルドでは、デバッグ設定を開くボタン (デバッグ情報) をページの上に重ねます
+			if (Debug.isDebugBuild)
+				DataContextViews.Create<DebugInfoView>(new DebugInfoViewModel(_game), _upperPanel);
 			TaskHelper.StartCoroutine(StartIterator(), DestroyToken).FireAndForget();
 		}
 

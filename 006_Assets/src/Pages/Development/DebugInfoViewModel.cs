@@ -53,8 +53,8 @@ namespace BrateVo.DotRike.Development
 			}
 		}
 
-		/// <summary>デバッグボタンを出すか。</summary>
-		public bool IsDebug { get; set; }
+		/// <summary>デバッグボタンを出すか (はじめは出します。デバッグ設定で消せます)。</summary>
+		public bool IsDebug { get; set; } = true;
 
 		/// <summary>FPS を出すか。</summary>
 		public bool IsFps { get; set; }
