@@ -9,6 +9,7 @@
 //                 holds a direction of the pad (Up, Down, Left, Right) for one frame
 //   wait SECONDS  runs the game for that long, frame by frame at the pace of real time
 //   quit          ends
+// With the option --debug it runs as a development build (Debug.isDebugBuild: the debug overlay and menus).
 using System;
 using System.IO;
 using System.Diagnostics;
@@ -29,6 +30,8 @@ static class Program
 	static int Main(string[] args)
 	{
 		var assets = FindAssets();
+		UnityEngine.Debug.isDebugBuild = args.Contains("--debug");
+		args = args.Where(x => !x.StartsWith("--")).ToArray();
 		var data = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
 		Directory.CreateDirectory(data);
 		HostPaths.Set(assets, data);

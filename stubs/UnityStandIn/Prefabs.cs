@@ -3,7 +3,8 @@
 // engine object filled by a blank child named after the field (also inside a serializable struct or class of the
 // game's), and the components that the plain table Resources/Components.tsv says a component is built with (a
 // CommonButton sits on a Button) or a field's object holds (for a field of an abstract type, the first is the concrete
-// component Unity's prefab has), or under which other field's object it sits ("in _field"); a serialized array or
+// component Unity's prefab has), or under which other field's object it sits ("in _field") or whether it is on that
+// object ("on _field"); a serialized array or
 // list has the number of elements that Resources/Components.tsv gives for the field (none if it gives none), under one
 // object holding the components the table names for the field (the ToggleGroup of tabs); a scroll view has its
 // viewport and scroll bar and scrolls the list view beside it, and a slider has its fill image; art and sound are
@@ -21,7 +22,7 @@ namespace UnityStandIn
 {
 	public static class Prefabs
 	{
-		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts, Dictionary<string, string> parents) _companions;
+		static (string table, ILookup<string, Type> lookup, Dictionary<string, int> counts, Dictionary<string, string> places) _companions;
 
 		/// <summary>A prefab (not in the scene; <see cref="Object.Instantiate{T}(T)"/> puts a copy there) holding <paramref name="component"/>.</summary>
 		public static GameObject Build(Type component, string name = null, params Type[] with)
@@ -56,7 +57,7 @@ namespace UnityStandIn
 		}
 
 		/// <summary>Reads Resources/Components.tsv: "type → companion components" rows, "type.field → element count" rows and
-		/// "type.field → in otherField" rows (the field's object sits under the other field's object).</summary>
+		/// "type.field → in otherField" or "on otherField" rows (the field's object sits under, or is, the other field's object).</summary>
 		static void ReadTable()
 		{
 			var table = Path.Combine(Application.dataPath ?? "", "Resources", "Components.tsv");
@@ -67,12 +68,12 @@ namespace UnityStandIn
 				.Where(x => x.Length == 2 && !x[0].StartsWith("#"))
 				.ToArray();
 			var counts = rows.Where(x => int.TryParse(x[1], out _)).ToArray();
-			var parents = rows.Where(x => x[1].StartsWith("in ")).ToArray();
+			var places = rows.Where(x => x[1].StartsWith("in ") || x[1].StartsWith("on ")).ToArray();
 			_companions = (table,
-				rows.Except(counts).Except(parents).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
+				rows.Except(counts).Except(places).SelectMany(x => x[1].Split(' ').Select(c => (type: x[0], companion: c)))
 					.ToLookup(x => x.type, x => FindType(x.companion)),
 				counts.ToDictionary(x => x[0], x => int.Parse(x[1])),
-				parents.ToDictionary(x => x[0], x => x[1].Substring(3)));
+				places.ToDictionary(x => x[0], x => x[1]));
 		}
 
 		/// <summary>A component type by its full name, in any loaded assembly.</summary>
@@ -106,8 +107,11 @@ namespace UnityStandIn
 					if (!Cloner.IsSerialized(field) || value != null && !Cloner.IsRecord(field.FieldType))
 						continue;
 					var key = $"{type.FullName}.{field.Name}";
-					var under = _companions.parents.TryGetValue(key, out var holder) ? type.GetField(holder, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target) : null;
-					value = Make(field.FieldType, prefix + field.Name, (under as GameObject)?.transform ?? (under as Component)?.transform ?? parent, path, key, value);
+					var other = _companions.places.TryGetValue(key, out var row)
+						? type.GetField(row.Substring(3), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target) : null;
+					var place = (other as GameObject)?.transform ?? (other as Component)?.transform;
+					value = place != null && row.StartsWith("on ") ? Add(place.gameObject, field.FieldType)
+						: Make(field.FieldType, prefix + field.Name, place ?? parent, path, key, value);
 					if (value != null)
 						field.SetValue(target, value);
 				}
