@@ -7,6 +7,7 @@ using BrateVo.DotRike.Game;
 using BrateVo.DotRike.Pages;
 using BrateVo.DotRike.Pages.Home;
 using BrateVo.DotRike.Pages.Startup;
+using BrateVo.DotRike.ResourceModel;
 using GeneratedCommon.Dependency;
 using TaskNavigation.Navigatables.Dialogs;
 using WelneLio.UI.Controls;
@@ -246,8 +247,16 @@ namespace DotRike.Tests
 
 		static Slider BgmSlider() => Object.FindObjectsOfType<Slider>().Single(x => x.name == "bgmSlider");
 
+		/// <summary>Whether the home's music plays at this share of its track's volume.</summary>
+		static bool HomeMusicPlaysAt(float volume)
+		{
+			var track = Musics.BgmHome.Tracks.Single();
+			return PlayerLoop.RunUntil(() => Object.FindObjectsOfType<AudioSource>()
+				.Any(x => x.isPlaying && x.clip.name.EndsWith(track.Name) && Math.Abs(x.volume - volume * track.Volume) < 1e-4));
+		}
+
 		[Fact]
-		public void TheOptionMenuSavesTheSoundSettingsAndKeepsTheOnlyLanguage()
+		public void TheOptionMenuSavesTheSoundSettingsWhichTheMusicFollowsAndKeepsTheOnlyLanguage()
 		{
 			StartToHome();
 			Tap("optionButton");
@@ -255,16 +264,35 @@ namespace DotRike.Tests
 			Tap(TermDefinition.Common.Decide);
 			Tap("サウンド設定");
 			Assert.Equal(1f, BgmSlider().value);
+			Assert.True(HomeMusicPlaysAt(1f));
 			BgmSlider().value = 0.25f;
+			Assert.True(HomeMusicPlaysAt(0.25f));
 			Tap("閉じる", typeof(SoundSettingDialog));
 			Assert.True(PlayerLoop.RunUntil(() => Shown<SoundSettingDialog>() == null));
 			Assert.NotNull(Shown<HomePage>());
 
 			NewPlayer();
 			StartAgain();
+			Assert.True(HomeMusicPlaysAt(0.25f));
 			Tap("optionButton");
 			Tap("サウンド設定");
 			Assert.Equal(0.25f, BgmSlider().value);
+		}
+
+		[Fact]
+		public void BackToTitleFromTheOptionsShowsTheTitleWhoseStartGoesHomeAndTheCreditsClose()
+		{
+			StartToHome();
+			Tap("optionButton");
+			Tap(TermDefinition.Common.GoBackTitle, typeof(OptionMenuDialog));
+			Assert.True(PlayerLoop.RunUntil(() => Shown<StartupTitlePage>() != null && Shown<HomePage>() == null));
+			Tap("START");
+			Assert.True(PlayerLoop.RunUntil(() => Shown<HomePage>()?.ViewModel != null && Shown<StartupTitlePage>() == null));
+
+			Tap("optionButton");
+			Tap("クレジット");
+			Tap("Close", typeof(CreditTitleDialog));
+			Assert.True(PlayerLoop.RunUntil(() => Shown<CreditTitleDialog>() == null));
 		}
 
 		[Fact]

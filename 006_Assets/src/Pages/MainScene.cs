@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.IO;
 using BrateVo.DotRike.Development;
@@ -79,10 +80,13 @@ namespace BrateVo.DotRike.Pages
 			var serializer = new JsonSerializerFactory();
 			var data = Application.persistentDataPath;
 			_game = new GameModel(new LocalFolderStorage(data), new LocalFolderStorage(Path.Combine(data, "Cache")), serializer, AesKey);
-			LocalizationManager = new LocalizationManager(_game, MasterResourcePath, serializer);
-			LocalizationManager.Initialize();
-
 			var dialogGroup = new DialogGroup(_dialogRoot);
+			GroupNavigator = new PageGroupNavigator(_pageRoot);
+			// 起動中の例外 (保存した設定が読めない …) もエラーダイアログで知らせるので、ほかのものより先に作り、
+			// 設定を読むのはダイアログの使うものをデータバッグに置いてからにします
+			_exceptionHandler = new ExceptionHandler(GroupNavigator, () => _game, dialogGroup, _dialogRoot);
+			LocalizationManager = new LocalizationManager(_game, MasterResourcePath, serializer);
+
 			var audioPlayer = new AudioPlayer(new AssetManager().Sounds, gameObject);
 			var dramaManager = new DramaManager(() => _game.Masters, new AssetManager().Dramas, audioPlayer, _gamePadController, _dramaLayer.gameObject);
 			var clipboard = new ClipboardController();
@@ -103,12 +107,10 @@ namespace BrateVo.DotRike.Pages
 			SetDataBagValue(clipboard);
 			SetDataBagValue<IClipboardController>(clipboard);
 
-			GroupNavigator = new PageGroupNavigator(_pageRoot);
 			GroupNavigator.Register("StartupTitle", _ => new StartupTitleNavigator());
 			GroupNavigator.Register("Home", _ => new HomeNavigator(new HomeGroupModel(_game)));
 			GroupNavigator.Register("Dungeon", model => new DungeonNavigator((DungeonGroupModel)model));
-
-			_exceptionHandler = new ExceptionHandler(GroupNavigator, () => _game, dialogGroup, _dialogRoot);
+			LocalizationManager.Initialize();
 		}
 
 		protected override void StartInternal()
@@ -124,6 +126,16 @@ namespace BrateVo.DotRike.Pages
 		{
 			yield return LocalizationManager.SetLanguageAsync(LocalizationManager.LanguageCode, DestroyToken);
 			_game.LoadAll();
+			// 保存した音量を鳴らすものに効かせ、変わったら追います
+			var audioPlayer = GetDataBagValue<AudioPlayer>();
+			var options = _game.OptionModel;
+			audioPlayer.SetVolume(AudioCategories.Bgm, options.BgmVolume);
+			audioPlayer.SetVolume(AudioCategories.SoundEffect, options.SeVolume);
+			Disposables.Add(options.VolumeChanged.Subscribe(x =>
+			{
+				audioPlayer.SetVolume(AudioCategories.Bgm, (float)x.BgmVolume);
+				audioPlayer.SetVolume(AudioCategories.SoundEffect, (float)x.SeVolume);
+			}));
 			// 課金はマスターの商品を読むので、読み込んだ後に作ります
 			var loading = new LoadingIndicator(new List<Animator> { _pageLoading, _syncLoading }, SynchronizationContext.Current);
 			SetDataBagValue<ILoading>(loading);

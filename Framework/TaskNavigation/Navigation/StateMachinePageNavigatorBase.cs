@@ -49,7 +49,7 @@ namespace TaskNavigation.Navigation
 				try
 				{
 					// ページは作られた次のフレームから動き、表示が終わる前に出来事を起こすことがあるので、先に待ち始めます。
-					var items = transition(page).Concat(GetCommonTransition(page.DataContext, this) ?? Enumerable.Empty<Transition.TransitionItem>());
+					var items = transition(page).Concat(GetCommonTransition(pageModel, this) ?? Enumerable.Empty<Transition.TransitionItem>());
 					var running = items.Select(x => x.Run(cts.Token)).ToList();
 					await Transitions.PlayAsync(page.GetComponent<Animator>(), "Show", "Active");
 					page.RunStartAsync(cts.Token).FireAndForget();

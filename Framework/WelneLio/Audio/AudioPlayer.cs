@@ -15,6 +15,7 @@ namespace WelneLio.Audio
 		readonly IResourceProvider _resources;
 		readonly GameObject _host;
 		readonly List<AudioSequencer> _sequencers = new List<AudioSequencer>();
+		readonly Dictionary<AudioCategory, float> _volumes = new Dictionary<AudioCategory, float>();
 
 		/// <param name="resources">曲の読み込み先。</param>
 		/// <param name="host">AudioSource を付けるオブジェクト。</param>
@@ -26,6 +27,11 @@ namespace WelneLio.Audio
 
 		/// <summary>鳴っているシーケンサー。</summary>
 		public IEnumerable<AudioSequencer> AudioSequencers => _sequencers.Where(x => !x.Task.IsCompleted).ToArray();
+
+		/// <summary>種類ごとの音量 (0 から 1、はじめは 1)。鳴っている音にもすぐ効きます。</summary>
+		public float GetVolume(AudioCategory category) => _volumes.TryGetValue(category, out var volume) ? volume : 1f;
+
+		public void SetVolume(AudioCategory category, float volume) => _volumes[category] = volume;
 
 		public AudioSequencer Play(IPlayList playList, EnsembleMode mode, TimeSpan fadeIn = default, float volume = 1f)
 		{
@@ -47,7 +53,7 @@ namespace WelneLio.Audio
 			}
 			_sequencers.RemoveAll(x => x.Task.IsCompleted);
 			var source = _host.AddComponent<AudioSource>();
-			var started = new AudioSequencer(playList, source, _resources, fadeIn, volume);
+			var started = new AudioSequencer(playList, source, _resources, fadeIn, volume, () => GetVolume(playList.Category));
 			_sequencers.Add(started);
 			return started;
 		}
@@ -74,14 +80,16 @@ namespace WelneLio.Audio
 		readonly AudioSource _source;
 		readonly TaskCompletionSource<object> _done = new TaskCompletionSource<object>();
 		readonly float _volume;
+		readonly Func<float> _categoryVolume;
 		float _fade = 1;
 		bool _stopped;
 
-		internal AudioSequencer(IPlayList playList, AudioSource source, IResourceProvider resources, TimeSpan fadeIn, float volume)
+		internal AudioSequencer(IPlayList playList, AudioSource source, IResourceProvider resources, TimeSpan fadeIn, float volume, Func<float> categoryVolume)
 		{
 			PlayList = playList;
 			_source = source;
 			_volume = volume;
+			_categoryVolume = categoryVolume;
 			_ = Finish(TaskHelper.StartCoroutine(Run(resources, fadeIn)));
 		}
 
@@ -141,7 +149,7 @@ namespace WelneLio.Audio
 					do
 					{
 						var fadeInRate = fadeIn > TimeSpan.Zero ? Math.Min(1, elapsed / (float)fadeIn.TotalSeconds) : 1;
-						_source.volume = track.Volume * _volume * _fade * fadeInRate;
+						_source.volume = track.Volume * _volume * _categoryVolume() * _fade * fadeInRate;
 						yield return null;
 						elapsed += Time.deltaTime;
 					}

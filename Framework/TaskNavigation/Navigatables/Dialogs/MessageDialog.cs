@@ -53,10 +53,9 @@ namespace TaskNavigation.Navigatables.Dialogs
 
 		Type IDataContextType.DataContextType => typeof(MessageDialogModel);
 
-		protected override void StartInternal()
+		private protected override void OnDataContextChanged(object dataContext)
 		{
-			base.StartInternal();
-			var model = (MessageDialogModel)DataContext;
+			var model = (MessageDialogModel)dataContext;
 			_titleText.text = model.Title ?? "";
 			_titleText.gameObject.SetActive(model.Title != null);
 			_messageText.text = model.Message;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GeneratedCommon.Tasks;
 using UnityEngine;
 
 namespace WelneLio.UI.Controls
@@ -41,12 +42,12 @@ namespace WelneLio.UI.Controls
 			return prefab;
 		}
 
-		/// <summary>model を表示するビューを parent の下に作って DataContext を設定します。</summary>
+		/// <summary>model を表示するビューを parent の下に作ります。DataContext はビューが Start したあとに設定されます。</summary>
 		public static T Create<T>(object model, Transform parent, Type viewType = null) where T : FrameworkElement
 		{
 			var go = UnityEngine.Object.Instantiate(Prefab(viewType ?? Find(model.GetType(), typeof(T))), parent);
 			var view = (T)go.GetComponent(viewType ?? typeof(T));
-			view.DataContext = model;
+			view.SetDataContextAsync(model).FireAndForget();
 			return view;
 		}
 	}

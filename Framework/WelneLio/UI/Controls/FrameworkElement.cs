@@ -45,12 +45,17 @@ namespace WelneLio.UI.Controls
 			}
 		}
 
-		/// <summary>DataContext を設定します。設定し終えると完了します。</summary>
-		public Task SetDataContextAsync(object dataContext)
+		/// <summary>
+		/// DataContext を設定します。要素がまだ Start していなければ、Start (StartInternal と OnInitialized) のあと、
+		/// 一緒に作られた子の要素も Start してから設定します。設定し終えると完了します。
+		/// </summary>
+		public async Task SetDataContextAsync(object dataContext)
 		{
+			await _started.Task;
 			DataContext = dataContext;
-			return Task.CompletedTask;
 		}
+
+		readonly TaskCompletionSource<object> _started = new TaskCompletionSource<object>(TaskCreationOptions.RunContinuationsAsynchronously);
 
 		public IObservable<object> DataContextChanged => _dataContextChanged;
 
@@ -127,6 +132,7 @@ namespace WelneLio.UI.Controls
 		{
 			StartInternal();
 			OnInitialized(DestroyToken);
+			_started.TrySetResult(null);
 		}
 
 		void OnDisable() => OnDisableInternal();

@@ -26,8 +26,8 @@ namespace BrateVo.DotRike
 		{
 			base.StartInternal ();
 
-			_spriteStudioView = this.GetDataBagValue<Transform> ("SpriteStudioRenderTextureCameraView");
 			OnStart ();
+			_spriteStudioView = this.GetDataBagValue<Transform> ("SpriteStudioRenderTextureCameraView");
 		}
 
 		void OnStart()

@@ -142,7 +142,6 @@ namespace BrateVo.DotRike.Pages.Home
         protected override void StartInternal()
         {
             base.StartInternal();
-            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             OnStart();
             ScreenSetting.SetDialogScale(this);
             this.Play(SoundEffects.SystemOpenDialog);
@@ -154,6 +153,7 @@ namespace BrateVo.DotRike.Pages.Home
             _okButton.Sound = SoundEffects.SystemOk;
             _backButton.Sound = SoundEffects.SystemCancel;
 
+            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             
         }
 

@@ -56,6 +56,8 @@ namespace BrateVo.DotRike.Pages {
 			_titleText.text = TermDefinition.OptionMenuDialog.Title;
 			_closeButton.Label = TermDefinition.Common.Close;
 			_closeButton.Sound = SoundEffects.SystemCancel;
+			_backTitleButton.Label = TermDefinition.Common.GoBackTitle;
+			this.Disposables.Add(_backTitleButton.Click.Subscribe(() => this.Close(OptionMenuDialogResult.BackStartup)));
 
 			var controller = this.GetDataBagValue<GamePadController>();
 

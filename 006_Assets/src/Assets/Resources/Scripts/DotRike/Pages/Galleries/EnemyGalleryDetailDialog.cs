@@ -89,6 +89,7 @@ namespace BrateVo.DotRike.Pages
         {
             base.StartInternal();
 
+            OnStart();
             ScreenSetting.SetDialogScale(this);
 
             this.Play(ResourceModel.SoundEffects.SystemOpenDialog);
@@ -109,7 +110,6 @@ namespace BrateVo.DotRike.Pages
             {
                 Destroy(child.gameObject);
             }
-            OnStart();
         }
 
         private void SetBindingThis(EnemyGalleryDetailDialogModel value)
