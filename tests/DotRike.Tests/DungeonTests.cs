@@ -106,15 +106,57 @@ namespace DotRike.Tests
 			Assert.Contains($"{Sys.Player.Hp}/{Sys.Player.MaxHp}", Texts());
 
 			// put the player beside the stairs, then walk onto them: the game asks, and "はい" goes down to floor 2
+			TakeTheStairs(TermDefinition.DungeonPage.ConfirmDownStairs);
+			WaitForInput();
+			Assert.Equal(2, Sys.FloorNumber);
+			Assert.Equal("2", Texts()[Array.IndexOf(Texts(), "FLOOR") + 1]);
+		}
+
+		/// <summary>Puts the player beside the stairs, walks onto them and answers "はい" to the question asked there.</summary>
+		static void TakeTheStairs(string question)
+		{
 			var stairs = Sys.Floor.StairsLoc;
 			var beside = stairs.Neighbors().First(x => !Sys.Floor.IsWallCell(x) && Sys.FindEnemy(x) == null && Sys.Floor.CanAdvance(x, x.Toward(stairs), false));
 			Sys.Player.UpdateLoc(beside);
 			Tap(ButtonOf(beside.Toward(stairs)));
-			WaitFor(TermDefinition.DungeonPage.ConfirmDownStairs);
+			WaitFor(question);
 			Tap("はい");
+		}
+
+		/// <summary>From floor 1 of はじまりの森 to its last floor, down its stairs, to the result and home.</summary>
+		static void ClearTheForest(bool rewarded)
+		{
+			Sys.Debug_MoveDebugFloor(5);
+			Assert.True(PlayerLoop.RunUntil(() => Sys.FloorNumber == 5 && Sys.KeyPad.IsInputEnabled));
+			TakeTheStairs(TermDefinition.DungeonPage.ConfirmDungeonComplete);
+			if (rewarded)
+			{
+				WaitFor("はじまりの森クリア報酬");
+				Tap("受け取る");
+			}
+			WaitFor("冒険の結果");
+			Assert.True(PlayerLoop.RunUntil(() =>
+			{
+				(Find("closeButton") ?? Find("DramaSkipButton"))?.OnPointerClick(null);
+				return Shown<HomePage>() != null && Sys == null;
+			}));
+		}
+
+		[Fact]
+		public void ClearingTheForestSendsItsRewardToTheStorehouseOnlyTheFirstTime()
+		{
+			EnterDungeon("はじまりの森");
+			ClearTheForest(rewarded: true);
+			Assert.Single(Game.ItemModel.StorehouseItems.Items, x => x.ItemMasterId == 102);
+
+			Tap("dungeonButton");
+			Tap("はじまりの森");
+			Tap("decideButton");
+			Tap("okButton");
+			Tap("firstFloorStartButton");
 			WaitForInput();
-			Assert.Equal(2, Sys.FloorNumber);
-			Assert.Equal("2", Texts()[Array.IndexOf(Texts(), "FLOOR") + 1]);
+			ClearTheForest(rewarded: false);
+			Assert.Single(Game.ItemModel.StorehouseItems.Items, x => x.ItemMasterId == 102);
 		}
 
 		static void Interrupt()
@@ -124,6 +166,31 @@ namespace DotRike.Tests
 			WaitFor(TermDefinition.DungeonPage.ConfirmInterruption);
 			Tap("はい");
 			Assert.True(PlayerLoop.RunUntil(() => Shown<StartupTitlePage>() != null && Sys == null), "the interrupt does not go to the title");
+		}
+
+		[Fact]
+		public void TheIdentifyScrollReadOnAnUnidentifiedRingRevealsItsName()
+		{
+			EnterDungeon("はじまりの森");
+			// an identify scroll first in the bag, then a ring as a dungeon that leaves rings unidentified makes it
+			var masters = Sys.Masters;
+			var ring = DungeonItemFactory.Create(masters.GetItem(301), null, Sys.Random, ItemIdentificationType.All ^ ItemIdentificationType.Accessory);
+			Assert.True(Sys.Player.AddItem(DungeonItemFactory.Create(masters.GetItem(701), null, Sys.Random, ItemIdentificationType.All)));
+			Assert.True(Sys.Player.AddItem(ring));
+			Assert.True(ring.IsUnidentified);
+
+			// bag → the scroll → 読む → the ring → 使う
+			Tap("itemButton");
+			Tap("DungeonItemSelectionContent");
+			Tap("読む");
+			WaitFor(TermDefinition.DungeonItemIdentificationDialog.Description);
+			Tap("DungeonItemSelectionContent");
+			Tap("使う");
+			WaitForInput();
+			Assert.Equal(new[] { ring }, Sys.Player.Items);
+			// the bag shows the ring by its name
+			Tap("itemButton");
+			WaitFor("力の指輪");
 		}
 
 		[Fact]
@@ -298,6 +365,38 @@ namespace DotRike.Tests
 			Assert.True(PlayerLoop.RunUntil(() => !Sys.KeyPad.IsInputEnabled));
 			SkipUntilInput();
 			Assert.Equal(Sys.Player.MaxHp, Sys.Player.Hp);
+			Assert.True(Sys.IsTutorialDungeon);
+		}
+
+		/// <summary>A new start of the game on the same save, then START.</summary>
+		static void Restart()
+		{
+			NewPlayer();
+			Object.Instantiate(Resources.Load<GameObject>("MainScene"));
+			Tap("startButton");
+		}
+
+		[Fact]
+		public void BeforeTheTutorialIsClearedADroppedOrGarbledInterruptionLeadsBackToTheTutorial()
+		{
+			StartTheGame(firstStart: true);
+			Tap("DramaSkipButton");
+			SkipUntilInput();
+
+			// "いいえ" to continuing drops the run and starts the tutorial again
+			Restart();
+			WaitFor(TermDefinition.StartupTitlePage.ConfirmContinueMessage);
+			Tap("いいえ");
+			Tap("OK");
+			SkipUntilInput();
+			Assert.True(Sys.IsTutorialDungeon);
+
+			// an interruption file that cannot be read is discarded with the title's message
+			Game.DungeonModel.DungeonInterruptionStorage.Storage.Write("interruptiondata.dat", new byte[] { 1, 2, 3 });
+			Restart();
+			WaitFor(TermDefinition.StartupTitlePage.SaveDataWasDiscarded);
+			Tap("OK");
+			SkipUntilInput();
 			Assert.True(Sys.IsTutorialDungeon);
 		}
 

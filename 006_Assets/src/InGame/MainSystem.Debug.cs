@@ -33,6 +33,12 @@ namespace InGame
 			}
 			var floorNumber = _debugFloorRequest.Value;
 			_debugFloorRequest = null;
+			if (floorNumber == NextFloorNumber)
+			{
+				// 次の階へは階段を降りたときと同じく (そのフロアの報酬、最下層ならクリア)
+				yield return GoNextFloor();
+				yield break;
+			}
 			_player.OnFloorMoving();
 			_dungeon.SetFloorNumber(floorNumber);
 			_dungeon.ResetFloorTurnCount();

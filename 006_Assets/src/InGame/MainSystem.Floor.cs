@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using BrateVo.DotRike;
+using BrateVo.DotRike.Dialog;
 using BrateVo.DotRike.ResourceModel;
 using UnityEngine;
 using WelneLio.Randoms;
@@ -160,6 +161,7 @@ namespace InGame
 			if (_dungeon.FloorNumber > 0)
 			{
 				_dungeon.SetLapRecordSeconds(_dungeon.FloorNumber, (int)_playTimer.ElapsedTime.TotalSeconds);
+				yield return OpenFloorRewardIf();
 			}
 
 			if (IsLastFloor)
@@ -180,6 +182,18 @@ namespace InGame
 
 			yield return EnterFloor(false);
 			setCleared(false);
+		}
+
+		/// <summary>踏破したフロアの報酬 (最下層はダンジョンの報酬) を、まだ受け取っていなければ見せて倉庫へ送る (リプレイでは渡さない)</summary>
+		private IEnumerator OpenFloorRewardIf()
+		{
+			var gift = _isReplaying ? null : _model.GetDungeonReward(_dungeon.Id, _dungeon.FloorNumber);
+			if (gift == null)
+			{
+				yield break;
+			}
+			yield return this.GetDialogGroup().ShowAsync(DialogFactory.CreateOneTimeGiftItem(gift));
+			_model.OpenDungeonReward(gift.Id);
 		}
 
 		//-------------------------------------------------------------------------

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Threading;
 using System.Threading.Tasks;
 using BrateVo.DotRike.Game;
+using BrateVo.DotRike.Game.Children;
 using BrateVo.DotRike.Pages.Dungeon;
 using BrateVo.DotRike.ResourceModel;
 using BrateVo.DotRike.UI;
@@ -54,18 +55,25 @@ namespace BrateVo.DotRike.Pages.Startup
 			var interruption = new InterruptionManager(dungeon.DungeonInterruptionStorage, dungeon.DungeonReplayInterruptionStorage);
 			if (!interruption.Exists())
 			{
-				setResult(!dungeon.IsOpeningRead ? NavigationType.Opening
-					: !dungeon.IsTutorialCleared && dungeon.FindTutorialDungeonMasterId() != null ? NavigationType.Tutorial
-					: NavigationType.Forward);
+				setResult(WithoutInterruption(dungeon));
 				yield break;
 			}
 			var dialogs = this.GetDataBagValue<DialogGroup>();
-			var validation = interruption.Validate();
+			ValidateResultType validation;
+			try
+			{
+				validation = interruption.Validate();
+			}
+			catch (System.Exception)
+			{
+				// 読めない (壊れた) 中断データは、検証に通らないものとして捨てます
+				validation = ValidateResultType.Error;
+			}
 			if (validation != ValidateResultType.Success)
 			{
 				interruption.Delete();
 				yield return dialogs.ShowAsync(TermDefinition.StartupTitlePage.SaveDataWasDiscarded);
-				setResult(NavigationType.Forward);
+				setResult(WithoutInterruption(dungeon));
 				yield break;
 			}
 			var resume = dialogs.ShowAsync(TermDefinition.StartupTitlePage.ConfirmContinueMessage, CommonDialogMode.YesNo);
@@ -77,8 +85,14 @@ namespace BrateVo.DotRike.Pages.Startup
 			}
 			interruption.Delete();
 			yield return dialogs.ShowAsync(TermDefinition.StartupTitlePage.DeletedSaveDataMessage);
-			setResult(NavigationType.Forward);
+			setResult(WithoutInterruption(dungeon));
 		}
+
+		/// <summary>中断データがないときの START の行き先: オープニングを見るまではオープニング、チュートリアルを踏破するまではチュートリアル、あとはホーム。</summary>
+		static NavigationType WithoutInterruption(DungeonModel dungeon) =>
+			!dungeon.IsOpeningRead ? NavigationType.Opening
+			: !dungeon.IsTutorialCleared && dungeon.FindTutorialDungeonMasterId() != null ? NavigationType.Tutorial
+			: NavigationType.Forward;
 
 		/// <summary>タイトルから進む先を待ちます。</summary>
 		internal Task<NavigationType> AwaitStart(CancellationToken ct)

@@ -99,6 +99,10 @@ namespace InGame
 
             if (targetItem != null)
             {
+                if (item.SkillId == SkillType.IdentifyItem)
+                {
+                    RevealUnidentifiedItem(targetItem, ItemIdentificationState.ReadScroll, null, sys);
+                }
                 yield return item.Use(Actor, targetItem, sys);
             }
             else
