@@ -383,7 +383,7 @@ namespace InGame
 				case DungeonItemOperationMode.RemoveCurse: return e.IsCursed;
 				case DungeonItemOperationMode.RepairEquipment: return e.IsWeapon || e.IsShield;
 				case DungeonItemOperationMode.IncreaseUsageCountForWand: return e.IsWand;
-				case DungeonItemOperationMode.RedrawBonusAbility: return e.IsWeapon || e.IsShield || e.IsAccessory;
+				case DungeonItemOperationMode.RedrawBonusAbility: return (e.IsWeapon || e.IsShield || e.IsAccessory) && e.BonusAbility != null;
 				default: return true;
 			}
 		}
