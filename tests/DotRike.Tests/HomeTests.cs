@@ -316,5 +316,19 @@ namespace DotRike.Tests
 			Assert.True(PlayerLoop.RunUntil(() => Shown<HomeItemSelectionDialog>() != null));
 			Assert.Null(home.CurrentExpedition);
 		}
+
+		[Fact]
+		public void ThreeGalleryEntriesGiveTheGalleryGiftWithItsGuideWhenTheShopCloses()
+		{
+			var home = StartToHome();
+			var gallery = home.GalleryModel;
+			gallery.AddGalleryAchievements(new GalleryAchievement[] { gallery.CreateGalleryAchievementEnemy(1, killedCount: 1), gallery.CreateGalleryAchievementItem(501, true), gallery.CreateGalleryAchievementItem(101, true) });
+			Tap("shopButton");
+			Tap("閉じる", typeof(ShopDialog));
+			Wait("図鑑の報酬");
+			Tap("受け取る");
+			Assert.True(PlayerLoop.RunUntil(() => home.ItemModel.StorehouseItems.Items.Any(x => x.ItemMasterId == 301)));
+			Assert.Empty(Object.FindObjectsOfType<DialogBase>());
+		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -136,6 +137,17 @@ namespace DotRike.Tests
 			Assert.Equal((2, AbilityType.PlusAttack, 2), (low.CorrectedRank, low.Ability.Id, low.Ability.Value));
 			Assert.Equal((3, AbilityType.PlusDefence, 5), (high.CorrectedRank, high.Ability.Id, high.Ability.Value));
 			Assert.Null(dungeon.LotteryAbility(sword, 11, random));
+		}
+
+		[Fact]
+		public void EverySkillTypeIsNamedByAnItemTrapOrEnemyRowOfTheLoadedMasters()
+		{
+			using var test = new TestGame();
+			var masters = test.Open().Masters;
+			var named = masters.Items.Select(x => x.Skill).Concat(masters.Traps.Select(x => x.Skill)).Concat(masters.Enemys.Select(x => x.Skill))
+				.Where(x => x != null).Select(x => x.Id);
+
+			Assert.Empty(Enum.GetValues(typeof(SkillType)).Cast<SkillType>().Where(x => x != SkillType.None).Except(named));
 		}
 	}
 }
