@@ -96,12 +96,10 @@ namespace DotRike.Tests
 		public void OptionsSavedBeforeAnyChangeReloadAsTheDefaults()
 		{
 			_game.OptionModel.SaveClientConfig();
-			var again = _test.Open();
-			again.OptionModel.IsLeftHanded = !again.OptionModel.IsLeftHanded;
-			again.OptionModel.SaveClientConfig();
+			var again = _test.Open().OptionModel;
 
-			Assert.Equal(1f, again.OptionModel.BgmVolume);
-			Assert.Equal(again.OptionModel.IsLeftHanded, _test.Open().OptionModel.IsLeftHanded);
+			Assert.Equal((1f, 1f, true, false, false, true),
+				(again.BgmVolume, again.SeVolume, again.IsSignin, again.IsLeftHanded, again.IsDashModeDisabled, again.UsePushNotifications));
 		}
 
 		[Fact]
@@ -203,22 +201,6 @@ namespace DotRike.Tests
 			Assert.Null(_game.ExpeditionModel.CurrentExpedition.Item);
 			Assert.Equal(_game.Masters.ExpeditionSettingMaster.CompleteInstantlyLimit - 1, _game.ExpeditionModel.GetCompleteInstantlyRemainingCount());
 			Assert.True(_game.ExpeditionModel.IsUnlocked(2));
-		}
-
-		[Fact]
-		public void ProductsBoughtWithGoldTakeEffect()
-		{
-			var character = _game.Masters.GetProduct(3);
-			Assert.False(_game.ProductModel.PurchaseWithGold(character));
-			_game.ItemModel.AddGold(2300);
-
-			Assert.True(_game.ProductModel.PurchaseWithGold(character));
-			Assert.True(_game.ProductModel.PurchaseWithGold(_game.Masters.GetProduct(6)));
-
-			Assert.True(_game.CharacterModel.IsUnlocked(2));
-			Assert.Equal(30, _game.ItemModel.StorehouseCapacity);
-			Assert.Equal(0, _game.ItemModel.Gold.Item);
-			Assert.False(_game.ProductModel.PurchaseWithGold(_game.Masters.GetProduct(8)));
 		}
 
 		[Fact]

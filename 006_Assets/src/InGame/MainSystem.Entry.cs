@@ -539,7 +539,6 @@ namespace InGame
 			}
 			_popupEnemyManager?.Dispose();
 			_popupEnemyManager = null;
-			_playTimer?.Dispose();
 			_playTimer = null;
 			LayerManager.DestroyAll();
 			_actUpdater.Clear();

@@ -667,7 +667,6 @@ namespace InGame
 		{
 			if (_playTimer != null)
 			{
-				_playTimer.Update();
 				_elapsedTime.Value = _playTimer.ElapsedTime;
 			}
 		}

@@ -119,11 +119,6 @@ namespace InGame
 			}
 		}
 
-		public void ClearHistory()
-		{
-			_history.Clear();
-		}
-
 		//-------------------------------------------------------------------------
 		// 定型文
 

@@ -1,5 +1,4 @@
 using System;
-using UniRx;
 using UnityEngine;
 
 namespace InGame
@@ -8,9 +7,8 @@ namespace InGame
 	/// ダンジョンのプレイ時間。動いている間だけ（ポーズ中やダイアログ表示中を除いて）実時間を積み上げます。
 	/// 中断データからは経過秒数で再開します。
 	/// </summary>
-	public class PlayTimer : IDisposable
+	public class PlayTimer
 	{
-		private readonly ReactiveProperty<TimeSpan> _elapsedTimeProperty;
 		private double _accumulatedSeconds;
 		private float _startedAt;
 		private bool _isRunning;
@@ -23,7 +21,6 @@ namespace InGame
 		public PlayTimer(int elapsedSeconds)
 		{
 			_accumulatedSeconds = elapsedSeconds;
-			_elapsedTimeProperty = new ReactiveProperty<TimeSpan>(TimeSpan.FromSeconds(elapsedSeconds));
 		}
 
 		public bool IsRunning { get { return _isRunning; } }
@@ -45,9 +42,6 @@ namespace InGame
 		/// <summary>プレイ時間の秒数（中断データ・結果に保存する値）</summary>
 		public int ElapsedSeconds { get { return (int)ElapsedTime.TotalSeconds; } }
 
-		/// <summary>秒が変わるたびに新しいプレイ時間を流します（購読時に今の値を流します）。</summary>
-		public IObservable<TimeSpan> ObserveElapsedTime { get { return _elapsedTimeProperty; } }
-
 		public void Start()
 		{
 			if (_isRunning)
@@ -62,7 +56,6 @@ namespace InGame
 				return;
 			_accumulatedSeconds += Time.unscaledTime - _startedAt;
 			_isRunning = false;
-			Update();
 		}
 
 		/// <summary>プレイ時間を指定の秒数にします（フロアの巻き戻しなど）。</summary>
@@ -70,18 +63,6 @@ namespace InGame
 		{
 			_accumulatedSeconds = elapsedSeconds;
 			_startedAt = Time.unscaledTime;
-			Update();
-		}
-
-		/// <summary>毎フレーム呼び、表示用の値を秒単位で更新します。</summary>
-		public void Update()
-		{
-			_elapsedTimeProperty.Value = TimeSpan.FromSeconds(Math.Floor(ElapsedTime.TotalSeconds));
-		}
-
-		public void Dispose()
-		{
-			_elapsedTimeProperty.Dispose();
 		}
 	}
 }

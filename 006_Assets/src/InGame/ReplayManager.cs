@@ -56,9 +56,6 @@ namespace InGame
 		/// <summary>プレイヤーの行動を記録しているか（再生中と結果から再開したときは false）</summary>
 		public bool IsRecording { get; private set; }
 
-		/// <summary>記録済みのリプレイを再生するか</summary>
-		public bool IsReplaying { get { return _playback != null && !IsRecording; } }
-
 		public bool IsEveryplayStartRecording { get; private set; }
 
 		/// <summary>このターンに持ち物が並べ替えられたか。次の行動の記録とともに保存され、戻されます。</summary>
@@ -185,9 +182,6 @@ namespace InGame
 		/// <summary>再生する行動の総数</summary>
 		public int ReplayRecordCount { get { return _playback == null ? 0 : _playback.Count; } }
 
-		/// <summary>再生済みの行動の数</summary>
-		public int ReplayPosition { get { return _playbackPosition; } }
-
 		/// <summary>最後の ReplayTurns ターンより前の、演出なしで進めてよい行動の数</summary>
 		public int ReplaySkipCount
 		{
@@ -225,12 +219,6 @@ namespace InGame
 			var record = _playback.GetRecord(_playbackPosition);
 			_playbackPosition++;
 			return record;
-		}
-
-		/// <summary>再生を最初から始め直します。</summary>
-		public void RewindReplay()
-		{
-			_playbackPosition = 0;
 		}
 
 		private static DungeonInterruptionData Copy(DungeonInterruptionData data)

@@ -63,12 +63,6 @@ namespace InGame
 			get { return Col + Width - 1; }
 		}
 
-		/// <summary>外接矩形の範囲のセル。</summary>
-		public char[,] Cells
-		{
-			get { return _cells; }
-		}
-
 		public Loc[] InnerEntrances { get; private set; }
 
 		public Loc[] OuterEntrances { get; private set; }

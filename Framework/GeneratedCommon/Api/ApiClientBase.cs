@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
-using GeneratedCommon.Serialization;
 
 namespace GeneratedCommon.Api
 {
@@ -17,55 +15,15 @@ namespace GeneratedCommon.Api
 		}
 	}
 
-	/// <summary>HTTP でサーバーの API を呼びます。要求と応答は <see cref="ISerializerFactory"/> で読み書きします。</summary>
-	public class ApiClient : ApiClientBase
+	/// <summary>
+	/// HTTP でサーバーの API を呼ぶクライアントの基底です。接続先は応答の教える URL に替わります (InitApi)。
+	/// このツリーにはサーバーがなく、作るものもありません。
+	/// </summary>
+	public abstract class ApiClient : ApiClientBase
 	{
-		readonly HttpClient _http = new HttpClient();
-		readonly ISerializerFactory _serializer;
-		readonly ApplicationErrorHandler _errorHandler;
-		string _baseUrl;
+		protected string BaseUrl { get; private set; }
 
-		public ApiClient(string baseUrl, ISerializerFactory serializer, ApplicationErrorHandler errorHandler)
-		{
-			_baseUrl = baseUrl;
-			_serializer = serializer;
-			_errorHandler = errorHandler;
-		}
-
-		public void SetBaseUrl(string url) => _baseUrl = url;
-
-		public override async Task<TRes> Post<TReq, TRes>(string methodName, string relativeUrl, TReq arg, bool isSecure, CancellationToken ct)
-		{
-			while (true)
-			{
-				Exception error;
-				try
-				{
-					using (var content = new ByteArrayContent(_serializer.SerializeToBytes(arg)))
-					using (var response = await _http.PostAsync(_baseUrl.TrimEnd('/') + relativeUrl, content, ct).ConfigureAwait(false))
-					{
-						var bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-						if (_errorHandler != null && _errorHandler.HasError(bytes))
-							throw _errorHandler.ToException(bytes);
-						if (!response.IsSuccessStatusCode)
-							throw new NetworkClientException($"{methodName}: HTTP {(int)response.StatusCode}", (int)response.StatusCode >= 500);
-						return _serializer.DeserializeFromBytes<TRes>(bytes);
-					}
-				}
-				catch (HttpRequestException e)
-				{
-					error = new NetworkClientException(e.Message, true, e);
-				}
-				catch (Exception e) when (!(e is OperationCanceledException) || !ct.IsCancellationRequested)
-				{
-					error = e;
-				}
-				if (_errorHandler == null || !await _errorHandler.ConfirmRetryAsync(error).ConfigureAwait(false))
-					throw error;
-			}
-		}
-
-		public override void Dispose() => _http.Dispose();
+		public void SetBaseUrl(string url) => BaseUrl = url;
 	}
 
 	/// <summary>サーバーの代わりに、メソッド名ごとに登録した処理で応答します。</summary>

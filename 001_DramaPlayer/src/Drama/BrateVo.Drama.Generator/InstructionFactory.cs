@@ -15,8 +15,6 @@ namespace BrateVo.Drama.Generator
 
 		public static Instruction Parallel(Instruction[] instructions) => new InstructionParallel { Mode = ParallelMode.All, Instructions = instructions };
 
-		public static Instruction ParallelAny(Instruction[] instructions) => new InstructionParallel { Mode = ParallelMode.Any, Instructions = instructions };
-
 		public static Instruction Async(Instruction instruction) => new InstructionAsync { Instruction = instruction };
 
 		public static Instruction Wait(int duration) => new InstructionWait { Duration = duration };

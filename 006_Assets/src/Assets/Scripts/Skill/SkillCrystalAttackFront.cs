@@ -585,11 +585,6 @@ namespace InGame
             var addValue = Utils.RandomRange(Math.Max(1, Value1), Value2, sys.Random);
             var max = increaseUpperLimit - targetItem.Value;
             addValue = Math.Min(max, addValue);
-            if (addValue <= 0)
-            {
-                yield return LogNothingHappened(sys);
-                yield break;
-            }
 
             sys.Play(SoundEffects.EffectGoodness2);
             targetItem.IncreaseValue(addValue);
@@ -616,13 +611,6 @@ namespace InGame
             var equippedShield = player.EquippedShield;
             if (equippedShield == null)
             {
-                yield return sys.MessageWithWait(TermDefinition.SkillCrystal.NoEffectDowngradeEquippedShield_NotEquipped);
-                yield break;
-            }
-
-            if (equippedShield.TemporaryAbility?.Id == AbilityType.UnconverterForAttackAndDefense)
-            {
-                yield return sys.MessageWithWait(TermDefinition.SkillCrystal.NoEffectDowngradeEquippedShield_AlreadyAttached);
                 yield break;
             }
 

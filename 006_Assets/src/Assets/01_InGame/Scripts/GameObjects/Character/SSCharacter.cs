@@ -582,7 +582,7 @@ namespace InGame
         //----------------
 
         // 歩行
-        public void PlayWalk(Dir dir, float speed, bool dontRestoreEquipment = false)
+        public void PlayWalk(Dir dir, float speed = 1, bool dontRestoreEquipment = false)
         {
             if (_equipmentWeaponRestoreState != SSPlayerEquipmentWeaponRestoreState.None && !dontRestoreEquipment)
             {

@@ -56,10 +56,6 @@ namespace InGame
 			for (var i = 0; i < range; i++)
 			{
 				loc = loc.Forward(front);
-				if (sys.IsWallCell(loc))
-				{
-					break;
-				}
 				var target = sys.FindEnemy(loc);
 				if (target != null && targets.IndexOf(target) == -1)
 				{

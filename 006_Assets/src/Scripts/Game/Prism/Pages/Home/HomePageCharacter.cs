@@ -163,7 +163,7 @@ namespace BrateVo.DotRike.Pages.Home
                 {
                     yield break;
                 }
-                character.PlayWalk(_dir, 1);
+                character.PlayWalk(_dir);
                 animationPlaying?.Invoke(false);
                 if (canSkip)
                 {
@@ -304,7 +304,7 @@ namespace BrateVo.DotRike.Pages.Home
                 var to = nextNode.Position;
 
                 _dir = GetDirection(from, to);
-                _characterPlayer.PlayWalk(_dir, 1);
+                _characterPlayer.PlayWalk(_dir);
 
                 if (nextId == 14)
                 {
@@ -388,7 +388,7 @@ namespace BrateVo.DotRike.Pages.Home
                         yield return TaskHelper.Delay(1f, this, ct);
                         break;
                 }
-                _characterPlayer.PlayWalk(_dir, 1);
+                _characterPlayer.PlayWalk(_dir);
                 previousId = currentId;
                 currentId = nextId;
             }
@@ -524,7 +524,7 @@ namespace BrateVo.DotRike.Pages.Home
                     var startPos = pos.ToVector();
                     var endPos = nextPos.ToVector();
                     _dir = GetDirection(startPos, endPos);
-                    _characterCat.PlayWalk(_dir, 1);
+                    _characterCat.PlayWalk(_dir);
                     var speed = runAwayCountDown > 1 ? 400 : runAwayCountDown > 0 ? 200 : 120;
                     yield return WaitMoveAsync(_characterCat, startPos, endPos, speed, waitingClickCt);
                     if (runAwayCountDown > 0)
@@ -540,7 +540,7 @@ namespace BrateVo.DotRike.Pages.Home
                 }
                 else if (rnd < 95)
                 {
-                    var time = UnityEngine.Random.Range(1f, 2f);
+                    var time = UnityEngine.Random.Range(1, 2);
                     yield return Delay(time, waitingClickCt);
                 }
                 else
@@ -569,13 +569,13 @@ namespace BrateVo.DotRike.Pages.Home
                         _characterCat.PlayYawn();
                         yield return WaitAnimationAsync(_characterCat, waitingClickCt);
                         _dir = Dir.LeftUp;
-                        _characterCat.PlayWalk(_dir, 1);
+                        _characterCat.PlayWalk(_dir);
                         yield return Delay(1, waitingClickCt);
                     }
                     else
                     {
                         _dir = Dir.LeftUp;
-                        _characterCat.PlayWalk(_dir, 1);
+                        _characterCat.PlayWalk(_dir);
                         yield return Delay(1, waitingClickCt);
                     }
                 }
