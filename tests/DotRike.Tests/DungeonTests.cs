@@ -406,6 +406,25 @@ namespace DotRike.Tests
 			Assert.True(Sys.IsTutorialDungeon);
 		}
 
+		[Fact]
+		public void EachBossFloorOfTheTutorialShowsItsStairsWhenItsBossDies()
+		{
+			StartTheGame(firstStart: true);
+			Tap("DramaSkipButton");
+			SkipUntilInput();
+			foreach (var floor in new[] { -1, -2 })
+			{
+				Assert.Equal(floor, Sys.FloorNumber);
+				foreach (var boss in Sys.ChooseEnemies(x => x.IsBoss))
+					boss.DamageHp(boss.Hp, new DamageCause(CauseType.Enemy, "test"), Sys.Random);
+				Tap("attackButton");
+				SkipUntilInput();
+				TakeTheStairs(TermDefinition.DungeonPage.ConfirmDownStairs);
+				SkipUntilInput();
+			}
+			Assert.Equal(-3, Sys.FloorNumber);
+		}
+
 		/// <summary>A new start of the game on the same save, then START.</summary>
 		static void Restart()
 		{

@@ -46,8 +46,6 @@ namespace InGame
 			yield return EnterFloor(false);
 			// 行動によらずに移ったので、リプレイはこのフロアから取り直す
 			SaveSnapshot();
-			_isBossAlive = _enemies.Any(e => e.IsBoss && !e.IsUseless);
-			_isBossEncountered = false;
 		}
 
 		/// <summary>全ての武器・盾を持たせる (持ち物に入るだけ)。装備していない種類は、はじめに入ったものを装備させる</summary>

@@ -80,9 +80,11 @@ namespace InGame
 		{
 			_isSpotlightFloor = _floor.IsSpotlight;
 			_mapView = new MapView(_floor.Map, IsBottomFloor, new XorshiftRandom((uint)(_dungeon.FloorGenerationRandomSeed + _dungeon.FloorNumber)));
-			if (_enemies.Any(e => e.IsBoss && !e.IsUseless))
+			// ボスのいるフロアは、ボスを倒すまで階段が出ない (ボスのフロアが続いても、フロアごとに)
+			_isBossAlive = _enemies.Any(e => e.IsBoss && !e.IsUseless);
+			_isBossEncountered = false;
+			if (_isBossAlive)
 			{
-				// ボスを倒すまで階段は出ない
 				_mapView.HideStairs();
 			}
 			foreach (var fi in _fieldItems)

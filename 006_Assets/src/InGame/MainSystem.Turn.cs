@@ -33,8 +33,6 @@ namespace InGame
 		private IEnumerator RunDungeon()
 		{
 			_playTimer.Start();
-			_isBossAlive = _enemies.Any(e => e.IsBoss && !e.IsUseless);
-			_isBossEncountered = false;
 			while (!_isFinished)
 			{
 				if (_runCt.IsCancellationRequested)
