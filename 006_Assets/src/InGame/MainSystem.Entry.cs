@@ -133,7 +133,9 @@ namespace InGame
 			var floorSeed = new XorshiftRandom().Next(int.MaxValue);
 			var isStartFromCheckpoint = model.SelectedFloorNumber > 1;
 
-			_dungeon = new Dungeon(dungeonMaster, characterMaster, Masters.Items, Masters.Aliass.First(), model.OffsetItemId, floorSeed, null,
+			// 冒険の途中で倉庫へ入るフロアの報酬は、家のアイテムの次の番号からになるので、冒険のアイテムはその後ろから
+			var rewardItemCount = dungeonMaster.DungeonRewards?.Sum(x => x.GiftMaster.Items.Length) ?? 0;
+			_dungeon = new Dungeon(dungeonMaster, characterMaster, Masters.Items, Masters.Aliass.First(), model.OffsetItemId + rewardItemCount, floorSeed, null,
 				setting.ActionLimitInfos, setting.GuardianEvents, isStartFromCheckpoint);
 			if (dungeonMaster.IsTutorial)
 			{
