@@ -22,7 +22,9 @@ namespace BrateVo.Drama.Views.Unity
 			var view = _sceneView.FindView(element);
 			if (view == null || string.IsNullOrEmpty(state))
 				return Task.CompletedTask;
-			var animator = view.GetComponent<Animator>() ?? view.gameObject.AddComponent<Animator>();
+			var animator = view.GetComponent<Animator>();
+			if (animator == null)
+				animator = view.gameObject.AddComponent<Animator>();
 			animator.SetTrigger(state);
 			return Task.CompletedTask;
 		}
