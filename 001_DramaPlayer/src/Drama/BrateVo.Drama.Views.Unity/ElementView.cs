@@ -54,6 +54,9 @@ namespace BrateVo.Drama.Views.Unity
 					var textObject = new GameObject("Text");
 					var textRect = textObject.AddComponent<RectTransform>();
 					textRect.SetParent(transform, false);
+					textRect.anchorMin = new Vector2(0, 1);
+					textRect.anchorMax = new Vector2(0, 1);
+					textRect.pivot = new Vector2(0, 1);
 					_text = textObject.AddComponent<UnityText>();
 					break;
 			}
