@@ -74,6 +74,7 @@ namespace BrateVo.Drama.Views.Unity
 				_backgroundImage.sprite = null;
 				LoadBackground(_backgroundSource);
 			}
+			_backgroundImage.enabled = _backgroundImage.sprite != null;
 
 			_stage.anchoredPosition = new Vector2((float)_scene.Position.X, -(float)_scene.Position.Y);
 			_stage.sizeDelta = new Vector2((float)_scene.Size.Width, (float)_scene.Size.Height);
@@ -124,12 +125,20 @@ namespace BrateVo.Drama.Views.Unity
 		{
 			if (_stage != null)
 				return;
-			_backgroundColor = CreateChild("BackgroundColor").gameObject.AddComponent<UnityImage>();
-			_backgroundImage = CreateChild("BackgroundImage").gameObject.AddComponent<UnityImage>();
+			_backgroundColor = Stretch(CreateChild("BackgroundColor")).gameObject.AddComponent<UnityImage>();
+			_backgroundImage = Stretch(CreateChild("BackgroundImage")).gameObject.AddComponent<UnityImage>();
 			_stage = CreateChild("Stage");
 			_stage.anchorMin = new Vector2(0, 1);
 			_stage.anchorMax = new Vector2(0, 1);
 			_stage.pivot = new Vector2(0, 1);
+		}
+
+		static RectTransform Stretch(RectTransform rect)
+		{
+			rect.anchorMin = Vector2.zero;
+			rect.anchorMax = Vector2.one;
+			rect.sizeDelta = Vector2.zero;
+			return rect;
 		}
 
 		RectTransform CreateChild(string name)
