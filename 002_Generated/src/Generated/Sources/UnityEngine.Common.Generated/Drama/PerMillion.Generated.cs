@@ -18,9 +18,9 @@ namespace GeneratedCommon.CommonTypes
 
 		readonly int _value;
 
-		public static double operator *(int x, PerMillion y) => (long) x * y._value / Denominator;
+		public static double operator *(int x, PerMillion y) => (long) x * y._value / (double) Denominator;
 		public static double operator *(double x, PerMillion y) => x * y._value / Denominator;
-		public static double operator *(PerMillion x, int y) => (long) y * x._value / Denominator;
+		public static double operator *(PerMillion x, int y) => (long) y * x._value / (double) Denominator;
 		public static double operator *(PerMillion x, double y) => y * x._value / Denominator;
 		public static PerMillion operator *(PerMillion x, PerMillion y) => new((int) ((long) x._value * y._value / Denominator));
 
