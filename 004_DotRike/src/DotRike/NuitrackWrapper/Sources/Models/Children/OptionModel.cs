@@ -212,6 +212,7 @@ namespace BrateVo.DotRike.Game.Children
             
             _volumeChanged.OnNext(_config);
             _isLeftHandedChanged.OnNext(_config.IsLeftHanded);
+            _dashModeChanged.OnNext(_config.IsDashModeDisabled);
             _usePushNotificationsChanged.OnNext(_config.UsePushNotifications);
         }
 
