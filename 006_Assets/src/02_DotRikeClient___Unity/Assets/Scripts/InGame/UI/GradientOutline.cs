@@ -157,15 +157,14 @@ namespace BrateVo.DotRike.UI
                         {
                             case Direction.Vertical:
                                 var t1 = Color.Lerp(color2, color1, range.GetHeightRate(vert.position.y));
-                                vert.color = (Color)color * t1;
+                                newColor = (Color)color * t1;
                                 break;
 
                             case Direction.Horizontal:
                                 var t2 = Color.Lerp(color1, color2, range.GetWidthRate(vert.position.x));
-                                vert.color = (Color)color * t2;
+                                newColor = (Color)color * t2;
                                 break;
                         }
-                        newColor = vert.color;
                     }
 
                     if (useGraphicAlpha)
