@@ -261,7 +261,7 @@ namespace InGame {
 		}
 
 		public DungeonItem CreateItem(ItemMaster itemMaster, RandomBase random, ItemIdentificationType itemIdentificationFlags) {
-			return DungeonItemFactory.Create(itemMaster, _dungeonMaster, FloorNumber, Random, itemIdentificationFlags);
+			return DungeonItemFactory.Create(itemMaster, _dungeonMaster, FloorNumber, random, itemIdentificationFlags);
 		}
 
 		public int CurseProbability(ItemCategoryType itemCategory) {
