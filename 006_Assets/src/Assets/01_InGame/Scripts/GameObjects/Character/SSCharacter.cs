@@ -1020,7 +1020,7 @@ namespace InGame
 
         public IEnumerator FadeAlpha(float duration, float fromAlpha, float toAlpha)
         {
-            return CAction.Lerp(0.4f, fromAlpha, toAlpha, a =>
+            return CAction.Lerp(duration, fromAlpha, toAlpha, a =>
             {
                 SetAlpha(a);
             });
