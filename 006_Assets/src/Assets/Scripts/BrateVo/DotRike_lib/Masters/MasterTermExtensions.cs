@@ -32,7 +32,7 @@ namespace BrateVo.DotRike
 		public static string Format(this TimeSpan ts)
 		{
 			if (ts.TotalDays >= 1) {
-				return string.Format (TermDefinition.Common.DaysTimeSpanFormat, ts.TotalDays, ts.Hours, ts.Minutes, ts.Seconds);
+				return string.Format (TermDefinition.Common.DaysTimeSpanFormat, ts.Days, ts.Hours, ts.Minutes, ts.Seconds);
 			} else if (ts.TotalHours >= 1) {
 				return string.Format (TermDefinition.Common.HoursTimeSpanFormat, ts.Hours, ts.Minutes, ts.Seconds);
 			} else {
