@@ -61,6 +61,7 @@ namespace BrateVo.DotRike
 
 		void SetBindingThis(RenderCharacterViewModel value)
 		{
+			HideCharacter ();
 			_character = InGame.SSCharacter.Create (InGame.CharacterType.HomePlayer, value.CharacterImageId, _spriteStudioView);
 			_character.UpdatePosition (_spriteStudioView.position); //CreateでZ値がおかしくなるんだって
 			_character.UpdateScale (Vector3.one); //スケールを1に変更（原因不明）
