@@ -60,7 +60,6 @@ namespace BrateVo.DotRike.Pages.Home
         public override int GetHashCode()
         {
             int hashCode = 1861411795;
-            hashCode = hashCode * -1521134295 + base.GetHashCode();
             hashCode = hashCode * -1521134295 + X.GetHashCode();
             hashCode = hashCode * -1521134295 + Y.GetHashCode();
             return hashCode;
