@@ -64,6 +64,7 @@ namespace InGame
             public void Show()
             {
                 if (GameObject != null) {
+                    GameObject.SetActive(true);
                     SSRoot.gameObject.SetActive(true);
                 }
             }
