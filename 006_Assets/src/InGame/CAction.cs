@@ -112,6 +112,8 @@ namespace InGame
                 elapsed += Time.deltaTime;
                 yield return null;
             }
+
+            player.Position = pos;
         }
 
         public static IEnumerator EaseFade(GameObject obj, EaseType easeType, float fm, float to, float duration)
