@@ -51,14 +51,15 @@ namespace BrateVo.DotRike
             {
                 _tcs.TrySetCanceled();
             }
-            _tcs = new TaskCompletionSource<object>();
+            var tcs = new TaskCompletionSource<object>();
+            _tcs = tcs;
             
             var delayTask = WelneLio.TaskHelper.DelayFrame(1800);
             Social.localUser.Authenticate((r, error) =>
             {
                 if (r)
                 {
-                    _tcs.TrySetResult(null);
+                    tcs.TrySetResult(null);
                 }
                 else if(showError)
                 {
@@ -68,9 +69,9 @@ namespace BrateVo.DotRike
                 }
             });
 
-            return Task.WhenAny(delayTask, _tcs.Task).Then(_ =>
+            return Task.WhenAny(delayTask, tcs.Task).Then(_ =>
             {
-                _tcs.TrySetCanceled();
+                tcs.TrySetCanceled();
             });
         }
 
