@@ -89,7 +89,7 @@ namespace BrateVo.DotRike.Pages
             var gamePadController = this.GetDataBagValue<GamePadController>();
             this.DataContextDisposables.Add(new GamePadScroll(gamePadController, this._scrollRect, (index) =>
             {
-                var x = (DocumentItemOpenUrlButtonContentModel)this._contentListView.ItemsSource[index];
+                var x = this._contentListView.ItemsSource[index] as DocumentItemOpenUrlButtonContentModel;
                 if (x != null)
                 {
                     Application.OpenURL(x.Url);
