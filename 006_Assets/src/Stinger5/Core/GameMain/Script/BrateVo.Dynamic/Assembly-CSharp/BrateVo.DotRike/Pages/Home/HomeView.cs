@@ -136,7 +136,8 @@ namespace BrateVo.DotRike.Pages.Home
             DataContextDisposables.Add(_rankingButton.Click.Subscribe(() => ShowMemoriesDialogAsync(value, ct).FireAndForget()));
 
             // 妖精ボタン
-            DataContextDisposables.Add(_fairyButton.Click.Subscribe(() => ShowAcquiredBreadDialogAsync(value, ct).FireAndForget()));
+            if (_fairyButton != null)
+                DataContextDisposables.Add(_fairyButton.Click.Subscribe(() => ShowAcquiredBreadDialogAsync(value, ct).FireAndForget()));
 
             // オプションボタン
             gamePadController.ClickButtonDown(
@@ -172,9 +173,9 @@ namespace BrateVo.DotRike.Pages.Home
                     _expeditionButton.UIButton,
                     _shopButton.UIButton,
                     _rankingButton.UIButton,
-                    _fairyButton.UIButton,
+                    _fairyButton != null ? _fairyButton.UIButton : null,
                     _trophyButton.UIButton,
-                };
+                }.Where(x => x != null).ToArray();
 
                 DataContextDisposables.Add(gamePadController.ButtonDown(
                     GamePadController.Button.Up,
@@ -240,6 +241,8 @@ namespace BrateVo.DotRike.Pages.Home
             _cursorObject.SetParent(CurrentButton.transform);
 
             _cursorObject.anchoredPosition = Vector2.zero;
+
+            _cursorObject.gameObject.SetActive(true);
 
             CurrentButton.Select();
         }
