@@ -316,6 +316,7 @@ namespace InGame {
                     var newLoc = Loc.Zero;
                     if (waterholeIndex == waterholes.Count) {
                         // 新規
+                        if (candidates.Count == 0) break;
                         newLoc = candidates.Pop();
                     } else {
                         var choice = waterholes[waterholeIndex].Choose(random);
