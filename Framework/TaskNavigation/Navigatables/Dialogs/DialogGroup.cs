@@ -82,7 +82,8 @@ namespace TaskNavigation.Navigatables.Dialogs
 				if (!dialog.Result.IsCompleted)
 					dialog.RunStartAsync(dialog.NavigationToken).FireAndForget();
 				var result = await dialog.Result;
-				await Transitions.PlayAsync(dialog.Animator, "Hide", "Idle");
+				if (dialog != null)
+					await Transitions.PlayAsync(dialog.Animator, "Hide", "Idle");
 				if (dialog != null)
 					Object.Destroy(dialog.gameObject);
 				return result is T value ? value : default;
