@@ -18,6 +18,7 @@ namespace WelneLio
 
 		sealed class Runner : MonoBehaviour
 		{
+			void Awake() => DontDestroyOnLoad(gameObject);
 		}
 
 		static Runner Current => _runner != null ? _runner : (_runner = new GameObject(nameof(TaskHelper)).AddComponent<Runner>());
@@ -58,6 +59,12 @@ namespace WelneLio
 				yield return null;
 		}
 
+		static IEnumerator WaitTask(Task task)
+		{
+			while (!task.IsCompleted)
+				yield return null;
+		}
+
 		static IEnumerator Run<T>(IEnumerator routine, CancellationToken ct, GameObject owner, TaskCompletionSource<T> tcs, Func<T> result)
 		{
 			var hasOwner = !ReferenceEquals(owner, null);
@@ -87,6 +94,8 @@ namespace WelneLio
 				}
 				if (current is IEnumerator nested && !(current is CustomYieldInstruction))
 					stack.Push(nested);
+				else if (current is Task task)
+					stack.Push(WaitTask(task));
 				else
 					yield return current;
 			}

@@ -47,6 +47,11 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) => Destroy(obj);
 
+		/// <summary>No scene is ever loaded here (see SceneManager), so every object already outlives a load.</summary>
+		public static void DontDestroyOnLoad(Object target)
+		{
+		}
+
 		public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
