@@ -18,9 +18,9 @@ namespace GeneratedCommon.CommonTypes
 
 		readonly double _value;
 
-		public static double operator *(int x, Percentage y) => x * y._value / Denominator;
+		public static double operator *(int x, Percentage y) => x * y._value / (double) Denominator;
 		public static double operator *(double x, Percentage y) => x * y._value / Denominator;
-		public static double operator *(Percentage x, int y) => y * x._value / Denominator;
+		public static double operator *(Percentage x, int y) => y * x._value / (double) Denominator;
 		public static double operator *(Percentage x, double y) => y * x._value / Denominator;
 		public static Percentage operator *(Percentage x, Percentage y) => new(x._value * y._value / Denominator);
 

@@ -18,9 +18,9 @@ namespace GeneratedCommon.CommonTypes
 
 		readonly int _value;
 
-		public static double operator *(int x, Permyriad y) => (long) x * y._value / Denominator;
+		public static double operator *(int x, Permyriad y) => (long) x * y._value / (double) Denominator;
 		public static double operator *(double x, Permyriad y) => x * y._value / Denominator;
-		public static double operator *(Permyriad x, int y) => (long) y * x._value / Denominator;
+		public static double operator *(Permyriad x, int y) => (long) y * x._value / (double) Denominator;
 		public static double operator *(Permyriad x, double y) => y * x._value / Denominator;
 		public static Permyriad operator *(Permyriad x, Permyriad y) => new((int) ((long) x._value * y._value / Denominator));
 
