@@ -11,8 +11,13 @@ namespace WelneLio
 	public static class UIExtensions
 	{
 		/// <summary>ボタンが押されると true、離されると false が流れます。</summary>
-		public static IObservable<bool> OnPressAsObservable(this Button button) =>
-			(button.GetComponent<PressTrigger>() ?? button.gameObject.AddComponent<PressTrigger>()).Pressed;
+		public static IObservable<bool> OnPressAsObservable(this Button button)
+		{
+			var trigger = button.GetComponent<PressTrigger>();
+			if (trigger == null)
+				trigger = button.gameObject.AddComponent<PressTrigger>();
+			return trigger.Pressed;
+		}
 
 		/// <summary>alpha を seconds 秒 (ゲーム時間) で目標の値まで変えます。</summary>
 		public static Task FadeAsync(this CanvasGroup group, float alpha, float seconds) => Fade(group, alpha, seconds).StartCoroutine(default, group.gameObject);
