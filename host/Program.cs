@@ -1,4 +1,4 @@
-// The host: does Unity's part for the game and no more. It sets the resources folder (006_Assets/Resources) and the
+// The host: does Unity's part for the game and no more. It sets the resources folder (Resources) and the
 // data folder (save files: the first argument, else ./save), points the game's time servers at the NTP stand-in,
 // creates the MainScene object, steps the player loop and reads typed commands from standard input:
 //   screen        prints the texts, the buttons ([label] name), the toggles ([label] name, "on" when on) and the
@@ -78,9 +78,9 @@ static class Program
 	{
 		foreach (var start in new[] { Environment.CurrentDirectory, AppContext.BaseDirectory })
 			for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
-				if (Directory.Exists(Path.Combine(dir.FullName, "006_Assets", "Resources")))
-					return Path.Combine(dir.FullName, "006_Assets");
-		throw new DirectoryNotFoundException("006_Assets/Resources");
+				if (File.Exists(Path.Combine(dir.FullName, "Resources", "Prefabs.tsv")))
+					return dir.FullName;
+		throw new DirectoryNotFoundException("Resources");
 	}
 
 	/// <summary>A button, or a direction of the pad (its axis held for one frame).</summary>

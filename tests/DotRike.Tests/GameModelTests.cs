@@ -17,7 +17,7 @@ using Xunit;
 
 namespace DotRike.Tests
 {
-	/// <summary>A game model on a temporary save folder, with the masters of 006_Assets/Resources.</summary>
+	/// <summary>A game model on a temporary save folder, with the masters of Resources.</summary>
 	public sealed class TestGame : IDisposable
 	{
 		public const string AesKey = "0123456789abcdef0123456789abcdef";
@@ -27,9 +27,9 @@ namespace DotRike.Tests
 		static string FindDataPath()
 		{
 			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-				if (Directory.Exists(Path.Combine(dir.FullName, "006_Assets", "Resources")))
-					return Path.Combine(dir.FullName, "006_Assets");
-			throw new DirectoryNotFoundException("006_Assets");
+				if (File.Exists(Path.Combine(dir.FullName, "Resources", "Prefabs.tsv")))
+					return dir.FullName;
+			throw new DirectoryNotFoundException("Resources");
 		}
 
 		public GameModel Open()
