@@ -10,7 +10,7 @@ namespace InGame
 
             var go = AssetBundleAssetLoader.Load<GameObject>(BundlePath.GetDebugLine());
 
-            var go2 = GameObject.Instantiate(go) as GameObject;
+            var go2 = GameObject.Instantiate(go);
             var lineRenderer = go2.GetComponent<LineRenderer>();
             lineRenderer.sortingLayerName = "Front Base";
             lineRenderer.positionCount = 2;

@@ -334,7 +334,7 @@ namespace InGame
     public int? GetAbilitySumValue(AbilityType abilityType)
     {
       var sources = GetAbilityValues(abilityType);
-      return sources.Any() ? (int?)sources.Sum() : null;
+      return sources.Any() ? sources.Sum() : null;
     }
 
     /// <summary>

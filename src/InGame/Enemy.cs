@@ -318,7 +318,7 @@ namespace InGame
 		public override int? GetAbilitySumValue(AbilityType abilityType)
 		{
 			var values = FilterAbilityValues(abilityType).ToArray();
-			return values.Length == 0 ? (int?)null : values.Sum();
+			return values.Length == 0 ? null : values.Sum();
 		}
 
 		public override float? GetAbilityProductValue(AbilityType abilityType, Func<int, float> selector)
@@ -463,7 +463,7 @@ namespace InGame
 			{
 				return null;
 			}
-			return DungeonItemFactory.Create(itemMaster, (BonusAbility)null, sys.Random, sys.DungeonItemIdentificationFlags);
+			return DungeonItemFactory.Create(itemMaster, null, sys.Random, sys.DungeonItemIdentificationFlags);
 		}
 
 		/// <summary>倒れたときに落とすもの: 盗んだアイテム、ドロップ表のアイテムかゴールド、クリスタル。</summary>

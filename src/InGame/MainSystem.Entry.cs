@@ -53,7 +53,7 @@ namespace InGame
 		/// <summary>遠征の場面 (報酬のアイテムを見せる)</summary>
 		public Task StartExpeditionAsync(DungeonPageModel model, ExpeditionResult expeditionResult, InterruptionManager interruptionManager, int offsetItemId, CancellationToken ct)
 		{
-			_expeditionMapChipId = expeditionResult != null && expeditionResult.ExpeditionMaster != null ? expeditionResult.ExpeditionMaster.MapChipId : (int?)null;
+			_expeditionMapChipId = expeditionResult != null && expeditionResult.ExpeditionMaster != null ? expeditionResult.ExpeditionMaster.MapChipId : null;
 			return RunAsync(StartSceneIterator(model, interruptionManager, offsetItemId, ExpeditionFloorNumber, CharacterIdOfExpedition(model, expeditionResult), null, null,
 				() => new ActPlayerExpedition(_player, expeditionResult, _runCt)), ct);
 		}

@@ -156,7 +156,7 @@ namespace InGame
 		{
 			_isSteppingMove = mode == WalkingMode.Stepping;
 			_isDashing = mode == WalkingMode.Dash;
-			_dashDir = _isDashing ? dir : (Dir?)null;
+			_dashDir = _isDashing ? dir : null;
 			return new ActPlayerMove(_player, dir, mode);
 		}
 

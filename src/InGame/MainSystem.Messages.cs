@@ -147,7 +147,7 @@ namespace InGame
 			{
 				return Task.CompletedTask;
 			}
-			int? characterMasterId = _dungeon != null ? _dungeon.CharacterMaster.Id : (int?)null;
+			int? characterMasterId = _dungeon != null ? _dungeon.CharacterMaster.Id : null;
 			return dramaManager.Play(category, dramaId, characterMasterId, ct);
 		}
 

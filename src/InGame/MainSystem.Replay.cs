@@ -87,7 +87,7 @@ namespace InGame
 				case PlayerActType.Attack:
 					{
 						var target = FindEnemy(_player.Front());
-						setAct(target != null ? (Act)new ActPlayerAttack(_player, target) : new ActPlayerSwing(_player));
+						setAct(target != null ? new ActPlayerAttack(_player, target) : new ActPlayerSwing(_player));
 					}
 					break;
 				case PlayerActType.Swing:

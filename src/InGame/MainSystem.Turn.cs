@@ -260,7 +260,7 @@ namespace InGame
 
 			_player.ConsumeActCount(act.ConsumptionActCount);
 			// 倍速で行動が残っているなら、何回使ったかを中断データのために覚える
-			_player.DoubleSpeedStep = _player.ActCount > 0 ? (_player.DoubleSpeedStep ?? 0) + act.ConsumptionActCount : (int?)null;
+			_player.DoubleSpeedStep = _player.ActCount > 0 ? (_player.DoubleSpeedStep ?? 0) + act.ConsumptionActCount : null;
 			if (_replayManager != null && !_isReplaying)
 			{
 				_replayManager.Record(act.ToPlayerActRecord());

@@ -555,7 +555,7 @@ namespace InGame
 				product *= selector(value);
 				hasValue = true;
 			}
-			return hasValue ? product : (float?)null;
+			return hasValue ? product : null;
 		}
 
 		public override int[] GetAbilityValues(AbilityType abilityType)

@@ -581,7 +581,7 @@ namespace InGame
             var increaseUpperLimit = m.IncreaseUpperLimit;
 
             // 使用回数増加
-            var name = ((DungeonItem)targetItem).GetDungeonItemName();
+            var name = targetItem.GetDungeonItemName();
             var addValue = Utils.RandomRange(Math.Max(1, Value1), Value2, sys.Random);
             var max = increaseUpperLimit - targetItem.Value;
             addValue = Math.Min(max, addValue);
@@ -687,7 +687,7 @@ namespace InGame
         {
             Assert.IsTrue(sender is Player);
 
-            var skillElixir = new SkillElixir(new Skill(SkillType.Elixir, (int[])null), Owner);
+            var skillElixir = new SkillElixir(new Skill(SkillType.Elixir, null), Owner);
             yield return skillElixir.Use(sender, sys);
 
             SkillBread.RecoverySatiety(sender, sys, sender.MaxSatiety);

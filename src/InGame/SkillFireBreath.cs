@@ -20,7 +20,7 @@ namespace InGame
 
         GameObject CreateFire(GameObject prefab, float scaleFactor)
         {
-            GameObject fire = UnityEngine.Object.Instantiate(prefab) as GameObject;
+            GameObject fire = UnityEngine.Object.Instantiate(prefab);
             fire.transform.SetParent(Global.SpriteStudioView);
             float scale = Config.SpriteStudioScale * scaleFactor;
             fire.transform.localScale = new Vector3(scale, scale, 1f);

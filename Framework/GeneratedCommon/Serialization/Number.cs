@@ -36,17 +36,17 @@ namespace GeneratedCommon.Serialization
 		public static implicit operator Number(float? value) => value.HasValue ? new Number(value.Value) : default;
 
 		public static implicit operator int(Number value) => checked((int)value.ToInt64());
-		public static implicit operator int?(Number value) => value.IsNull ? (int?)null : checked((int)value.ToInt64());
+		public static implicit operator int?(Number value) => value.IsNull ? null : checked((int)value.ToInt64());
 		public static implicit operator bool(Number value) => value.ToBoolean();
-		public static explicit operator bool?(Number value) => value.IsNull ? (bool?)null : value.ToBoolean();
+		public static explicit operator bool?(Number value) => value.IsNull ? null : value.ToBoolean();
 		public static explicit operator long(Number value) => value.ToInt64();
-		public static explicit operator long?(Number value) => value.IsNull ? (long?)null : value.ToInt64();
+		public static explicit operator long?(Number value) => value.IsNull ? null : value.ToInt64();
 		public static explicit operator byte(Number value) => checked((byte)value.ToInt64());
-		public static explicit operator byte?(Number value) => value.IsNull ? (byte?)null : checked((byte)value.ToInt64());
+		public static explicit operator byte?(Number value) => value.IsNull ? null : checked((byte)value.ToInt64());
 		public static explicit operator double(Number value) => value.ToDouble();
-		public static explicit operator double?(Number value) => value.IsNull ? (double?)null : value.ToDouble();
+		public static explicit operator double?(Number value) => value.IsNull ? null : value.ToDouble();
 		public static explicit operator float(Number value) => (float)value.ToDouble();
-		public static explicit operator float?(Number value) => value.IsNull ? (float?)null : (float)value.ToDouble();
+		public static explicit operator float?(Number value) => value.IsNull ? null : (float)value.ToDouble();
 
 		public bool Equals(Number other) => Kind == other.Kind && _integer == other._integer && _float.Equals(other._float);
 		public override bool Equals(object obj) => obj is Number x && Equals(x);

@@ -20,7 +20,7 @@ namespace WelneLio.Randoms
 		{
 			if (maxExclusive < 0)
 				throw new ArgumentOutOfRangeException(nameof(maxExclusive));
-			return (int)(((ulong)NextUInt32() * (ulong)maxExclusive) >> 32);
+			return (int)((NextUInt32() * (ulong)maxExclusive) >> 32);
 		}
 
 		/// <summary>min 以上 maxExclusive 未満の値。</summary>
@@ -28,7 +28,7 @@ namespace WelneLio.Randoms
 		{
 			if (maxExclusive < min)
 				throw new ArgumentOutOfRangeException(nameof(maxExclusive));
-			return min + (int)(((ulong)NextUInt32() * (ulong)(uint)(maxExclusive - min)) >> 32);
+			return min + (int)((NextUInt32() * (ulong)(uint)(maxExclusive - min)) >> 32);
 		}
 
 		/// <summary>0 以上 1 未満の値。</summary>

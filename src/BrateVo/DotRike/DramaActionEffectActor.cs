@@ -74,7 +74,7 @@ namespace BrateVo.DotRike
             _masters = repository;
             if (this.Actor != null)
             {
-                DependentExtensions.SetRepository<MasterRepository>((object)this.Actor, repository);
+                DependentExtensions.SetRepository<MasterRepository>(Actor, repository);
             }
         }
 

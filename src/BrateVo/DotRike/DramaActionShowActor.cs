@@ -134,7 +134,7 @@ namespace BrateVo.DotRike
 				{
 					var animation = ((int?)value);
 
-					this.Animation = animation.HasValue ? (GeneratedCommon.Drama.ActorAnimation?)(GeneratedCommon.Drama.ActorAnimation)animation.Value : null;
+					this.Animation = animation.HasValue ? (GeneratedCommon.Drama.ActorAnimation)animation.Value : null;
 					break;
 				}
 				default: break;

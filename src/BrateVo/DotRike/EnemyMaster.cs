@@ -12,7 +12,7 @@ namespace BrateVo.DotRike
 	{
 		protected MasterRepository _masters;
 
-		public SkillType SkillId { get { return Skill != null ? (SkillType)Skill.Id : SkillType.None; } }
+		public SkillType SkillId { get { return Skill != null ? Skill.Id : SkillType.None; } }
 		public bool IsDropCrystal { get { return DropCrystal != null && DropCrystal.Probability > 0; } }
 
 		public int Id { get; set; }
@@ -130,7 +130,7 @@ namespace BrateVo.DotRike
 				new RecordFieldInfo(typeof(SkillMotionType), "skill_motion_id", 33, true),
 				new RecordFieldInfo(typeof(string), "memo", 34, false),
 			};
-			TypeRepository.Register(typeof(EnemyMaster), new ComplexTypeInfo(typeof(EnemyMaster), fields, -2007855487, () => new EnemyMaster(), (Func<object, IRecordAccessor>)null));
+			TypeRepository.Register(typeof(EnemyMaster), new ComplexTypeInfo(typeof(EnemyMaster), fields, -2007855487, () => new EnemyMaster(), null));
 		}
 
 		object IRecordAccessor.Get(int index)

@@ -100,7 +100,7 @@ namespace BrateVo.DotRike
 				new RecordFieldInfo(typeof(ItemLotteryTable), "rare_reward_lottery_table", 13, false),
 				new RecordFieldInfo(typeof(string), "memo", 14, false),
 			};
-			TypeRepository.Register(typeof(ExpeditionMaster), new ComplexTypeInfo(typeof(ExpeditionMaster), fields, 820687893, () => new ExpeditionMaster(), (Func<object, IRecordAccessor>)null));
+			TypeRepository.Register(typeof(ExpeditionMaster), new ComplexTypeInfo(typeof(ExpeditionMaster), fields, 820687893, () => new ExpeditionMaster(), null));
 		}
 
 		object IRecordAccessor.Get(int index)

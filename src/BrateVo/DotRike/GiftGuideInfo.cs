@@ -64,7 +64,7 @@ namespace BrateVo.DotRike
 
         void IDependent<MasterRepository>.SetRepository(MasterRepository repository)
         {
-            if (Actor != null) DependentExtensions.SetRepository<MasterRepository>((object)Actor, repository);
+            if (Actor != null) DependentExtensions.SetRepository<MasterRepository>(Actor, repository);
         }
     }
 }

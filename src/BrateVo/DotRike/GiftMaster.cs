@@ -134,7 +134,7 @@ namespace BrateVo.DotRike
         {
             this._masters = repository;
             if (this.Items != null) this.Items.SetRepository(repository);
-            if (this.GiftGuideInfo != null) ((object)this.GiftGuideInfo).SetRepository(repository);
+            if (this.GiftGuideInfo != null) GiftGuideInfo.SetRepository(repository);
         }
     }
 }

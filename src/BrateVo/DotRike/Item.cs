@@ -13,12 +13,12 @@ namespace BrateVo.DotRike
 
     public int? Offense
     {
-      get { return ItemMaster.Type == ItemCategoryType.Weapon ? (int?)Math.Max(0, ItemMaster.Strength + Value) : null; }
+      get { return ItemMaster.Type == ItemCategoryType.Weapon ? Math.Max(0, ItemMaster.Strength + Value) : null; }
     }
 
     public int? Defense
     {
-      get { return ItemMaster.Type == ItemCategoryType.Shield ? (int?)Math.Max(0, ItemMaster.Strength + Value) : null; }
+      get { return ItemMaster.Type == ItemCategoryType.Shield ? Math.Max(0, ItemMaster.Strength + Value) : null; }
     }
 
     public int Id { get; set; }

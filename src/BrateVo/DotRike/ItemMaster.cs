@@ -12,7 +12,7 @@ namespace BrateVo.DotRike
         /// スキルのId型を取り出します。
         /// Skillが無ければ0に当たる値を返します。
         /// </summary>
-        public SkillType SkillId => (SkillType)(Skill?.Id ?? 0);
+        public SkillType SkillId => Skill?.Id ?? SkillType.None;
 
         /// <summary>
         /// 表示順序を返します。もしnullならint.MaxValueを返します

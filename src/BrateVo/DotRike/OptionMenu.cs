@@ -78,7 +78,7 @@ namespace BrateVo.DotRike {
 			};
 			TypeRepository.Register(type, new MergedBaseTypeInfo(typeof(OptionMenu), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false)
-			}, 397944041, derivedTypes, (Func<object, IRecordAccessor>)null));
+			}, 397944041, derivedTypes, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {
@@ -116,7 +116,7 @@ namespace BrateVo.DotRike {
 			var type = typeof(OptionMenuHideAdBanner);
 			TypeRepository.Register(type, new MergedChildTypeInfo(typeof(OptionMenuHideAdBanner), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false)
-			}, -1257226844, ()=>new OptionMenuHideAdBanner(), (int)OptionMenuType.HideAdBanner, (Func<object, IRecordAccessor>)null));
+			}, -1257226844, ()=>new OptionMenuHideAdBanner(), (int)OptionMenuType.HideAdBanner, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {
@@ -154,7 +154,7 @@ namespace BrateVo.DotRike {
 			var type = typeof(OptionMenuCredit);
 			TypeRepository.Register(type, new MergedChildTypeInfo(typeof(OptionMenuCredit), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false)
-			}, 1587341682, ()=>new OptionMenuCredit(), (int)OptionMenuType.Credit, (Func<object, IRecordAccessor>)null));
+			}, 1587341682, ()=>new OptionMenuCredit(), (int)OptionMenuType.Credit, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {
@@ -192,7 +192,7 @@ namespace BrateVo.DotRike {
 			var type = typeof(OptionMenuEnding);
 			TypeRepository.Register(type, new MergedChildTypeInfo(typeof(OptionMenuEnding), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false)
-			}, -589203864, ()=>new OptionMenuEnding(), (int)OptionMenuType.Ending, (Func<object, IRecordAccessor>)null));
+			}, -589203864, ()=>new OptionMenuEnding(), (int)OptionMenuType.Ending, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {
@@ -230,7 +230,7 @@ namespace BrateVo.DotRike {
 			var type = typeof(OptionMenuEveryplay);
 			TypeRepository.Register(type, new MergedChildTypeInfo(typeof(OptionMenuEveryplay), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false)
-			}, -1913996110, ()=>new OptionMenuEveryplay(), (int)OptionMenuType.Everyplay, (Func<object, IRecordAccessor>)null));
+			}, -1913996110, ()=>new OptionMenuEveryplay(), (int)OptionMenuType.Everyplay, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {
@@ -273,7 +273,7 @@ namespace BrateVo.DotRike {
 			TypeRepository.Register(type, new MergedChildTypeInfo(typeof(OptionMenuHowToPlay), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false),
 				new RecordFieldInfo(typeof(DocumentItem[]), "items", 1, false)
-			}, 1051880296, ()=>new OptionMenuHowToPlay(), (int)OptionMenuType.HowToPlay, (Func<object, IRecordAccessor>)null));
+			}, 1051880296, ()=>new OptionMenuHowToPlay(), (int)OptionMenuType.HowToPlay, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {
@@ -316,7 +316,7 @@ namespace BrateVo.DotRike {
 			var type = typeof(OptionMenuOpening);
 			TypeRepository.Register(type, new MergedChildTypeInfo(typeof(OptionMenuOpening), new [] {
 				new RecordFieldInfo(typeof(string), "title", 0, false)
-			}, 657110817, ()=>new OptionMenuOpening(), (int)OptionMenuType.Opening, (Func<object, IRecordAccessor>)null));
+			}, 657110817, ()=>new OptionMenuOpening(), (int)OptionMenuType.Opening, null));
 		}
 		object IRecordAccessor.Get(int index) {
 			switch(index) {

@@ -117,10 +117,10 @@ namespace BrateVo.DotRike
 		{
 			switch( index)
 			{
-				case 0: return (Int32)this.Id;
-				case 1: return (Int32)this.Level;
-				case 2: return (Int32)this.AttackBaseValue;
-				case 3: return (Int32)this.Exp;
+				case 0: return Id;
+				case 1: return Level;
+				case 2: return AttackBaseValue;
+				case 3: return Exp;
 			}
 			return default(Number);
 		}

@@ -84,7 +84,7 @@ namespace BrateVo.DotRike
 		{
 			switch( index)
 			{
-				case 0: return (Int32)this.Id;
+				case 0: return Id;
 			}
 			return default(Number);
 		}

@@ -78,7 +78,7 @@ namespace BrateVo.DotRike
 		{
 			switch( index)
 			{
-				case 0: return (Int32)this.DungeonMasterId;
+				case 0: return DungeonMasterId;
 			}
 			return default(Number);
 		}

@@ -12,8 +12,8 @@ namespace BrateVo.DotRike
 		protected MasterRepository _masters;
 
 		public string DisplayName => this.Item.ItemMaster.GetDisplayName(this.Item.Value);
-		public int? Offense => this.Item.ItemMaster.Type == ItemCategoryType.Weapon ? (int?)System.Math.Max(0, this.Item.ItemMaster.Strength + this.Item.Value) : null;
-		public int? Defense => this.Item.ItemMaster.Type == ItemCategoryType.Shield ? (int?)System.Math.Max(0, this.Item.ItemMaster.Strength + this.Item.Value) : null;
+		public int? Offense => this.Item.ItemMaster.Type == ItemCategoryType.Weapon ? System.Math.Max(0, this.Item.ItemMaster.Strength + this.Item.Value) : null;
+		public int? Defense => this.Item.ItemMaster.Type == ItemCategoryType.Shield ? System.Math.Max(0, this.Item.ItemMaster.Strength + this.Item.Value) : null;
 
 		public int Id { get; set; }
 		public int Order { get; set; }

@@ -12,7 +12,7 @@ namespace BrateVo.DotRike {
         }
         
         static TermDefinitionMaster() {
-            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TermDefinitionMaster), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TermDefinitionMaster), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "key", 0, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "display_term", 1, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "memo", 2, false) }, 1127403683, new global::System.Func<object>(() => new TermDefinitionMaster()), (global::System.Func<object, GeneratedCommon.Reflection.IRecordAccessor>)null));
+            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TermDefinitionMaster), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TermDefinitionMaster), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "key", 0, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "display_term", 1, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "memo", 2, false) }, 1127403683, new global::System.Func<object>(() => new TermDefinitionMaster()), null));
         }
         object GeneratedCommon.Reflection.IRecordAccessor.Get(int index) {
             switch (index) {

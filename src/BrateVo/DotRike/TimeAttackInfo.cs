@@ -10,7 +10,7 @@ namespace BrateVo.DotRike {
         }
         
         static TimeAttackInfo() {
-            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TimeAttackInfo), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TimeAttackInfo), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "target_seconds", 0, true), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "gift_master_id", 1, true) }, -327376194, new global::System.Func<object>(() => new TimeAttackInfo()), (global::System.Func<object, GeneratedCommon.Reflection.IRecordAccessor>)null));
+            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TimeAttackInfo), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TimeAttackInfo), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "target_seconds", 0, true), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "gift_master_id", 1, true) }, -327376194, new global::System.Func<object>(() => new TimeAttackInfo()), null));
         }
         object GeneratedCommon.Reflection.IRecordAccessor.Get(int index) {
             switch (index) {

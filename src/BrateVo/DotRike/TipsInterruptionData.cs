@@ -10,7 +10,7 @@ namespace BrateVo.DotRike {
         }
         
         static TipsInterruptionData() {
-            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TipsInterruptionData), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TipsInterruptionData), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "tips_id", 0, true), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "loc", 1, true) }, 1911834360, new global::System.Func<object>(() => new TipsInterruptionData()), (global::System.Func<object, GeneratedCommon.Reflection.IRecordAccessor>)null));
+            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TipsInterruptionData), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TipsInterruptionData), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "tips_id", 0, true), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "loc", 1, true) }, 1911834360, new global::System.Func<object>(() => new TipsInterruptionData()), null));
         }
         object GeneratedCommon.Reflection.IRecordAccessor.Get(int index) {
             switch (index) {

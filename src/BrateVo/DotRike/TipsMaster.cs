@@ -14,7 +14,7 @@ namespace BrateVo.DotRike {
         }
         
         static TipsMaster() {
-            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TipsMaster), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TipsMaster), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "id", 0, true), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "title", 1, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "description", 2, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "memo", 3, false) }, 653922694, new global::System.Func<object>(() => new TipsMaster()), (global::System.Func<object, GeneratedCommon.Reflection.IRecordAccessor>)null));
+            GeneratedCommon.Reflection.TypeRepository.Register(typeof(TipsMaster), new GeneratedCommon.Reflection.ComplexTypeInfo(typeof(TipsMaster), new GeneratedCommon.Reflection.RecordFieldInfo[] { new GeneratedCommon.Reflection.RecordFieldInfo(typeof(int), "id", 0, true), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "title", 1, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "description", 2, false), new GeneratedCommon.Reflection.RecordFieldInfo(typeof(string), "memo", 3, false) }, 653922694, new global::System.Func<object>(() => new TipsMaster()), null));
         }
         object GeneratedCommon.Reflection.IRecordAccessor.Get(int index) {
             switch (index) {

@@ -6,7 +6,7 @@ namespace BrateVo.DotRike
 {
 	public class TrapMaster : IRecordAccessor, IRecordNumberAccessor, IIdentifiable
 	{
-		public SkillType SkillId => (SkillType)(Skill != null ? Skill.Id : 0);
+		public SkillType SkillId => Skill != null ? Skill.Id : SkillType.None;
 
 		public int Id { get; set; }
 		public string Name { get; set; }

@@ -88,7 +88,7 @@ namespace BrateVo.DotRike
         [DataMember(Order = 26)]
         public string Gallery { get; set; }
 
-        public MasterVersion(string drama = (string)null, string dungeon = (string)null, string enemyDropItem = (string)null, string enemy = (string)null, string floorEnemy = (string)null, string floorItem = (string)null, string floor = (string)null, string floorSetting = (string)null, string floorTrap = (string)null, string gameSetting = (string)null, string itemGuide = (string)null, string item = (string)null, string playerExp = (string)null, string trap = (string)null, string character = (string)null, string termDefinition = (string)null, string expedition = (string)null, string product = (string)null, string language = (string)null, string fixedFloor = (string)null, string @alias = (string)null, string shop = (string)null, string bonusAbilityLottery = (string)null, string tips = (string)null, string help = (string)null, string gift = (string)null, string gallery = (string)null)
+        public MasterVersion(string drama = null, string dungeon = null, string enemyDropItem = null, string enemy = null, string floorEnemy = null, string floorItem = null, string floor = null, string floorSetting = null, string floorTrap = null, string gameSetting = null, string itemGuide = null, string item = null, string playerExp = null, string trap = null, string character = null, string termDefinition = null, string expedition = null, string product = null, string language = null, string fixedFloor = null, string @alias = null, string shop = null, string bonusAbilityLottery = null, string tips = null, string help = null, string gift = null, string gallery = null)
         {
             this.Drama = drama;
             this.Dungeon = dungeon;
@@ -150,7 +150,7 @@ namespace BrateVo.DotRike
                 new RecordFieldInfo(typeof(string), "help", 24, false),
                 new RecordFieldInfo(typeof(string), "gift", 25, false),
                 new RecordFieldInfo(typeof(string), "gallery", 26, false)
-            }, 1831434290, (Func<object>)(() => (object)new MasterVersion((string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null, (string)null)), (Func<object, IRecordAccessor>)null));
+            }, 1831434290, () => new MasterVersion(null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null), null));
         }
 
         object IRecordAccessor.Get(int index)
@@ -158,61 +158,61 @@ namespace BrateVo.DotRike
             switch (index)
             {
                 case 0:
-                    return (object)this.Drama;
+                    return Drama;
                 case 1:
-                    return (object)this.Dungeon;
+                    return Dungeon;
                 case 2:
-                    return (object)this.EnemyDropItem;
+                    return EnemyDropItem;
                 case 3:
-                    return (object)this.Enemy;
+                    return Enemy;
                 case 4:
-                    return (object)this.FloorEnemy;
+                    return FloorEnemy;
                 case 5:
-                    return (object)this.FloorItem;
+                    return FloorItem;
                 case 6:
-                    return (object)this.Floor;
+                    return Floor;
                 case 7:
-                    return (object)this.FloorSetting;
+                    return FloorSetting;
                 case 8:
-                    return (object)this.FloorTrap;
+                    return FloorTrap;
                 case 9:
-                    return (object)this.GameSetting;
+                    return GameSetting;
                 case 10:
-                    return (object)this.ItemGuide;
+                    return ItemGuide;
                 case 11:
-                    return (object)this.Item;
+                    return Item;
                 case 12:
-                    return (object)this.PlayerExp;
+                    return PlayerExp;
                 case 13:
-                    return (object)this.Trap;
+                    return Trap;
                 case 14:
-                    return (object)this.Character;
+                    return Character;
                 case 15:
-                    return (object)this.TermDefinition;
+                    return TermDefinition;
                 case 16:
-                    return (object)this.Expedition;
+                    return Expedition;
                 case 17:
-                    return (object)this.Product;
+                    return Product;
                 case 18:
-                    return (object)this.Language;
+                    return Language;
                 case 19:
-                    return (object)this.FixedFloor;
+                    return FixedFloor;
                 case 20:
-                    return (object)this.Alias;
+                    return Alias;
                 case 21:
-                    return (object)this.Shop;
+                    return Shop;
                 case 22:
-                    return (object)this.BonusAbilityLottery;
+                    return BonusAbilityLottery;
                 case 23:
-                    return (object)this.Tips;
+                    return Tips;
                 case 24:
-                    return (object)this.Help;
+                    return Help;
                 case 25:
-                    return (object)this.Gift;
+                    return Gift;
                 case 26:
-                    return (object)this.Gallery;
+                    return Gallery;
                 default:
-                    return (object)null;
+                    return null;
             }
         }
 

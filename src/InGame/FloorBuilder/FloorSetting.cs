@@ -16,7 +16,7 @@ namespace InGame.FloorBuilder
 		}
 
 		public int EnemyHouseProbability { get { return _settingMaster.MHProbability; } }
-		public int MapChipId { get { return (int)_settingMaster.MapChipId; } }
+		public int MapChipId { get { return _settingMaster.MapChipId; } }
 		public int WaterRate { get { return _settingMaster.WaterRate; } }
 		public bool IsSpotlight { get { return _settingMaster.IsSpotlight; } }
 

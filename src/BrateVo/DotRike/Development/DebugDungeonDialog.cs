@@ -295,7 +295,7 @@ namespace BrateVo.DotRike.Development
         {
             var rv = new RangedValue("値:", DebugConfig.SlowMotion, 1, 100, value => {
                 DebugConfig.SlowMotion = value;
-                Time.timeScale = (float)value / 100f;
+                Time.timeScale = value / 100f;
             });
 
             var dm = new DebugRangeEditorDialogModel("スローモーション設定", "範囲:1～100", rv);

@@ -38,7 +38,7 @@ namespace BrateVo.DotRike.Pages
 				this.SetLabel (this.ViewModel
 				== null ? null : this.ViewModel.Label);
 				this.SetMemoriesDialogResult (this.ViewModel
-				== null ? (MemoriesDialogResult)0 : this.ViewModel.MemoriesDialogResult);
+				== null ? MemoriesDialogResult.Cancel : this.ViewModel.MemoriesDialogResult);
 				this.SetProgress (this.ViewModel
 				== null ? null : this.ViewModel.Progress);
 			});
@@ -50,7 +50,7 @@ namespace BrateVo.DotRike.Pages
 						break;	
 					case "MemoriesDialogResult":
 						this.SetMemoriesDialogResult (this.ViewModel
-						== null ? (MemoriesDialogResult)0 : this.ViewModel.MemoriesDialogResult);
+						== null ? MemoriesDialogResult.Cancel : this.ViewModel.MemoriesDialogResult);
 						break;	
 					case "Progress":
 						this.SetProgress (this.ViewModel
@@ -62,7 +62,7 @@ namespace BrateVo.DotRike.Pages
 				this.SetLabel (this.ViewModel
 				== null ? null : this.ViewModel.Label);
 				this.SetMemoriesDialogResult (this.ViewModel
-				== null ? (MemoriesDialogResult)0 : this.ViewModel.MemoriesDialogResult);
+				== null ? MemoriesDialogResult.Cancel : this.ViewModel.MemoriesDialogResult);
 				this.SetProgress (this.ViewModel
 				== null ? null : this.ViewModel.Progress);
 			}

@@ -23,7 +23,7 @@ namespace BrateVo.DotRike.Pages.Dungeon
 
         protected override void Initialize()
         {
-            this.AddState((int)DungeonVisualState.Dungeon, RunDungeon);
+            this.AddState(DungeonVisualState.Dungeon, RunDungeon);
         }
 
 

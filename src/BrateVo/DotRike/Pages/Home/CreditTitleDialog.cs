@@ -96,7 +96,7 @@ namespace BrateVo.DotRike.Pages.Home
                 }));
             }
 
-            TaskHelper.StartCoroutine(ScrollListIterator(cts.Token, value.IsAutomaticOnly), (GameObject)null).FireAndForget();
+            TaskHelper.StartCoroutine(ScrollListIterator(cts.Token, value.IsAutomaticOnly), null).FireAndForget();
         }
         
         private IEnumerator ScrollListIterator(CancellationToken ct, bool isAutomaticOnly)

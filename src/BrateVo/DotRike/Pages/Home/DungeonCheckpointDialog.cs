@@ -60,7 +60,7 @@ namespace BrateVo.DotRike.Pages.Home
         {
             this.DataContextChanged.Subscribe(dc =>
             {
-                if ((object)this.ViewModel == null) return;
+                if (ViewModel == null) return;
                 this.SetBindingThis(ViewModel);
             });
             
