@@ -33,7 +33,7 @@ namespace BrateVo.DotRike
 
         static GalleryAchievementItem()
         {
-            TypeRepository.Register(typeof(GalleryAchievementItem), new MergedChildTypeInfo(typeof(GalleryAchievementItem), new[] { new RecordFieldInfo(typeof(Int32), "gallery_master_id", 0, true), new RecordFieldInfo(typeof(Int32), "item_master_id", 1, true), new RecordFieldInfo(typeof(Boolean), "is_acquired", 2, true) }, -1670851147, () => new GalleryAchievementItem(), 1));
+            TypeRepository.Register(typeof(GalleryAchievementItem), new MergedChildTypeInfo(typeof(GalleryAchievementItem), new[] { new RecordFieldInfo(typeof(Int32), "gallery_master_id", 0, true), new RecordFieldInfo(typeof(Int32), "item_master_id", 1, true), new RecordFieldInfo(typeof(Boolean), "is_acquired", 2, true) }, -1670851147, () => new GalleryAchievementItem(), (int)GalleryAchievementType.Item));
         }
 
         #region IRecordAccessor Impl

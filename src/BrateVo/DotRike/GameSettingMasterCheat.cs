@@ -34,7 +34,7 @@ namespace BrateVo.DotRike
 
         static GameSettingMasterCheat()
         {
-            TypeRepository.Register(typeof(GameSettingMasterCheat), new MergedChildTypeInfo(typeof(GameSettingMasterCheat), new[] { new RecordFieldInfo(typeof(Int32), "id", 0, true), new RecordFieldInfo(typeof(Int32?), "network_failed_count_limit", 1, true), new RecordFieldInfo(typeof(Int32?), "required_successive_success_count", 2, true) }, -94437797, () => new GameSettingMasterCheat(), 3));
+            TypeRepository.Register(typeof(GameSettingMasterCheat), new MergedChildTypeInfo(typeof(GameSettingMasterCheat), new[] { new RecordFieldInfo(typeof(Int32), "id", 0, true), new RecordFieldInfo(typeof(Int32?), "network_failed_count_limit", 1, true), new RecordFieldInfo(typeof(Int32?), "required_successive_success_count", 2, true) }, -94437797, () => new GameSettingMasterCheat(), (int)GameSettingMasterType.Cheat));
         }
 
         #region IRecordAccessor Impl

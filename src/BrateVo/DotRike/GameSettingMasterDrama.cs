@@ -59,7 +59,7 @@ namespace BrateVo.DotRike
 
         static GameSettingMasterDrama()
         {
-            TypeRepository.Register(typeof(GameSettingMasterDrama), new MergedChildTypeInfo(typeof(GameSettingMasterDrama), new[] { new RecordFieldInfo(typeof(Int32), "id", 0, true), new RecordFieldInfo(typeof(Double), "default_action_duration", 1, true), new RecordFieldInfo(typeof(GeneratedCommon.Drama.ActorAnimation), "default_animation", 2, true), new RecordFieldInfo(typeof(Double), "default_message_wait_duration", 3, true), new RecordFieldInfo(typeof(FontSizeType), "default_font_size", 4, true), new RecordFieldInfo(typeof(FontSizeSetting), "font_size_setting", 5, false), new RecordFieldInfo(typeof(DramaActor[]), "actors", 6, false) }, -964545941, () => new GameSettingMasterDrama(), 1));
+            TypeRepository.Register(typeof(GameSettingMasterDrama), new MergedChildTypeInfo(typeof(GameSettingMasterDrama), new[] { new RecordFieldInfo(typeof(Int32), "id", 0, true), new RecordFieldInfo(typeof(Double), "default_action_duration", 1, true), new RecordFieldInfo(typeof(GeneratedCommon.Drama.ActorAnimation), "default_animation", 2, true), new RecordFieldInfo(typeof(Double), "default_message_wait_duration", 3, true), new RecordFieldInfo(typeof(FontSizeType), "default_font_size", 4, true), new RecordFieldInfo(typeof(FontSizeSetting), "font_size_setting", 5, false), new RecordFieldInfo(typeof(DramaActor[]), "actors", 6, false) }, -964545941, () => new GameSettingMasterDrama(), (int)GameSettingMasterType.Drama));
         }
 
         #region IRecordAccessor Impl

@@ -32,7 +32,7 @@ namespace BrateVo.DotRike
         /// </summary>
         static GameSettingMasterExpedition()
         {
-            TypeRepository.Register(typeof(GameSettingMasterExpedition), new MergedChildTypeInfo(typeof(GameSettingMasterExpedition), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(ExpeditionTicketMaster[]), "expedition_ticket_masters", 1, false), new RecordFieldInfo(typeof(int), "expedition_ticket_purchase_upper_limit", 2, true), new RecordFieldInfo(typeof(int), "complete_instantly_limit", 3, true) }, -438433884, () => new GameSettingMasterExpedition(), 4));
+            TypeRepository.Register(typeof(GameSettingMasterExpedition), new MergedChildTypeInfo(typeof(GameSettingMasterExpedition), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(ExpeditionTicketMaster[]), "expedition_ticket_masters", 1, false), new RecordFieldInfo(typeof(int), "expedition_ticket_purchase_upper_limit", 2, true), new RecordFieldInfo(typeof(int), "complete_instantly_limit", 3, true) }, -438433884, () => new GameSettingMasterExpedition(), (int)GameSettingMasterType.Expedition));
         }
 
         #region IRecordAccessor members

@@ -26,7 +26,7 @@ namespace BrateVo.DotRike
         /// </summary>
         static GameSettingMasterGalleryReward()
         {
-            TypeRepository.Register(typeof(GameSettingMasterGalleryReward), new MergedChildTypeInfo(typeof(GameSettingMasterGalleryReward), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(GalleryReward[]), "rewards", 1, false) }, 1321271249, () => new GameSettingMasterGalleryReward(), 8));
+            TypeRepository.Register(typeof(GameSettingMasterGalleryReward), new MergedChildTypeInfo(typeof(GameSettingMasterGalleryReward), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(GalleryReward[]), "rewards", 1, false) }, 1321271249, () => new GameSettingMasterGalleryReward(), (int)GameSettingMasterType.GalleryReward));
         }
 
         #region IRecordAccessor members

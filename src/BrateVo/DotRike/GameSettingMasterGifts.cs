@@ -31,7 +31,7 @@ namespace BrateVo.DotRike
         /// </summary>
         static GameSettingMasterGifts()
         {
-            TypeRepository.Register(typeof(GameSettingMasterGifts), new MergedChildTypeInfo(typeof(GameSettingMasterGifts), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(int[]), "one_time_gift_master_ids", 1, false), new RecordFieldInfo(typeof(int?), "daily_gift_master_id", 2, true) }, 1512832159, () => new GameSettingMasterGifts(), 6));
+            TypeRepository.Register(typeof(GameSettingMasterGifts), new MergedChildTypeInfo(typeof(GameSettingMasterGifts), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(int[]), "one_time_gift_master_ids", 1, false), new RecordFieldInfo(typeof(int?), "daily_gift_master_id", 2, true) }, 1512832159, () => new GameSettingMasterGifts(), (int)GameSettingMasterType.Gifts));
         }
 
         #region IRecordAccessor members

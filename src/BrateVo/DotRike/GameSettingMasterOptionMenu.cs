@@ -26,7 +26,7 @@ namespace BrateVo.DotRike
         /// </summary>
         static GameSettingMasterOptionMenu()
         {
-            TypeRepository.Register(typeof(GameSettingMasterOptionMenu), new MergedChildTypeInfo(typeof(GameSettingMasterOptionMenu), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(OptionMenu[]), "items", 1, false) }, -334910333, () => new GameSettingMasterOptionMenu(), 7));
+            TypeRepository.Register(typeof(GameSettingMasterOptionMenu), new MergedChildTypeInfo(typeof(GameSettingMasterOptionMenu), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(OptionMenu[]), "items", 1, false) }, -334910333, () => new GameSettingMasterOptionMenu(), (int)GameSettingMasterType.OptionMenu));
         }
 
         #region IRecordAccessor members

@@ -35,7 +35,7 @@ namespace BrateVo.DotRike
         /// </summary>
         static GameSettingMasterStorehouse()
         {
-            TypeRepository.Register(typeof(GameSettingMasterStorehouse), new MergedChildTypeInfo(typeof(GameSettingMasterStorehouse), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(int), "default_storehouse_capacity", 1, true), new RecordFieldInfo(typeof(int[]), "extend_storehouse_capacity_product_master_ids", 2, false), new RecordFieldInfo(typeof(int), "extend_storehouse_capacity", 3, true) }, -953950403, () => new GameSettingMasterStorehouse(), 2));
+            TypeRepository.Register(typeof(GameSettingMasterStorehouse), new MergedChildTypeInfo(typeof(GameSettingMasterStorehouse), new RecordFieldInfo[] { new RecordFieldInfo(typeof(int), "id", 0, true), new RecordFieldInfo(typeof(int), "default_storehouse_capacity", 1, true), new RecordFieldInfo(typeof(int[]), "extend_storehouse_capacity_product_master_ids", 2, false), new RecordFieldInfo(typeof(int), "extend_storehouse_capacity", 3, true) }, -953950403, () => new GameSettingMasterStorehouse(), (int)GameSettingMasterType.Storehouse));
         }
 
         #region IRecordAccessor members

@@ -673,7 +673,7 @@ namespace BrateVo.DotRike.Development
         void DebugMenu_PlayDrama()
         {
             AddMenu("ドラマ再生(仮)", () => {
-                _sys.PlayDrama((DramaCategory)100, 1, System.Threading.CancellationToken.None);
+                _sys.PlayDrama(MainSystem.DungeonDramaCategory, 1, System.Threading.CancellationToken.None);
                 return true;
             });
         }
