@@ -229,6 +229,8 @@ namespace DotRike.Tests
 			HostInput.Connect("pad");
 			var home = StartToHome();
 			Tap("fairyButton");
+			Wait("フェアリー");
+			Assert.Equal(TextAnchor.MiddleCenter, Object.FindObjectsOfType<Text>().First(x => Plain(x.text) == "フェアリー").alignment);
 			ReadTheFairysDrama();
 			PlayerLoop.Run(1);
 			Assert.False(home.CanAcquisitionBread);

@@ -26,8 +26,8 @@ namespace BrateVo.DotRike
 		{
 			base.StartInternal ();
 
-			OnStart ();
 			_spriteStudioView = this.GetDataBagValue<Transform> ("SpriteStudioRenderTextureCameraView");
+			OnStart ();
 		}
 
 		void OnStart()

@@ -103,5 +103,7 @@ namespace UnityEngine.UI
 		public virtual string text { get; set; } = "";
 
 		public int fontSize { get; set; } = 14;
+
+		public TextAnchor alignment { get; set; }
 	}
 }

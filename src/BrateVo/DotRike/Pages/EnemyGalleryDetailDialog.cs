@@ -89,6 +89,12 @@ namespace BrateVo.DotRike.Pages
         {
             base.StartInternal();
 
+            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
+            foreach (Transform child in _spriteStudioView)
+            {
+                Destroy(child.gameObject);
+            }
+
             OnStart();
             ScreenSetting.SetDialogScale(this);
 
@@ -104,12 +110,6 @@ namespace BrateVo.DotRike.Pages
             
             var padController = this.GetDataBagValue<GamePadController>();
             padController.ClickButtonDown(GamePadController.Button.B, _closeButton, Disposables, ()=> { this.Close(); });
-
-            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
-            foreach (Transform child in _spriteStudioView)
-            {
-                Destroy(child.gameObject);
-            }
         }
 
         private void SetBindingThis(EnemyGalleryDetailDialogModel value)

@@ -122,6 +122,7 @@ namespace BrateVo.DotRike.Pages.Home
         {
             base.StartInternal();
 
+            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             OnStart();
 
             ScreenSetting.SetDialogScale(this);
@@ -137,8 +138,6 @@ namespace BrateVo.DotRike.Pages.Home
 
             _changeButton.Sound = SoundEffects.SystemOk;
             _backButton.Sound = SoundEffects.SystemCancel;
-
-            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
         }
 
         private void SetBindingThis(CharacterSelectionDialogModel value)

@@ -68,14 +68,13 @@ namespace BrateVo.DotRike.Pages.Home
         protected override void StartInternal()
         {
             base.StartInternal();
+            _closeButton.gameObject.SetActive(false);
             this.OnStart();
             
             ScreenSetting.SetDialogScale(this);
 
             _closeButton.Label = "Close";
             _closeButton.Sound = SoundEffects.SystemCancel;
-            
-            _closeButton.gameObject.SetActive(false);
             
             var gamePad = this.GetDataBagValue<GamePadController>();
             gamePad.ClickButtonDown(GamePadController.Button.B, _closeButton, Disposables, () => Close());

@@ -142,6 +142,7 @@ namespace BrateVo.DotRike.Pages.Home
         protected override void StartInternal()
         {
             base.StartInternal();
+            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             OnStart();
             ScreenSetting.SetDialogScale(this);
             this.Play(SoundEffects.SystemOpenDialog);
@@ -152,8 +153,6 @@ namespace BrateVo.DotRike.Pages.Home
             _backButton.Label = TermDefinition.Common.Back;
             _okButton.Sound = SoundEffects.SystemOk;
             _backButton.Sound = SoundEffects.SystemCancel;
-
-            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
             
         }
 

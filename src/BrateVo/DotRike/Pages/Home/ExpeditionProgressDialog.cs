@@ -86,6 +86,9 @@ namespace BrateVo.DotRike.Pages.Home
         protected override void StartInternal()
         {
             base.StartInternal();
+            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
+
+            HideCharacter();
             OnStart();
 
             ScreenSetting.SetDialogScale(this);
@@ -105,10 +108,6 @@ namespace BrateVo.DotRike.Pages.Home
             {
                 Close();
             });
-
-            _spriteStudioView = this.GetDataBagValue<Transform>("SpriteStudioRenderTextureCameraView");
-
-            HideCharacter();
         }
 
         private Transform _spriteStudioView;

@@ -94,6 +94,8 @@ namespace BrateVo.Drama.Views.Unity
 					_text.text = message.Text ?? "";
 					_text.color = ToUnityColor(message.TextColor, UnityEngine.Color.black);
 					_text.fontSize = message.FontSize;
+					// TextAnchor は 上・中・下 の行ごとに 左・中・右 の順
+					_text.alignment = (TextAnchor)((int)message.VerticalTextAlignment * 3 + (int)message.HorizontalTextAlignment);
 					var textRect = (RectTransform)_text.transform;
 					var margin = message.Margin;
 					textRect.sizeDelta = new Vector2(
